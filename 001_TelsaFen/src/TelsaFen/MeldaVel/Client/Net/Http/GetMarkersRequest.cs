@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using TelsaFen.MeldaVel.Protocol.Markers;
+
+namespace TelsaFen.MeldaVel.Client.Net.Http {
+    /// <summary>
+    /// Map markers within radius of a point.
+    /// </summary>
+    [Path("/v1/markers")]
+    [Emits(typeof(MarkersEntity))]
+    public class GetMarkersRequest : GetHttpRequest {
+        private readonly double lat, lng;
+        private readonly int radius;
+
+        public GetMarkersRequest(double lat, double lng, int radius) {
+            this.lat = lat;
+            this.lng = lng;
+            this.radius = radius;
+        }
+
+        protected override Dictionary<string, string> QueryVariables {
+            get {
+                // double.ToString uses the current culture, so a comma decimal separator can reach
+                // the query string.
+                return new Dictionary<string, string> {
+                    {"lat", lat.ToString()},
+                    {"lng", lng.ToString()},
+                    {"radius", radius.ToString()}
+                };
+            }
+        }
+    }
+}

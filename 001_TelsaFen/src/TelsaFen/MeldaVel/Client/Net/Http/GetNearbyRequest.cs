@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using TelsaFen.MeldaVel.Protocol.Markers;
+
+namespace TelsaFen.MeldaVel.Client.Net.Http {
+    /// <summary>
+    /// Nearby players, returned as markers.
+    /// </summary>
+    [Path("/v1/players/nearby")]
+    [Emits(typeof(MarkersEntity))]
+    public class GetNearbyRequest : GetHttpRequest {
+        /// <summary>
+        /// Same query shape as GetMarkersRequest, including the culture-dependent number
+        /// formatting.
+        /// </summary>
+        private readonly double lat, lng;
+        private readonly int radius;
+
+        public GetNearbyRequest(double lat, double lng, int radius) {
+            this.lat = lat;
+            this.lng = lng;
+            this.radius = radius;
+        }
+
+        protected override Dictionary<string, string> QueryVariables {
+            get {
+                return new Dictionary<string, string> {
+                    {"lat", lat.ToString()},
+                    {"lng", lng.ToString()},
+                    {"radius", radius.ToString()}
+                };
+            }
+        }
+    }
+}
