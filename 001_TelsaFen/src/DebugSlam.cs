@@ -1,5 +1,6 @@
 using UnityEngine;
 using GoogleMobileAds.Api;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Tracking debug overlay. It shows the positions of three transforms and two fields of view, and

@@ -2,6 +2,7 @@ using System.Collections;
 using TelsaFen.MeldaVel.Client.Util;
 using UnityEngine;
 using UnityEngine.UI;
+using Random = UnityEngine.Random;
 
 public class OverHeadText : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Random = UnityEngine.Random;
 
 namespace MagicalFX
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TelsaFen.MeldaVel.Client.Models;
 using UniRx;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace TelsaFen.MeldaVel.Client.Util
 {

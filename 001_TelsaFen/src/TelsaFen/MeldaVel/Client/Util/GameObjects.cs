@@ -21,6 +21,16 @@ namespace TelsaFen.MeldaVel.Client.Util
             }
         }
 
+        public static void NotActive(this GameObject obj)
+        {
+            obj.SetActive(false);
+        }
+
+        public static void Active(this GameObject obj)
+        {
+            obj.SetActive(true);
+        }
+
         /// <summary>
         /// This assumes the button has a Text child. Without one, the lookup returns null.
         /// </summary>

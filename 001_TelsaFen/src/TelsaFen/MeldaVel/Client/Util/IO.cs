@@ -23,7 +23,7 @@ namespace TelsaFen.MeldaVel.Client.Util
             }
         }
 
-        public static byte[] ToArray(Stream src, int size = InternalBufferSize)
+        public static byte[] ToArray(this Stream src, int size = InternalBufferSize)
         {
             MemoryStream memstream = new MemoryStream();
 

@@ -82,7 +82,7 @@ namespace TelsaFen.MeldaVel.Client.Util
             }
         }
 
-        public UniRx.IObservable<LocationInfo> Receiver
+        public IObservable<LocationInfo> Receiver
         {
             get { return subject; }
         }

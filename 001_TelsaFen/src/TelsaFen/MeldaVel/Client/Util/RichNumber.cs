@@ -22,7 +22,7 @@ namespace TelsaFen.MeldaVel.Client.Util
             return x;
         }
 
-        public static float Bump(float x, float min, float max)
+        public static float Bump(this float x, float min, float max)
         {
             if (x < min)
             {
@@ -49,6 +49,14 @@ namespace TelsaFen.MeldaVel.Client.Util
         public static bool IsEqualsFloat(float x, float y, float p = 0.000001f)
         {
             return Math.Abs(x - y) <= p;
+        }
+
+        /// <summary>
+        /// A next rank's diff is a share of the current value, e.g. 0.25 on 40 gives 10.
+        /// </summary>
+        public static double ValueDiffAbsolute(this double diff, double currentValue)
+        {
+            return diff * currentValue;
         }
     }
 }

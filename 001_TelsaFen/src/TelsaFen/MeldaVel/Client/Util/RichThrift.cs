@@ -46,7 +46,7 @@ namespace TelsaFen.MeldaVel.Client.Util
         /// Any exception, including null bytes, gives default(T), which is null for these reference
         /// types.
         /// </summary>
-        public static T parseBytesOrNull<T>(byte[] bytes) where T : TBase, new()
+        public static T parseBytesOrNull<T>(this byte[] bytes) where T : TBase, new()
         {
             try
             {

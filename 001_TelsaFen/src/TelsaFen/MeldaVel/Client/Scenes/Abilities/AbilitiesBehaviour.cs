@@ -2,7 +2,9 @@ using System;
 using TelsaFen.MeldaVel.Client.Net.Http;
 using TelsaFen.MeldaVel.Client.Scenes.Main;
 using TelsaFen.MeldaVel.Client.Util;
+using TelsaFen.MeldaVel.Protocol.Abilities;
 using TelsaFen.MeldaVel.Protocol.Meta;
+using TelsaFen.MeldaVel.Protocol.Players;
 using NGettext;
 using UniRx;
 using UnityEngine;
@@ -59,8 +61,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
         {
             rootLayer.RenderProgress();
 
-            var get1 = Execute(new GetSelfRequest());
-            var get2 = Execute(new GetSelfAbilitiesRequest());
+            var get1 = Execute<PlayerEntity>(new GetSelfRequest());
+            var get2 = Execute<AbilitiesListEntity>(new GetSelfAbilitiesRequest());
 
             // Zip waits for both requests; the layer is rendered only when both have produced a
             // value, and an error from either goes to HandleException.
@@ -79,8 +81,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
         {
             rootLayer.RenderProgress();
 
-            var get1 = Execute(new GetSelfRequest());
-            var get2 = Execute(new GetLeaguesRequest());
+            var get1 = Execute<PlayerEntity>(new GetSelfRequest());
+            var get2 = Execute<LeaguesListEntity>(new GetLeaguesRequest());
 
             Observable.Zip(get1, get2, (p, l) => new { p, l })
                 .Subscribe(r =>
@@ -98,8 +100,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
             // sub-view.
             rootLayer.RenderProgress();
 
-            var get1 = Execute(new GetSelfRequest());
-            var get2 = Execute(new GetCollectionProgressRequest());
+            var get1 = Execute<PlayerEntity>(new GetSelfRequest());
+            var get2 = Execute<CollectionListEntity>(new GetCollectionProgressRequest());
 
             Observable.Zip(get1, get2, (p, l) => new { p, l })
                 .Subscribe(r =>

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using TelsaFen.MeldaVel.Client.Models;
 using TelsaFen.MeldaVel.Client.Models.Entities;
-using TelsaFen.MeldaVel.Client.Util.Rx;
 using TelsaFen.MeldaVel.Protocol.Battle;
 using UnityEngine;
 using UnityEngine.Assertions;
@@ -109,26 +108,26 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
                 card.resourceCostText.text = resourceCost.ToString();
 
                 var castTime = entity.CastTime;
-                var speed = Abilities.Speed.Slow;
+                var speed = Models.Abilities.Speed.Slow;
                 // Cast time is in the same units as the thresholds: below 1000 is Fast, 1000 to
                 // 1999 is Normal, and 2000 or more stays Slow. The Fast check runs second, so it
                 // overrides Normal.
-                if(castTime < 2000) speed = Abilities.Speed.Normal;
-                if(castTime < 1000) speed = Abilities.Speed.Fast;
+                if(castTime < 2000) speed = Models.Abilities.Speed.Normal;
+                if(castTime < 1000) speed = Models.Abilities.Speed.Fast;
                 
                 // The sprite loads are asynchronous. If the card is destroyed before a load
                 // completes, the callback still runs against the card's fields.
-                Abilities.LoadSpeedIcon(speed).Subscribe(s => {
+                Models.Abilities.LoadSpeedIcon(speed).Subscribe(s => {
                     card.speedImage.sprite = s;    
                 });
                 
-                Abilities.LoadMatchedShineForType(skillMetaType).Subscribe(s =>  {
+                Models.Abilities.LoadMatchedShineForType(skillMetaType).Subscribe(s =>  {
                     card.matchedImage.sprite = s;
                 });
-                Abilities.LoadSmallBackgroundForType(skillMetaType).Subscribe(s => {
+                Models.Abilities.LoadSmallBackgroundForType(skillMetaType).Subscribe(s => {
                     card.backgroundImage.sprite = s;
                 });
-                Abilities.LoadIcon(skillId).Subscribe(s => {
+                Models.Abilities.LoadIcon(skillId).Subscribe(s => {
                     if(card.skillImage != null) {
                         card.skillImage.sprite = s;
                     }
@@ -262,7 +261,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
         private IEnumerator RenderUseParticle() {
             // Uses real time, so the particle delay is unaffected by Time.timeScale.
             yield return new WaitForSecondsRealtime(0.3f); // waiting casting time
-            Abilities.FetchSkillUseEffectPrefabForMetaType(specEntity.LocalMetaType()).Subscribe(r => {
+            Models.Abilities.FetchSkillUseEffectPrefabForMetaType(specEntity.LocalMetaType()).Subscribe(r => {
                 var particle = Instantiate(r, transform.position, Quaternion.identity) as GameObject;
                 // The effect instance removes itself after 3 seconds, independent of the card's
                 // own destruction.

@@ -1,5 +1,6 @@
 using System.Collections;
 using Kudan.AR;
+using TelsaFen.MeldaVel.Client.Scenes.Map;
 using TelsaFen.MeldaVel.Client.Util;
 using UnityEngine;
 using UnityEngine.Assertions;

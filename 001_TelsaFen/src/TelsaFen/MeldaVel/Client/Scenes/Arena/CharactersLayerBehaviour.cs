@@ -286,7 +286,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                     else
                     {
                         Transform boltSourceTransform;
-                        if (driver.instanceTarget == MagicBoltDriver.TargetType.Caster)
+                        if (driver.instanceTarget == MagicBoltDriver.Target.Self)
                         {
                             boltSourceTransform = caster.GetTargetTransform(driver.instanceTargetType);
                         }
@@ -301,7 +301,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                         }
 
                         Transform boltDestinationTransform;
-                        if (driver.destinationTarget == MagicBoltDriver.TargetType.Caster)
+                        if (driver.destinationTarget == MagicBoltDriver.Target.Self)
                         {
                             boltDestinationTransform = caster.GetTargetTransform(driver.destinationTargetType);
                         }

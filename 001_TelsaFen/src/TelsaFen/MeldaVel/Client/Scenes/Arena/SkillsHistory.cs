@@ -153,12 +153,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             // The icon and background load asynchronously and are assigned whenever each arrives.
             var view = Item.GetComponent<UsedSkillView>();
             
-            Abilities.LoadIcon(currentSpec.Id).Subscribe(s =>
+            Models.Abilities.LoadIcon(currentSpec.Id).Subscribe(s =>
             {
                 view.SkillImage.sprite = s;
             });
             
-            Abilities.LoadSmallBackgroundForType(currentSpec.LocalMetaType()).Subscribe(s => 
+            Models.Abilities.LoadSmallBackgroundForType(currentSpec.LocalMetaType()).Subscribe(s => 
             {
                 view.BackgroundImage.sprite = s;
             });

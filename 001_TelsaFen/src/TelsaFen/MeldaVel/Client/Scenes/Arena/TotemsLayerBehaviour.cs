@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Arena
 {

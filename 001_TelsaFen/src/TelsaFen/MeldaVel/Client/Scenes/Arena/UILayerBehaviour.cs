@@ -358,15 +358,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                 villainPlayer.Creature.TypeId = villainTypeId;
             }
 
-            var selfPlayerName = Creatures.FetchNameByTypeId(selfPlayer.Creature.TypeId);
-            var villainPlayerName = Creatures.FetchNameByTypeId(villainPlayer.Creature.TypeId);
+            var selfPlayerName = Models.Creatures.FetchNameByTypeId(selfPlayer.Creature.TypeId);
+            var villainPlayerName = Models.Creatures.FetchNameByTypeId(villainPlayer.Creature.TypeId);
 
             playerDisplayNameText.text = selfPlayerName;
             villainDisplayNameText.text = villainPlayerName;
 
-            Creatures.FetchBattleIconForTypeId(selfPlayer.Creature.TypeId)
+            Models.Creatures.FetchBattleIconForTypeId(selfPlayer.Creature.TypeId)
                 .Subscribe(r => { playerImage.sprite = r; });
-            Creatures.FetchBattleIconForTypeId(villainPlayer.Creature.TypeId, true)
+            Models.Creatures.FetchBattleIconForTypeId(villainPlayer.Creature.TypeId, true)
                 .Subscribe(r => { villainImage.sprite = r; });
         }
 

@@ -140,15 +140,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
             rankText.text = catalog.GetString("Rank") + " " + ability.CurrentRank.Rank;
             rarityTitleText.text = catalog.GetString("Rarity");
             typeTitleText.text = catalog.GetString("Type");
-            typeText.text = Abilities.TypeTextForType(meta.LocalMetaType(), catalog);
+            typeText.text = Models.Abilities.TypeTextForType(meta.LocalMetaType(), catalog);
 
             resourceCostText.text = current.ResourceCost.ToString();
             resourceTitleText.text = catalog.GetString("Mana Cost");
 
             // speed
-            var speed = Abilities.SpeedTypeForCastTime(current.CastTime);
-            Abilities.LoadSpeedIcon(speed).Subscribe(r => { castTimeImage.sprite = r; });
-            castTimeTitleText.text = Abilities.SpeedTypeTitle(speed, catalog) + " " + catalog.GetString("Speed");
+            var speed = Models.Abilities.SpeedTypeForCastTime(current.CastTime);
+            Models.Abilities.LoadSpeedIcon(speed).Subscribe(r => { castTimeImage.sprite = r; });
+            castTimeTitleText.text = Models.Abilities.SpeedTypeTitle(speed, catalog) + " " + catalog.GetString("Speed");
 
             // upgrade
             if (isUpgrade && ability.NextRank != null)
@@ -274,7 +274,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
         {
             SelectableButtonBehaviour.ApplyState(upgradeButton, SelectableButtonBehaviour.State.Disabled);
 
-            Executor.Execute(new PutAbilityRequest(currentAbility.Id))
+            Executor.Execute<AbilitiesListEntity>(new PutAbilityRequest(currentAbility.Id))
                 .Subscribe(r =>
                 {
                     // Uses the price of the rank that was current before the response replaces

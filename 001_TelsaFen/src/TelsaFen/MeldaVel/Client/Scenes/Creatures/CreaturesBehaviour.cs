@@ -139,8 +139,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 				creaturesLayer.gameObject,
 				editLayer.gameObject);
 
-			var player = Execute (new GetSelfRequest (), true);
-			var creatures = Execute (new GetSelfCreaturesRequest (), true);
+			var player = Execute<PlayerEntity> (new GetSelfRequest (), true);
+			var creatures = Execute<CreaturesListEntity> (new GetSelfCreaturesRequest (), true);
 			// Zip emits once, when both responses are in. An error from either request goes to
 			// HandleException instead.
 			player.Zip (creatures, (p, c) => new {p, c}).Subscribe (r => {
@@ -191,7 +191,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 			rootLayer.RenderProgress (true);
 			var req = new PostCreatureRequest (creature);
-			Execute (req, true).Subscribe (r => {
+			Execute<CreatureEntity> (req, true).Subscribe (r => {
 				RefreshCreaturesList ();
 			}, HandleException);
 		}
@@ -209,7 +209,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 			rootLayer.RenderProgress (true);
 			var req = new DeleteCreatureRequest (creature.Id);
-			Execute (req, true).Subscribe (r => {
+			Execute<LongIdEntity> (req, true).Subscribe (r => {
 				// Resets the stored selection to 0 so it never points at the deleted creature.
 				if (Storage.LastSelectedCreatureId == creature.Id) {
 					Storage.LastSelectedCreatureId = 0;
@@ -281,7 +281,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 				var req = new GetSelfRequest ();
 				// After an upgrade the player is fetched again so Resource1 is current before the
 				// edit layer refreshes.
-				Execute (req, true).Subscribe (r => {
+				Execute<PlayerEntity> (req, true).Subscribe (r => {
 					rootLayer.RenderProgress (false);
 					currentPlayer = r;
 					editLayer.TryRefreshUnsafe ();

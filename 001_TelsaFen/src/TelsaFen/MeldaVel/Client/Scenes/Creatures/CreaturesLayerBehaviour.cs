@@ -204,7 +204,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 				// The storage keeps the last swiped creature. The removal handler resets it to 0
 				// when that creature is deleted.
-				var storage = Settings.StorageImpl.Instance;
+				var storage = Client.Settings.StorageImpl.Instance;
 				// store this creature as current selected
 				storage.LastSelectedCreatureId =
 					currentEntity.Creatures [currentIndex].Id;

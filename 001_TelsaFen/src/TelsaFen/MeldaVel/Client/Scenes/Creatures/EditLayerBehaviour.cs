@@ -68,7 +68,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
             
             // If no owned creature matches the id, nothing is rendered and the progress view stays
             // up.
-            Executor.Execute(new GetSelfCreaturesRequest()).Subscribe(r => {
+            Executor.Execute<CreaturesListEntity>(new GetSelfCreaturesRequest()).Subscribe(r => {
                 var current = r.Creatures.Where(c => c.Id == creatureId);
                 if (!current.IsNullOrEmpty()) {
                     Refresh(current.First());
@@ -92,7 +92,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
 
             RenderProgress();
 
-            Executor.Execute(new GetSelfAbilitiesRequest()).Subscribe(a => { Render(a); }, HandleException);
+            Executor.Execute<AbilitiesListEntity>(new GetSelfAbilitiesRequest()).Subscribe(a => { Render(a); }, HandleException);
         }
 
         public void RenderProgress() {
@@ -237,7 +237,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
             // fires only after the save succeeds, and a failure shows the retry alert instead.
             CreatureEntity entity = currentCreature.DeepClone();
             entity.ActiveAbilities = new List<long>(currentSelection);
-            Executor.Execute(new PutCreatureRequest(entity.Id, entity)).Subscribe(
+            Executor.Execute<CreatureEntity>(new PutCreatureRequest(entity.Id, entity)).Subscribe(
                 r => { onBackSubject.OnNext(Unit.Default); }, HandleException);
         }
 

@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 
-using Assets.Scripts.Scenes.Starter;
 
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -176,7 +175,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			{
 				Type = AccountType.APRIORI,
 			};
-			Execute(new PostAuthRequest(authEntity), true)
+			Execute<AuthResultEntity>(new PostAuthRequest(authEntity), true)
 				.Subscribe((r) =>
 				{
 					// Credentials are stored before the next request, which runs as the signed-in
@@ -185,7 +184,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 					Storage.Token = r.AccessToken;
 					Storage.BattleKey = r.BattleKey;
 
-					Execute(new PutElectionsBoxRequest(), true)
+					Execute<StarterBoxEntity>(new PutElectionsBoxRequest(), true)
 					.Subscribe((s) =>
 					{
 						// isShowStarterLayout is false here, so the starter alert flag is not set
@@ -201,8 +200,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			rootLayer.FillThreeQuarters();
 			rootLayer.Render(Catalog.GetString("Loading"), false, string.Empty);
 
-			var playerResult = Execute(new GetSelfRequest(), true);
-			var creaturesResult = Execute(new GetSelfCreaturesRequest(), true);
+			var playerResult = Execute<PlayerEntity>(new GetSelfRequest(), true);
+			var creaturesResult = Execute<CreaturesListEntity>(new GetSelfCreaturesRequest(), true);
 
 			// Player and creatures load in parallel; creature types load only after both have
 			// arrived.
@@ -210,7 +209,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 				.Subscribe((r) =>
 				{
 					// load creatures meta
-					var creaturesMetaResult = Execute(new GetCreaturesTypesRequest(), true);
+					var creaturesMetaResult = Execute<CreaturesTypesListEntity>(new GetCreaturesTypesRequest(), true);
 					creaturesMetaResult.Subscribe((tx) => {
 						// base args
 						Args.ObjectArgs = new Dictionary<string, object>() {
@@ -247,7 +246,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 		private void QueryQueueLoop()
 		{
 			// Polls again on each WAITING reply, with no delay between requests.
-			Execute(new GetQueryRequest(), true)
+			Execute<PassEntity>(new GetQueryRequest(), true)
 				.Subscribe(HandlePassEntity, HandleException);
 		}
 

@@ -5,11 +5,9 @@ using TelsaFen.MeldaVel.Client.Scenes.Abilities.Views;
 using TelsaFen.MeldaVel.Protocol.Players;
 using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Client.Models;
-using TelsaFen.MeldaVel.Client.Net.Http.Resources;
 using UniRx;
 using NGettext;
 using System;
-using TelsaFen.MeldaVel.Client.Scenes.Profiles;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Main
 {

@@ -6,12 +6,9 @@ using TelsaFen.MeldaVel.Protocol.Players;
 using TelsaFen.MeldaVel.Client.Util;
 using System.Linq;
 using TelsaFen.MeldaVel.Client.Models;
-using TelsaFen.MeldaVel.Client.Net.Http.Resources;
 using UniRx;
 using NGettext;
 using System;
-using TelsaFen.MeldaVel.Client.Models.Types;
-using TelsaFen.MeldaVel.Client.Scenes.Profiles;
 using UnityEngine.UI;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Main

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using TelsaFen.MeldaVel.Client.Scenes.Loading;
 using TelsaFen.MeldaVel.Client.Net.Http;
-using TelsaFen.MeldaVel.Client.Net.Http.Resources;
 using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Protocol;
 using TelsaFen.MeldaVel.Protocol.Creatures;
@@ -149,7 +148,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		{
 			AudioPlayer.Instance.PlayPreloaded ("RechargeClickSoundPrefab");
 			var creatureId = Storage.LastSelectedCreatureId;
-			this.Execute (new PutRefreshEnergyRequest (creatureId), true)
+			this.Execute<LongIdEntity> (new PutRefreshEnergyRequest (creatureId), true)
 				.Subscribe (
 					(result) => {
 						// Energy state is shown from a fresh server reload after the recharge
@@ -198,8 +197,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		private void Refresh()
 		{
 			this.rootLayer.RenderProgress ();
-			var getPlayer = this.Execute (new GetSelfRequest (), true);
-			var getCreatures = this.Execute(new GetSelfCreaturesRequest(), true);
+			var getPlayer = this.Execute<PlayerEntity> (new GetSelfRequest (), true);
+			var getCreatures = this.Execute<CreaturesListEntity>(new GetSelfCreaturesRequest(), true);
 			// Player and creatures are requested in parallel; Zip waits for both before the types
 			// request, which runs afterwards.
 			Observable.Zip (getPlayer, getCreatures, (p, c) => new { p, c })
@@ -207,7 +206,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 					currentPlayer = r.p;
 					currentCreatures = r.c;
 
-					var types = Execute(new GetCreaturesTypesRequest(), true);
+					var types = Execute<CreaturesTypesListEntity>(new GetCreaturesTypesRequest(), true);
 					types.Subscribe(tx => {
 						currentCreaturesTypes = tx;
 						this.rootLayer.Render(r.p, r.c, currentCreaturesTypes);

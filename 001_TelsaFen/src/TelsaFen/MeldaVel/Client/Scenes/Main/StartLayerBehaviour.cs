@@ -1,5 +1,6 @@
 using System;
 using TelsaFen.MeldaVel.Client.Scenes.Main.Views;
+using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Protocol.Purchases;
 using UniRx;
 using UnityEngine;

@@ -12,6 +12,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 	public class AugmentedLayerBehaviour : MonoBehaviour{
 		[SerializeField] Button tapToEnableButton;
 		[SerializeField] GameObject rewardHolder, rewardButton, root, photoLayout, augmentedLayout;
+		[SerializeField] Button correctButton;
+		[SerializeField] Camera augmentedCamera;
 
 		public void ShowTapButton(){
 			tapToEnableButton.gameObject.SetActive(true);
@@ -19,6 +21,17 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			
 		public void HideTapButton(){
 			tapToEnableButton.gameObject.SetActive(false);
+		}
+
+		public void ShowCorrectButton(){
+			correctButton.gameObject.SetActive(true);
+		}
+
+		/// <summary>
+		/// The arena's AR camera renders only once tracking has placed the arena.
+		/// </summary>
+		public void SetCameraEnabled(bool isEnabled){
+			augmentedCamera.enabled = isEnabled;
 		}
 			
 		/// <summary>

@@ -416,7 +416,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 					}else{
 						var playerMarker = layer.PlayerMarker;
 						if(null != playerMarker){
-							Creatures.FetchPinTextureForTypeId(player.CharacterType).Subscribe(t => {
+							Client.Models.Creatures.FetchPinTextureForTypeId(player.CharacterType).Subscribe(t => {
 								// Checked again because the texture arrives later.
 								if(null != playerMarker && null != t){
 									playerMarker.texture = t;

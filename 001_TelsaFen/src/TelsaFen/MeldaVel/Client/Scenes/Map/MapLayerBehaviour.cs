@@ -152,7 +152,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
                 playerMarker = OnlineMaps.instance.AddMarker(realPosition, null, string.Empty);
                 // The texture arrives asynchronously, so the marker can be drawn without a texture
                 // for a short time.
-                Creatures.FetchPinTextureForTypeId(0, false).Subscribe(t =>
+                Client.Models.Creatures.FetchPinTextureForTypeId(0, false).Subscribe(t =>
                 {
                     playerMarker.texture = t;
                     playerMarker.scale = 0.7f;
@@ -203,7 +203,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
         {
             playerObjects.Add(mapObject.ObjectId, mapObject);
 
-            Creatures.FetchPinTextureForTypeId(mapObject.Entity.CharacterType, true).Subscribe(r =>
+            Client.Models.Creatures.FetchPinTextureForTypeId(mapObject.Entity.CharacterType, true).Subscribe(r =>
             {
                 mapObject.Marker.texture = r;
             });

@@ -1,4 +1,3 @@
-using ReactX.UnityAssets.Extensions;
 using UnityEngine;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Purchases

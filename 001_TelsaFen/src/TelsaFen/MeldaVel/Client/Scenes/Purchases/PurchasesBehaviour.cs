@@ -41,7 +41,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
             this.rootLayer.RenderProgress();
             // The self profile is refetched on each refresh; failures are shown as an error on the
             // list layer.
-            this.Execute(new GetSelfRequest(), true).Subscribe(p =>
+            this.Execute<PlayerEntity>(new GetSelfRequest(), true).Subscribe(p =>
             {
                 this.rootLayer.Render(p);
             }, this.HandleException);

@@ -9,7 +9,6 @@ using TelsaFen.MeldaVel.Protocol.Purchases;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using ReactX.Actions;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
 {
@@ -114,7 +113,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
                     rId = 6;
                     break;
             }
-            Executor.Execute(new PutPurchaseInnerBoxRequest(rId))
+            Executor.Execute<PurchaseEntity>(new PutPurchaseInnerBoxRequest(rId))
                 .Subscribe(
                     purchase =>
                     {

@@ -1,4 +1,3 @@
-using TelsaFen.MeldaVel.Client.Models.Users;
 using TelsaFen.MeldaVel.Client.Net.Http;
 using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Protocol.Players;

@@ -1,6 +1,5 @@
 using System;
 using TelsaFen.MeldaVel.Client.Net.Http;
-using TelsaFen.MeldaVel.Protocol.Features;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,8 +4,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using TelsaFen.MeldaVel.Protocol.Players;
-using TelsaFen.MeldaVel.Protocol.Features;
-using TelsaFen.MeldaVel.Client.Models.Users;
 using TelsaFen.MeldaVel.Client.Net.Http;
 using TelsaFen.MeldaVel.Client.Util;
 

@@ -1,7 +1,6 @@
 using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Client.Scenes.Main;
 using TelsaFen.MeldaVel.Client.Scenes.Top;
-using TelsaFen.MeldaVel.Protocol.Products;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -89,29 +89,29 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
         var castTime = entity.Spec.Current.CastTime;
         // Cast time is in milliseconds: below 1000 is Fast, below 2000 is Normal, anything else is
         // Slow; 1500 gives Normal.
-        Abilities.Speed speed = Abilities.Speed.Slow;
+        Models.Abilities.Speed speed = Models.Abilities.Speed.Slow;
         if (castTime < 2000)
         {
-          speed = Abilities.Speed.Normal;
+          speed = Models.Abilities.Speed.Normal;
         }
         if (castTime < 1000)
         {
-          speed = Abilities.Speed.Fast;
+          speed = Models.Abilities.Speed.Fast;
         }
 
-        Abilities.LoadSpeedIcon(speed).Subscribe(s =>
+        Models.Abilities.LoadSpeedIcon(speed).Subscribe(s =>
         {
           behaviour.speedImage.sprite = s;
         });
 
-        Abilities.LoadSmallBackgroundForType(castType).Subscribe(s =>
+        Models.Abilities.LoadSmallBackgroundForType(castType).Subscribe(s =>
         {
           behaviour.backgroundImage.sprite = s;
         });
 
         // The icon may arrive after the card is destroyed, so the image is checked before
         // assigning.
-        Abilities.LoadIcon(skillId).Subscribe(s =>
+        Models.Abilities.LoadIcon(skillId).Subscribe(s =>
         {
           if (null != behaviour.iconImage)
           {

@@ -36,14 +36,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main.Views
 			var skill = ability.Spec.Root;
 
 			// Both sprites load asynchronously and are applied whenever each one arrives.
-			Abilities.LoadIcon(ability.TypeId)
+			Models.Abilities.LoadIcon(ability.TypeId)
 				.Subscribe(s =>
 				{
 					cardIconImage.sprite = s;
 				});
 
 
-			Abilities.LoadMetaTypeRibbon(RichSkillEntity.LocalMetaType(skill))
+			Models.Abilities.LoadMetaTypeRibbon(RichSkillEntity.LocalMetaType(skill))
 				.Subscribe(s =>
 				{
 					cardTypeImage.sprite = s;

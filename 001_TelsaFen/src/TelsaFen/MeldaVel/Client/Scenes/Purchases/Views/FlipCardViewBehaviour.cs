@@ -3,7 +3,6 @@ using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Protocol.Abilities;
 using UnityEngine;
 using UnityEngine.UI;
-using ReactX.UnityAssets.Extensions;
 using TelsaFen.MeldaVel.Protocol.Battle;
 using UniRx;
 

@@ -1,6 +1,5 @@
 using System;
 using TelsaFen.MeldaVel.Client.Util;
-using TelsaFen.MeldaVel.Protocol.Products;
 using NGettext;
 using UniRx;
 using UnityEngine;
