@@ -62,8 +62,22 @@ namespace UnityEngine.SceneManagement
             EngineLoop.Guard(() => sceneLoaded?.Invoke(active, LoadSceneMode.Single));
         }
 
+        private static bool scriptsLoaded;
+
         private static Type RootType(string name)
         {
+            // As Unity loads the game's script assemblies at start, those beside the host are loaded before the search.
+            foreach (var file in scriptsLoaded ? new string[0] : System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+            {
+                try
+                {
+                    System.Runtime.Loader.AssemblyLoadContext.Default.LoadFromAssemblyPath(file);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            scriptsLoaded = true;
             var candidates = AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(a =>
                 {
