@@ -187,9 +187,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 					Execute<StarterBoxEntity>(new PutElectionsBoxRequest(), true)
 					.Subscribe((s) =>
 					{
-						// isShowStarterLayout is false here, so the starter alert flag is not set
-						// even when a box is returned.
-						LoadMain(false, s);
+						// A new guest's Main shows what the starter box held.
+						LoadMain(true, s);
 
 					}, HandleException);
 				}, HandleException);

@@ -12,6 +12,7 @@ using UniRx;
 using TelsaFen.MeldaVel.Protocol.Meta;
 using TelsaFen.MeldaVel.Protocol.Players;
 using TelsaFen.MeldaVel.Protocol.Queue;
+using TelsaFen.MeldaVel.Protocol.Purchases;
 using GoogleMobileAds.Api;
 using TelsaFen.MeldaVel.Client.Scenes.Abilities;
 using TelsaFen.MeldaVel.Client.Scenes.Creatures;
@@ -34,6 +35,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		[SerializeField] Transform creatureHolderLayout;
 		[SerializeField] AboutUsLayerBehaviour aboutLayer;
 		[SerializeField] GameObject disclaimerLayer;
+		[SerializeField] StartLayerBehaviour startLayer;
 		[SerializeField] AudioClip clip;
 
 		PlayerEntity currentPlayer;
@@ -63,6 +65,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 				this.currentPlayer = (PlayerEntity)Args.ObjectArgs [PlayerEntityArgsKey];
 				this.currentCreatures = (CreaturesListEntity)Args.ObjectArgs [CreaturesEntityArgsKey];
 				this.currentCreaturesTypes = (CreaturesTypesListEntity)Args.ObjectArgs [CreaturesTypesArgsKey];
+
+				// A new guest sees what its starter box held before the menu.
+				var isShowStarter = Args.BoolArgs.ContainsKeySafe (ShowStarterAlertArgsKey);
+				this.startLayer.gameObject.SetActive (isShowStarter);
+				if (isShowStarter) {
+					this.startLayer.Render ((StarterBoxEntity)Args.ObjectArgs [StarterBoxContentsArgsKey]);
+					this.startLayer.CloseReceiver.Subscribe (unit => this.startLayer.gameObject.SetActive (false));
+				}
 
 				// Args is cleared right after reading so the handed-over objects are not reused by
 				// a later scene load.

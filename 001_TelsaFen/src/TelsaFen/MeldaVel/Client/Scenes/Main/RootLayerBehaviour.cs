@@ -56,6 +56,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		[SerializeField] private Button notificationButton;
 		[SerializeField] private Button leaderboardButton;
 		[SerializeField] private Button settingsButton;
+		[SerializeField] private Button shopButton;
 
 		private readonly ISubject<Unit> retrySubject = new Subject<Unit>();
 
@@ -69,10 +70,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 			ICatalog catalog = Messages.UnsafeInstance().Catalog;
 			descriptionNoticeText.text = catalog.GetString("Swipe To Switch Sides");
 
-			settingsButton.SetText(catalog.GetString("Shop"));
+			shopButton.SetText(catalog.GetString("Shop"));
 			notificationButton.SetText(catalog.GetString("Notifications"));
 			leaderboardButton.SetText(catalog.GetString("Leaderboard"));
-			// This runs after the "Shop" title, so the settings button ends up showing "Settings".
 			settingsButton.SetText(catalog.GetString("Settings"));
 
 			viewPagerLayout.OnChangeReceiver.Subscribe(OnViewPagerPositionChange);
@@ -108,6 +108,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 			}
 
 			infProgressLayer.NotActive();
+			GameObjects.Active(resource1Layout, resource2Layout, profileLayout);
 			descriptionLayout.gameObject.Active();
 			panelLayout.Active();
 			viewPagerLayout.gameObject.Active();
