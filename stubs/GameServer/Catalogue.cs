@@ -49,6 +49,14 @@ namespace TelsaFen.GameServer
 				Root = new[] { 0, 0, 100, 1000, 10 }, Diff = new[] { 5, 3, -2, 50, 1 } },
 			new CreatureType { TypeId = 2, Resource2Cost = 25, MaxSkills = 8, InvalidSkills = new[] { 9 },
 				Root = new[] { 10, -5, 90, 900, 12 }, Diff = new[] { 4, 4, -3, 40, 1 } },
+			new CreatureType { TypeId = 3, Resource2Cost = 20, MaxSkills = 6, InvalidSkills = new[] { 9, 10 },
+				Root = new[] { -10, 10, 110, 1200, 8 }, Diff = new[] { 3, 5, -1, 60, 1 } },
+			new CreatureType { TypeId = 4, Resource2Cost = 25, MaxSkills = 6, InvalidSkills = new[] { 2 },
+				Root = new[] { 20, -10, 80, 800, 14 }, Diff = new[] { 6, 2, -4, 30, 2 } },
+			new CreatureType { TypeId = 5, Resource2Cost = 20, MaxSkills = 8, InvalidSkills = new[] { 11 },
+				Root = new[] { 5, 5, 100, 1000, 10 }, Diff = new[] { 4, 4, -2, 50, 1 } },
+			new CreatureType { TypeId = 6, Resource2Cost = 25, MaxSkills = 8, InvalidSkills = new[] { 12 },
+				Root = new[] { 0, 15, 120, 1300, 9 }, Diff = new[] { 3, 6, -1, 70, 1 } },
 		};
 
 		public static readonly Ability[] Abilities =
@@ -144,7 +152,7 @@ namespace TelsaFen.GameServer
 				TypeId = a.TypeId,
 				RarityId = a.RarityId,
 				StackSize = stack,
-				Spec = new AbilitySpecEntity { Root = Skill(a, 1), Current = Skill(a, rank), Meta = new AbilityMetaEntity { Title = a.Title } },
+				Spec = new AbilitySpecEntity { Root = Skill(a, 1), Current = Skill(a, rank), Meta = new AbilityMetaEntity { Title = a.Title, Animations = CreatureTypes.ToDictionary(t => t.TypeId, t => a.MetaType == SkillMetaType.Attack ? 1L : 3L) } },
 				CurrentRank = RankEntity(a, rank),
 				NextRank = rank < Ranks.Length ? RankEntity(a, rank + 1) : null,
 			};

@@ -285,7 +285,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
                     // rank shown does not advance.
                     if (r != null && !r.Abilities.IsNullOrEmpty())
                     {
-                        currentAbility = r.Abilities.First();
+                        currentAbility = r.Abilities.First(a => a.Id == currentAbility.Id);
                     }
 
                     // Re-rendering also sets the button's state anew from the reduced balance.

@@ -100,7 +100,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 			Args.Clear ();
 
 			rootLayer.RetryReceiver.Subscribe (OnRootLayerRetryClick);
-			rootLayer.RetryReceiver.Subscribe (OnRootLayerCancelClick);
+			rootLayer.CancelReceiver.Subscribe (OnRootLayerCancelClick);
 
 			editLayer.BackReceiver.Subscribe (OnEditLayerBackClick);
 			editLayer.DetailsReceiver.Subscribe (OnEditLayerDetailsClick);

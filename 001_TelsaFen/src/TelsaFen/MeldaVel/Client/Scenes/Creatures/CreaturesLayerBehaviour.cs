@@ -222,6 +222,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 		public void OnActionButtonClick ()
 		{
 			if (CurrentRenderMode == RenderMode.Create) {
+				onCreateCreatureSubject.OnNext (new CreatureEntity { TypeId = currentIndex + 1 });
 			}
 		}
 

@@ -161,9 +161,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
                     }
                 }
 
-                // With at most one child the collection is hidden together with its notice and
+                // With no card left to pick the collection is hidden together with its notice and
                 // overflow effect.
-                if (collectionDeckLayout.transform.childCount <= 1) {
+                if (currentAbilities.Abilities.All(a => currentSelection.Contains(a.Id) || invalid.Contains(a.TypeId))) {
                     Util.GameObjects.NotActive(collectionDeckLayout,
                                                scrollViewOverflowEffect,
                                                collectionDeckNoticeText.gameObject);

@@ -64,6 +64,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
     {
       // Previous cells are destroyed, not just detached, before the new list is laid out.
       Clear();
+      contentHolder.localPosition = Vector3.zero;
       cellsCount = objects.CountSafe();
       for (int i = 0; i < cellsCount; i++)
       {
