@@ -1103,3 +1103,329 @@ namespace TelsaFen.MeldaVel.Protocol.Battle
   }
 
 }
+namespace TelsaFen.MeldaVel.Protocol.Battle
+{
+
+  /// <summary>A message on the battle server's socket: joins, casts, combos and leaves go up; snapshots, casts, combos, interrupts, the countdown, the start, the mana boost and the end come down.</summary>
+  [System.SerializableAttribute()]
+  public class BattleMessageEntity : Thrift.Protocol.TAbstractBase, Thrift.Protocol.TBase
+  {
+    private TelsaFen.MeldaVel.Protocol.Battle.BattleMessageType _type;
+    private string _battleTag;
+    private string _key;
+    private string _arenaId;
+    private int _skillId;
+    private int _count;
+    private TelsaFen.MeldaVel.Protocol.Battle.SnapshotEntity _snapshot;
+    private bool _victory;
+
+    [System.SerializableAttribute()]
+    public struct Isset {
+      public bool type;
+      public bool battleTag;
+      public bool key;
+      public bool arenaId;
+      public bool skillId;
+      public bool count;
+      public bool snapshot;
+      public bool victory;
+    }
+
+    public BattleMessageEntity() {
+    }
+
+    public TelsaFen.MeldaVel.Protocol.Battle.BattleMessageType Type
+    {
+      get
+      {
+        return _type;
+      }
+      set
+      {
+        __isset.type = true;
+        this._type = value;
+      }
+    }
+
+    public string BattleTag
+    {
+      get
+      {
+        return _battleTag;
+      }
+      set
+      {
+        __isset.battleTag = true;
+        this._battleTag = value;
+      }
+    }
+
+    public string Key
+    {
+      get
+      {
+        return _key;
+      }
+      set
+      {
+        __isset.key = true;
+        this._key = value;
+      }
+    }
+
+    public string ArenaId
+    {
+      get
+      {
+        return _arenaId;
+      }
+      set
+      {
+        __isset.arenaId = true;
+        this._arenaId = value;
+      }
+    }
+
+    public int SkillId
+    {
+      get
+      {
+        return _skillId;
+      }
+      set
+      {
+        __isset.skillId = true;
+        this._skillId = value;
+      }
+    }
+
+    public int Count
+    {
+      get
+      {
+        return _count;
+      }
+      set
+      {
+        __isset.count = true;
+        this._count = value;
+      }
+    }
+
+    public TelsaFen.MeldaVel.Protocol.Battle.SnapshotEntity Snapshot
+    {
+      get
+      {
+        return _snapshot;
+      }
+      set
+      {
+        __isset.snapshot = true;
+        this._snapshot = value;
+      }
+    }
+
+    public bool Victory
+    {
+      get
+      {
+        return _victory;
+      }
+      set
+      {
+        __isset.victory = true;
+        this._victory = value;
+      }
+    }
+
+    public Isset __isset;
+
+    public void Read (Thrift.Protocol.TProtocol iprot)
+    {
+      iprot.IncrementRecursionDepth();
+      try
+      {
+        Thrift.Protocol.TField field;
+        iprot.ReadStructBegin();
+        while (true)
+        {
+          field = iprot.ReadFieldBegin();
+          if (field.Type == Thrift.Protocol.TType.Stop) { 
+            break;
+          }
+          switch (field.ID)
+          {
+            case 1:
+              if (field.Type == Thrift.Protocol.TType.I32) {
+                Type = (TelsaFen.MeldaVel.Protocol.Battle.BattleMessageType)iprot.ReadI32();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 2:
+              if (field.Type == Thrift.Protocol.TType.String) {
+                BattleTag = iprot.ReadString();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 3:
+              if (field.Type == Thrift.Protocol.TType.String) {
+                Key = iprot.ReadString();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 4:
+              if (field.Type == Thrift.Protocol.TType.String) {
+                ArenaId = iprot.ReadString();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 5:
+              if (field.Type == Thrift.Protocol.TType.I32) {
+                SkillId = iprot.ReadI32();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 6:
+              if (field.Type == Thrift.Protocol.TType.I32) {
+                Count = iprot.ReadI32();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 7:
+              if (field.Type == Thrift.Protocol.TType.Struct) {
+                Snapshot = new TelsaFen.MeldaVel.Protocol.Battle.SnapshotEntity();
+                Snapshot.Read(iprot);
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            case 8:
+              if (field.Type == Thrift.Protocol.TType.Bool) {
+                Victory = iprot.ReadBool();
+              } else { 
+                Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            default: 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+              break;
+          }
+          iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+      }
+      finally
+      {
+        iprot.DecrementRecursionDepth();
+      }
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot) {
+      oprot.IncrementRecursionDepth();
+      try
+      {
+        Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("BattleMessageEntity");
+        oprot.WriteStructBegin(struc);
+        Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+        if (__isset.type) {
+          field.Name = "type";
+          field.Type = Thrift.Protocol.TType.I32;
+          field.ID = 1;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteI32((int)Type);
+          oprot.WriteFieldEnd();
+        }
+        if (BattleTag != null && __isset.battleTag) {
+          field.Name = "battleTag";
+          field.Type = Thrift.Protocol.TType.String;
+          field.ID = 2;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteString(BattleTag);
+          oprot.WriteFieldEnd();
+        }
+        if (Key != null && __isset.key) {
+          field.Name = "key";
+          field.Type = Thrift.Protocol.TType.String;
+          field.ID = 3;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteString(Key);
+          oprot.WriteFieldEnd();
+        }
+        if (ArenaId != null && __isset.arenaId) {
+          field.Name = "arenaId";
+          field.Type = Thrift.Protocol.TType.String;
+          field.ID = 4;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteString(ArenaId);
+          oprot.WriteFieldEnd();
+        }
+        if (__isset.skillId) {
+          field.Name = "skillId";
+          field.Type = Thrift.Protocol.TType.I32;
+          field.ID = 5;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteI32(SkillId);
+          oprot.WriteFieldEnd();
+        }
+        if (__isset.count) {
+          field.Name = "count";
+          field.Type = Thrift.Protocol.TType.I32;
+          field.ID = 6;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteI32(Count);
+          oprot.WriteFieldEnd();
+        }
+        if (Snapshot != null && __isset.snapshot) {
+          field.Name = "snapshot";
+          field.Type = Thrift.Protocol.TType.Struct;
+          field.ID = 7;
+          oprot.WriteFieldBegin(field);
+          Snapshot.Write(oprot);
+          oprot.WriteFieldEnd();
+        }
+        if (__isset.victory) {
+          field.Name = "victory";
+          field.Type = Thrift.Protocol.TType.Bool;
+          field.ID = 8;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteBool(Victory);
+          oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+      }
+      finally
+      {
+        oprot.DecrementRecursionDepth();
+      }
+    }
+
+  }
+
+}
+namespace TelsaFen.MeldaVel.Protocol.Battle
+{
+
+  /// <summary>The kind of a battle message.</summary>
+  public enum BattleMessageType
+  {
+    JOIN = 1,
+    CAST = 2,
+    COMBO = 3,
+    LEAVE = 4,
+    FULL = 5,
+    DIFF = 6,
+    INTERRUPT = 7,
+    BOOST = 8,
+    COUNTDOWN = 9,
+    START = 10,
+    END = 11,
+  }
+
+}

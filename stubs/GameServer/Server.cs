@@ -10,6 +10,7 @@ using TelsaFen.MeldaVel.Protocol;
 using TelsaFen.MeldaVel.Protocol.Auth;
 using TelsaFen.MeldaVel.Protocol.Creatures;
 using TelsaFen.MeldaVel.Protocol.Meta;
+using TelsaFen.MeldaVel.Protocol.Queue;
 using Thrift.Protocol;
 using Thrift.Transport;
 
@@ -59,6 +60,8 @@ namespace TelsaFen.GameServer
 		}
 
 		public readonly World World = new World();
+		public readonly BattleServer Battle;
+		public readonly Queue Queue;
 		private readonly List<Route> routes = new List<Route>();
 		private HttpListener listener;
 
@@ -92,8 +95,13 @@ namespace TelsaFen.GameServer
 			Add("PUT", "v1/purchase/inner/box", true, c => World.BuyBox(c.Guest, c.Int("rId")));
 			// Leaderboard
 			Add("GET", "v1/players/top/elections", false, c => World.Elections());
-			// Queue, battle and encounter routes (v1/battle/enqueue, v1/battle/queue/query, v1/battle/dequeue,
-			// v1/encounter/{arenaId}) and the battle server on Urls.BattlePort come with the issue "Queue and Arena".
+			// Queue, battle and encounter
+			Battle = new BattleServer(World);
+			Queue = new Queue(World, Battle);
+			Add("POST", "v1/battle/enqueue", true, c => Queue.Enqueue(c.Guest, c.Read<EnqueueEntity>()));
+			Add("GET", "v1/battle/queue/query", true, c => Queue.Query(c.Guest));
+			Add("PUT", "v1/battle/dequeue", true, c => Queue.Dequeue(c.Guest));
+			Add("GET", "v1/encounter/{arenaId}", true, c => Battle.Encounter(c.Guest, c.Vars["arenaId"]));
 		}
 
 		private void Add(string method, string path, bool authorized, Func<Call, TBase> answer)
@@ -106,6 +114,7 @@ namespace TelsaFen.GameServer
 			listener = new HttpListener();
 			listener.Prefixes.Add(prefix);
 			listener.Start();
+			Battle.Start();
 			var l = listener;
 			new Thread(() =>
 			{
@@ -124,6 +133,7 @@ namespace TelsaFen.GameServer
 			if (listener == null) return;
 			listener.Close();
 			listener = null;
+			Battle.Stop();
 		}
 
 		private void Handle(HttpListenerContext context)

@@ -87,7 +87,12 @@ namespace UnityEngine
                 ? AddComponent(type)
                 : null;
 
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject Find(string name) => EngineLoop.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+
+        /// <summary>
+        /// A tag that no active object carries stands for scene content the tree does not hold: a placeholder so tagged is made, as Camera.main makes its camera.
+        /// </summary>
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault() ?? new GameObject(tag, new RectTransform()) { placeholder = true, tag = tag };
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineLoop.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();

@@ -285,9 +285,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			// set args
 			Storage.ArenaId = entity.ArenaId;
 			Storage.BattleTag = entity.BattleTag;
-			// Set right before being read, so showAr is always true and the arena prefab for
-			// league 0 is always fetched.
-			Storage.AlwaysArBattle = true;
 
 			Args.ObjectArgs = PreLoadArenaArgs(entity);
 

@@ -57,6 +57,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 			AudioPlayer.Instance.PlayLoop (this.clip);
 			this.disclaimerLayer.SetActive (!Storage.DisclaimerComplete);
 
+			// A new guest sees what its starter box held before the menu.
+			var isShowStarter = Args.BoolArgs.ContainsKeySafe (ShowStarterAlertArgsKey);
+			this.startLayer.gameObject.SetActive (isShowStarter);
+			if (isShowStarter) {
+				this.startLayer.Render ((StarterBoxEntity)Args.ObjectArgs [StarterBoxContentsArgsKey]);
+				this.startLayer.CloseReceiver.Subscribe (unit => this.startLayer.gameObject.SetActive (false));
+			}
+
 			// Another scene can hand over already loaded data through Args; all three entries must
 			// be present, otherwise the data is fetched again.
 			if(Args.ObjectArgs.ContainsKeySafe (PlayerEntityArgsKey) &&
@@ -65,14 +73,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 				this.currentPlayer = (PlayerEntity)Args.ObjectArgs [PlayerEntityArgsKey];
 				this.currentCreatures = (CreaturesListEntity)Args.ObjectArgs [CreaturesEntityArgsKey];
 				this.currentCreaturesTypes = (CreaturesTypesListEntity)Args.ObjectArgs [CreaturesTypesArgsKey];
-
-				// A new guest sees what its starter box held before the menu.
-				var isShowStarter = Args.BoolArgs.ContainsKeySafe (ShowStarterAlertArgsKey);
-				this.startLayer.gameObject.SetActive (isShowStarter);
-				if (isShowStarter) {
-					this.startLayer.Render ((StarterBoxEntity)Args.ObjectArgs [StarterBoxContentsArgsKey]);
-					this.startLayer.CloseReceiver.Subscribe (unit => this.startLayer.gameObject.SetActive (false));
-				}
 
 				// Args is cleared right after reading so the handed-over objects are not reused by
 				// a later scene load.

@@ -32,6 +32,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena.Views
         
         public void Render(PlayerEntity player, EncounterEntity encounter)
         {
+            RenderLeagueProgress(player.BattleExp);
             // When there is no main camera the effect object is destroyed, so a later
             // DisableEffects call would touch a destroyed object.
             if ((Camera.main != null))

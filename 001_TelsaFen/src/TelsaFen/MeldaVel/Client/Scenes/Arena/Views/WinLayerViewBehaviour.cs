@@ -34,7 +34,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena.Views
         /// </summary>
         public void Render(PlayerEntity player, EncounterEntity encounter)
         {
-
+            RenderLeagueProgress(player.BattleExp);
             if (Camera.main != null)
             {
                 Transform t = Camera.main.transform;

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Kudan.AR;
+using TelsaFen.GameServer;
+using TelsaFen.MeldaVel.Client.Models;
+using TelsaFen.MeldaVel.Client.Net.Http;
+using TelsaFen.MeldaVel.Client.Scenes;
+using TelsaFen.MeldaVel.Client.Scenes.Arena;
+using TelsaFen.MeldaVel.Client.Scenes.Arena.Views;
+using TelsaFen.MeldaVel.Client.Scenes.Loading;
+using TelsaFen.MeldaVel.Client.Settings;
+using TelsaFen.MeldaVel.Client.Util.Sfs.Battle;
+using TelsaFen.MeldaVel.Protocol.Auth;
+using TelsaFen.MeldaVel.Protocol.Battle;
+using TelsaFen.MeldaVel.Protocol.Queue;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace TelsaFen.Tests
+{
+    public class ArenaTests : IDisposable
+    {
+        private const int Strike = 1;
+        private readonly Server server = new Server();
+        private Guest guest;
+
+        public ArenaTests()
+        {
+            server.Start();
+            server.Battle.Pace = 10;
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            Input.gyro.gravity = new Vector3(0, -1, 0);
+        }
+
+        /// <summary>
+        /// Signs in, gives the creature a deck of the cards of these types (all when none), and loads
+        /// Loading in queue mode with the Args that MainBehaviour.OnBattleClick (or the map's match) puts.
+        /// </summary>
+        private void Queue(string villain = null, params int[] deck)
+        {
+            Game.Start();
+            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Leaderboard")));
+            guest = server.World.FindGuest(StorageImpl.Instance.Token);
+            var creature = guest.Creatures[0];
+            creature.Active = guest.Cards.Where(c => deck.Length == 0 || deck.Contains(c.TypeId)).Select(c => c.Id).ToList();
+            ArgsBehaviour.Instance.ObjectArgs = new Dictionary<string, object>
+            {
+                { LoadingBehaviour.QueueModeArgsKey, new EnqueueEntity { CreatureId = creature.Id, Type = villain == null ? QueueType.Challenge : QueueType.QUEUE_PVP, VillainPlayerId = villain } },
+            };
+            ArgsBehaviour.Instance.BoolArgs = villain == null ? null : new Dictionary<string, bool> { { LoadingBehaviour.PrivateQueueArgsKey, true } };
+            SceneManager.LoadScene("Loading");
+        }
+
+        private static bool Fighting => Game.Scene == "Arena" && Game.Find<TimerBehaviour>().IsRunning;
+
+        private static LocalCharacter Fighter(bool self)
+        {
+            return Game.Find<UILayerBehaviour>().MetaCharacters.First(c => (c.Key == StorageImpl.Instance.BattleTag) == self).Value;
+        }
+
+        /// <summary>A tap on the panel's card, as the finger gives it.</summary>
+        private static void Tap()
+        {
+            var card = Game.Find<ActiveCardBehaviour>();
+            Input.SetMouse(new Vector3(540, 300, 0), true);
+            card.OnPointerDown(new PointerEventData(null));
+            card.OnPointerUp(new PointerEventData(null));
+            Input.SetMouse(new Vector3(540, 300, 0), false);
+            EngineLoop.Run(0.05);
+        }
+
+        private static int HistoryEntries(int index)
+        {
+            return Object.FindObjectsOfType<SkillsHistory>()[index].GetComponentsInChildren<UsedSkillBehaviour>().Length;
+        }
+
+        private static bool ButtonShown(string name)
+        {
+            return Object.FindObjectsOfType<Button>().Any(b => b.name == name);
+        }
+
+        [Fact]
+        public void ABattleSearchesThenOpensTheArenaWithBothFightersTheDeckAndTheTimer()
+        {
+            Queue();
+            Assert.True(Game.Until(() => Game.Shows("Searching...")));
+            Assert.True(Game.Until(() => Fighting));
+
+            Assert.Equal(new[] { Creatures.FetchNameByTypeId(1), Creatures.FetchNameByTypeId(2), "1050", "940" }.Except(Game.Texts()), new string[0]);
+            Assert.True(Game.Until(() => Game.Texts().Any(t => t.StartsWith("2:5"))));
+            Assert.Contains(Game.Find<ActiveCardBehaviour>().SpecEntity.Id, guest.Cards.Select(c => c.TypeId));
+            Assert.Equal(BattleServer.AiTag, Game.Find<UILayerBehaviour>().MetaCharacters.Keys.Single(k => k != StorageImpl.Instance.BattleTag));
+        }
+
+        [Fact]
+        public void CancelWhileQueuedDequeuesAndReturnsToMain()
+        {
+            Queue("guest9");
+            Assert.True(Game.Until(() => Game.Shows("Waiting for opponent...")));
+
+            Game.Find<LoadingBehaviour>().OnActionButtonClick();
+            Assert.True(Game.Until(() => Game.Scene == "Main"));
+            PassEntity answer = null;
+            Executor.Execute<PassEntity>(new GetQueryRequest()).Subscribe(p => answer = p);
+            Assert.True(Game.Until(() => answer != null));
+            Assert.Equal(QueueResultType.FAILED, answer.Result);
+        }
+
+        [Fact]
+        public void ACardTheManaCantPayIsNotSentAndAPaidCastLowersTheOpponentsHealth()
+        {
+            Queue(null, Strike);
+            Assert.True(Game.Until(() => Fighting));
+
+            Tap();
+            Assert.Single(Object.FindObjectsOfType<ActiveCardBehaviour>());
+            Assert.Equal(0, HistoryEntries(1));
+
+            Assert.True(Game.Until(() => Fighter(true).Current.Resource >= 2));
+            Tap();
+            Assert.True(Game.Until(() => HistoryEntries(1) == 1));
+            Assert.True(Game.Until(() => Fighter(false).Current.Health < Fighter(false).Root.Health));
+            Assert.Equal(2, Object.FindObjectsOfType<ActiveCardBehaviour>().Length);
+        }
+
+        [Fact]
+        public void TheOpponentsCastsLowerCurrentNotRootAndShakeTheCameraOutsideAr()
+        {
+            Queue(null, Strike);
+            Assert.True(Game.Until(() => Fighting));
+            var shake = Game.Find<CameraShakeBehaviour>();
+
+            Assert.True(Game.Until(() => Fighter(true).Current.Health < 1050 && shake.transform.localPosition != Vector3.zero));
+            Assert.Equal(1050, Fighter(true).Root.Health);
+            Assert.True(HistoryEntries(0) > 0);
+            Assert.Contains(Fighter(true).Current.Health.ToString(), Game.Texts());
+
+            var ui = Game.Find<UILayerBehaviour>();
+            foreach (var speed in new[] { 500, -500 })
+                ui.RenderDiff(new SnapshotEntity { Characters = new Dictionary<string, CharacterEntity> { { StorageImpl.Instance.BattleTag, new CharacterEntity { Speed = speed } } } });
+            Assert.Equal(20, Fighter(true).Current.Speed);
+            ui.RenderDiff(new SnapshotEntity { Characters = new Dictionary<string, CharacterEntity> { { StorageImpl.Instance.BattleTag, new CharacterEntity { Speed = 500 } } } });
+            Assert.Equal(200, Fighter(true).Current.Speed);
+        }
+
+        [Fact]
+        public void AgainstTheAiTheLoserEndsAtZeroHealthTheTrainingLayerShowsAndItsActionReturnsToMain()
+        {
+            server.Battle.Pace = 40;
+            Queue(null, Strike);
+
+            Assert.True(Game.Until(() => Game.Shows("Training Camp")));
+            Assert.Equal(0, Fighter(true).Current.Health);
+            Assert.Equal(BattleServer.Defeat, server.Battle.Encounter(guest, StorageImpl.Instance.ArenaId).Result.ResultType);
+
+            Game.Find<WinLayerViewBehaviour>().OnInnerActionClick();
+            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("0/100")));
+            Assert.Null(GameObject.Find(Leagues.LeagueArenaDefaultName));
+        }
+
+        [Fact]
+        public void APrivatePvpPairsTheTwoNamedPlayersInOneArenaAndTheWinnerSeesNewPoints()
+        {
+            Guest villain;
+            lock (server.World)
+            {
+                villain = server.World.FindGuest(server.World.Auth(new AuthEntity()).AccessToken);
+                server.World.StarterBox(villain);
+                villain.Creatures[0].Active = villain.Cards.Select(c => c.Id).ToList();
+            }
+            Queue(villain.PlayerId);
+            Assert.True(Game.Until(() => Game.Shows("Waiting for opponent...")));
+
+            PassEntity pass;
+            lock (server.World)
+                pass = server.Queue.Enqueue(villain, new EnqueueEntity { CreatureId = villain.Creatures[0].Id, Type = QueueType.QUEUE_PVP, VillainPlayerId = guest.PlayerId });
+            var other = new BattleConnection("127.0.0.1", Urls.BattlePort, villain.BattleKey, pass.BattleTag, pass.ArenaId);
+            Assert.True(Game.Until(() => Fighting));
+            Assert.Equal(pass.ArenaId, StorageImpl.Instance.ArenaId);
+
+            other.Close();
+            Assert.True(Game.Until(() => Game.Scene == "Arena" && Game.Shows(BattleServer.WinPoints + "/100")));
+            Assert.Equal(1, StorageImpl.Instance.LastLeagueRankId);
+            Assert.Equal(BattleResultType.VICTORY, server.Battle.Encounter(guest, pass.ArenaId).Result.ResultType);
+            Game.Find<WinLayerViewBehaviour>().OnInnerActionClick();
+            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows(BattleServer.WinPoints + "/100")));
+        }
+
+        [Fact]
+        public void TheArArenaTracksOnTheTapAndShowsTheCameraButton()
+        {
+            Queue();
+            StorageImpl.Instance.AlwaysArBattle = true;
+            Assert.True(Game.Until(() => Fighting));
+            var ar = Game.Find<ArenaArBehaviour>();
+            Assert.False(ButtonShown("tapToEnableButton"));
+            Input.gyro.gravity = new Vector3(0, -0.6f, -0.5f);
+            EngineLoop.Run(0.05);
+            Assert.True(ButtonShown("tapToEnableButton"));
+
+            ar.StartTracking();
+            EngineLoop.Run(0.7);
+            Assert.True(Game.Find<KudanTracker>().ArbiTrackIsTracking());
+            Assert.False(ButtonShown("tapToEnableButton"));
+            Assert.True(ButtonShown("correctButton") && ButtonShown("cameraButton"));
+        }
+    }
+}
