@@ -74,9 +74,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top {
                     var p2 = px.Players.First(p => p.Id == 2);
                     var v1 = p1.BattleExp.Points;
                     var v2 = p2.BattleExp.Points;
-                    var vt = v1 + v2;
+                    var vt = Math.Max(1, v1 + v2);
                     // Each value is a share of the total, for example 30 and 10 give 0.75 and
-                    // 0.25. If both are 0 the shares are NaN.
+                    // 0.25. If both are 0 the shares are 0.
                     var vp1 = (float)v1 / (float)vt;
                     var vp2 = (float)v2 / (float)vt;
 
@@ -100,7 +100,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top {
 
                     creature1CountText.text = v1 + " " + gt.GetString("Votes");
                     creature2CountText.text = v2 + " " + gt.GetString("Votes");
-                });
+                }, ex => creature1CountText.text = creature2CountText.text = HttpException.DefaultMessage(ex, gt));
         }
     }
 }

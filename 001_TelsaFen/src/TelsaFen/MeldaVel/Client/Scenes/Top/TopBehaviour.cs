@@ -20,6 +20,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top {
 
         void Start() {
             rootLayer.Render();
+            Args.Clear();
         }
 
         public void OnInnerRootBackButtonClick() {
