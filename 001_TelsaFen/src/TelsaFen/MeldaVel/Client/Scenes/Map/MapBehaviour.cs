@@ -184,6 +184,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			layer.RenderLayer();
 			// Replays the last position to refresh markers and players after coming back from the
 			// AR view.
+			lastMarkersUpdateLngLat = Vector2.zero;
 			OnLocationChanged(currentLngLat);
 		}
 
@@ -246,10 +247,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			FetchNearbyPlayers(lngLat);
 			// Markers are fetched at least 0.1 km after the last fetch; the distance is taken in
 			// kilometres.
-			if(Vector2.zero == lastMarkersUpdateLngLat){
+			if(Vector2.zero != lastMarkersUpdateLngLat){
 				var diff = OnlineMapsUtils.DistanceBetweenPointsD(lngLat, lastMarkersUpdateLngLat);
 				if(diff >= MarkersUpdateKmDiff){
 					FetchMarkers(lngLat);
+				}else{
+					layer.UpdateMarkerInfo(lngLat);
 				}
 			}else{
 				FetchMarkers(lngLat);

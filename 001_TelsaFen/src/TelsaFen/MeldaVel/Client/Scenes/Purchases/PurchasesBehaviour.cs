@@ -33,6 +33,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
             this.Refresh();
 
             this.rootLayer.PurchaseReceiver.Subscribe(this.OnPurchaseReceive);
+            this.rootLayer.RetryReceiver.Subscribe(u => this.Refresh());
+            this.rootLayer.CancelReceiver.Subscribe(u => this.Refresh());
             this.rewardLayer.CloseReceiver.Subscribe(this.OnRewardLayerCloseClick);
         }
 

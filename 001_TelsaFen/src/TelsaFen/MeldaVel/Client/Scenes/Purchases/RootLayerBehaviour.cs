@@ -66,6 +66,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
         {
             var messages = Messages.UnsafeInstance();
             var catalog = messages.Catalog;
+            GameObjects.NotActive(this.infProgressLayout);
+            GameObjects.Active(this.scrollViewLayout, this.resource1Layout, this.resource2Layout);
+            this.resource1Text.text = player.Resource1.ToString();
+            this.resource2Text.text = player.Resource2.ToString();
         }
 
         /// <summary>
@@ -105,7 +109,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
             {
                 case PurchaseCardViewBehaviour.BoxType.R3:
                     rId = 4;
-                    return;
+                    break;
                 case PurchaseCardViewBehaviour.BoxType.R4:
                     rId = 5;
                     break;
