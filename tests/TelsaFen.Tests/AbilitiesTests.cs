@@ -11,22 +11,14 @@ using Object = UnityEngine.Object;
 
 namespace TelsaFen.Tests
 {
-    public class AbilitiesTests : IDisposable
+    public class AbilitiesTests : ServerTests
     {
-        private readonly Server server = new Server();
         private Guest guest;
 
         public AbilitiesTests()
         {
-            server.Start();
-            Game.Start();
-            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Creature 1")));
+            Game.ReachMain();
             guest = server.World.FindGuest(StorageImpl.Instance.Token);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
         }
 
         private static string[] Titles()

@@ -23,21 +23,19 @@ using Object = UnityEngine.Object;
 
 namespace TelsaFen.Tests
 {
-    public class ArenaTests : IDisposable
+    public class ArenaTests : ServerTests
     {
         private const int Strike = 1;
-        private readonly Server server = new Server();
         private Guest guest;
 
         public ArenaTests()
         {
-            server.Start();
             server.Battle.Pace = 10;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            server.Stop();
+            base.Dispose();
             Input.gyro.gravity = new Vector3(0, -1, 0);
         }
 

@@ -14,22 +14,14 @@ using Object = UnityEngine.Object;
 
 namespace TelsaFen.Tests
 {
-    public class CreaturesTests : IDisposable
+    public class CreaturesTests : ServerTests
     {
-        private readonly Server server = new Server();
         private Guest guest;
 
         public CreaturesTests()
         {
-            server.Start();
-            Game.Start();
-            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Creature 1")));
+            Game.ReachMain();
             guest = server.World.FindGuest(StorageImpl.Instance.Token);
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
         }
 
         private static CreaturesLayerBehaviour OpenList()
@@ -75,11 +67,6 @@ namespace TelsaFen.Tests
             EngineLoop.Run(1.5);
         }
 
-        private static void Click(string label)
-        {
-            Active<Button>().Single(b => b.GetComponentInChildren<Text>().text == label).onClick.Invoke();
-        }
-
         [Fact]
         public void ListShowsTheCreaturesEmptyListOnlyAddAndAlertRetriesOrLeaves()
         {
@@ -96,7 +83,7 @@ namespace TelsaFen.Tests
             list.OnBackButtonClick();
             Assert.True(Game.Until(() => Game.Shows("Retry")));
             server.Start();
-            Click("Retry");
+            Game.Click("Retry");
             Assert.True(Game.Until(() => !Game.Shows("Retry") && Game.Shows("Creatures")));
             Assert.Equal("Creatures", Game.Scene);
 
@@ -104,7 +91,7 @@ namespace TelsaFen.Tests
             list.OnAddButtonClick();
             list.OnBackButtonClick();
             Assert.True(Game.Until(() => Game.Shows("Cancel")));
-            Click("Cancel");
+            Game.Click("Cancel");
             Assert.True(Game.Until(() => Game.Scene == "Main"));
         }
 

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TelsaFen.GameServer;
 using TelsaFen.MeldaVel.Client.Settings;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Xunit;
 using Object = UnityEngine.Object;
 
 namespace TelsaFen.Tests
@@ -23,6 +25,15 @@ namespace TelsaFen.Tests
                 StorageImpl.Instance.LocalEnv = true;
             }
             SceneManager.LoadScene("Loading");
+        }
+
+        /// <summary>
+        /// Starts the game and waits until Main has rendered the player.
+        /// </summary>
+        public static void ReachMain(bool keepStorage = false)
+        {
+            Start(keepStorage);
+            Assert.True(Until(() => Scene == "Main" && Shows("Creature 1")));
         }
 
         public static bool Until(Func<bool> condition, double seconds = 15)
@@ -48,6 +59,32 @@ namespace TelsaFen.Tests
         public static bool Shows(string text)
         {
             return Texts().Contains(text);
+        }
+
+        /// <summary>
+        /// Taps the active button labelled so, as the Player's `click` does.
+        /// </summary>
+        public static void Click(string label)
+        {
+            Object.FindObjectsOfType<Button>().First(b => b.GetComponentInChildren<Text>()?.text == label).onClick.Invoke();
+        }
+    }
+
+    /// <summary>
+    /// Tests that play against the stand-in game server, started in the test process.
+    /// </summary>
+    public abstract class ServerTests : IDisposable
+    {
+        protected readonly Server server = new Server();
+
+        protected ServerTests()
+        {
+            server.Start();
+        }
+
+        public virtual void Dispose()
+        {
+            server.Stop();
         }
     }
 }

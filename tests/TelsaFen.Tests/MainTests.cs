@@ -6,6 +6,7 @@ using TelsaFen.MeldaVel.Client.Scenes;
 using TelsaFen.MeldaVel.Client.Scenes.Main;
 using TelsaFen.MeldaVel.Client.Scenes.Main.Views;
 using TelsaFen.MeldaVel.Client.Settings;
+using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Protocol.Players;
 using TelsaFen.MeldaVel.Protocol.Queue;
 using UnityEngine;
@@ -15,24 +16,15 @@ using Object = UnityEngine.Object;
 
 namespace TelsaFen.Tests
 {
-    public class MainTests : IDisposable
+    public class MainTests : ServerTests
     {
-        private Server server = new Server();
-
-        public MainTests()
+        /// <summary>
+        /// Whether Main's root layer shows that layout of its scene.
+        /// </summary>
+        private static bool Shown(string layout)
         {
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-        }
-
-        private static void ReachMain(bool keepStorage = false)
-        {
-            Game.Start(keepStorage);
-            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Leaderboard")));
+            var layer = Game.Find<RootLayerBehaviour>();
+            return ((GameObject)typeof(RootLayerBehaviour).GetField(layout, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(layer)).activeSelf;
         }
 
         [Fact]
@@ -53,7 +45,7 @@ namespace TelsaFen.Tests
             Assert.False(starter.gameObject.activeSelf);
 
             var token = StorageImpl.Instance.Token;
-            ReachMain(keepStorage: true);
+            Game.ReachMain(keepStorage: true);
             Assert.Equal(token, StorageImpl.Instance.Token);
             Assert.Null(Game.Find<StartLayerBehaviour>());
         }
@@ -61,7 +53,7 @@ namespace TelsaFen.Tests
         [Fact]
         public void RechargeSendsTheRefreshAndMainShowsWhatTheServerHolds()
         {
-            ReachMain();
+            Game.ReachMain();
             var guest = server.World.FindGuest(StorageImpl.Instance.Token);
             var creature = guest.Creatures.Single(c => c.Id == StorageImpl.Instance.LastSelectedCreatureId);
             creature.Energy = 10;
@@ -71,30 +63,27 @@ namespace TelsaFen.Tests
             Assert.True(Game.Until(() => Game.Shows((guest.Resource2).ToString()) && creature.Energy == 100));
             Assert.Equal(25, guest.Resource2);
             // The header and resources come back after the refresh.
-            var layer = Game.Find<RootLayerBehaviour>();
-            Assert.All(new[] { "profileLayout", "resource1Layout", "resource2Layout" },
-                name => Assert.True(((GameObject)typeof(RootLayerBehaviour).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(layer)).activeSelf));
+            Assert.All(new[] { "profileLayout", "resource1Layout", "resource2Layout" }, name => Assert.True(Shown(name)));
         }
 
         [Fact]
         public void AnErrorShowsRetryWhichRendersMainAgain()
         {
-            ReachMain();
+            Game.ReachMain();
             server.Stop();
 
             Game.Find<MainBehaviour>().OnRechargeClick();
             Assert.True(Game.Until(() => Game.Shows("Retry")));
 
-            server = new Server();
             server.Start();
-            Object.FindObjectsOfType<Button>().Single(b => b.GetComponentInChildren<Text>().text == "Retry").onClick.Invoke();
-            Assert.True(Game.Until(() => Game.Shows("Unknown") && !Game.Shows("Retry")));
+            Game.Click("Retry");
+            Assert.True(Game.Until(() => Game.Find<AlertLayerBehaviour>() == null && Shown("profileLayout")));
         }
 
         [Fact]
         public void BattleNeedsACompleteDeckAndAnAdFirstWhenOneIsDue()
         {
-            ReachMain();
+            Game.ReachMain();
             var main = Game.Find<MainBehaviour>();
             var creature = server.World.FindGuest(StorageImpl.Instance.Token).Creatures.Single(c => c.Id == StorageImpl.Instance.LastSelectedCreatureId);
 
@@ -130,9 +119,9 @@ namespace TelsaFen.Tests
         [Fact]
         public void DisclaimerIsRememberedAndMenuButtonsOpenTheirScenes()
         {
-            ReachMain();
+            Game.ReachMain();
             Game.Find<MainBehaviour>().OnDisclaimerTap();
-            ReachMain(keepStorage: true);
+            Game.ReachMain(keepStorage: true);
             Assert.True(StorageImpl.Instance.DisclaimerComplete);
 
             foreach (var (click, scene) in new (Action<MainBehaviour>, string)[]
@@ -142,7 +131,7 @@ namespace TelsaFen.Tests
                 (m => m.OnMapClick(), "Map"), (m => m.OnAbilitiesCollectionClick(), "Abilities"),
             })
             {
-                ReachMain(keepStorage: true);
+                Game.ReachMain(keepStorage: true);
                 click(Game.Find<MainBehaviour>());
                 Assert.True(Game.Until(() => Game.Scene == scene));
             }

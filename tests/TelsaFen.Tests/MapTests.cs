@@ -15,20 +15,9 @@ using Xunit;
 
 namespace TelsaFen.Tests
 {
-    public class MapTests : IDisposable
+    public class MapTests : ServerTests
     {
         private const double Lat = 55.751, Lng = 37.611, Meter = 1 / 111320.0;
-        private readonly Server server = new Server();
-
-        public MapTests()
-        {
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-        }
 
         [Fact]
         public void TheMapSendsThePointDrawsChestsFollowsTheDeviceAndRefetchesOnlyAfterAWalk()
@@ -122,7 +111,7 @@ namespace TelsaFen.Tests
             Assert.True(Game.Until(() => !Layer().gameObject.activeSelf));
             Game.Find<AugmentedBehaviour>().OnTakeRewardEvent();
             Assert.True(Game.Until(() => Game.Shows("Close")));
-            Click("Close");
+            Game.Click("Close");
             EngineLoop.RunFrame();
             Assert.False(Game.Shows("Close"));
             Assert.True(Game.Until(() => Layer().gameObject.activeSelf && Markers() == 4 && !TapButton().activeSelf));
@@ -191,11 +180,6 @@ namespace TelsaFen.Tests
         internal static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        internal static void Click(string label)
-        {
-            UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.gameObject.activeInHierarchy && b.GetComponentInChildren<Text>()?.text == label).onClick.Invoke();
         }
 
         /// <summary>

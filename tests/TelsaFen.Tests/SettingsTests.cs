@@ -14,20 +14,9 @@ using DeveloperLayer = TelsaFen.MeldaVel.Client.Scenes.Settings.RootLayerBehavio
 
 namespace TelsaFen.Tests
 {
-    public class SettingsTests : IDisposable
+    public class SettingsTests : ServerTests
     {
         private static readonly string[] Switches = { "emptyAiToggle", "forceGuestToggle", "localEnvToggle", "ptrEnvToggle", "eu1EnvToggle" };
-        private readonly Server server = new Server();
-
-        public SettingsTests()
-        {
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-        }
 
         [Fact]
         public void SettingsShowsTheAccountStoresTheTogglesAndANewStartStaysMuted()
@@ -96,7 +85,7 @@ namespace TelsaFen.Tests
         [Fact]
         public void EachHelpButtonShowsItsTextAndTheNextTapClosesIt()
         {
-            ReachMain(false);
+            Game.ReachMain(false);
             Game.Find<MainBehaviour>().OnLeaguesClick();
             Assert.True(Game.Until(() => Game.Shows("League Of Frost")));
             Help(Game.Find<LeaguesLayerBehaviour>().OnLeaguesRankHelpButtonClick, HelpTexts.LeaguesRanksHelpText());
@@ -113,15 +102,9 @@ namespace TelsaFen.Tests
             Help(Game.Find<CreatureDetailsLayerBehaviour>().OnInnerHelpButtonClick, HelpTexts.CreatureDetailsHelpText());
         }
 
-        internal static void ReachMain(bool keepStorage)
-        {
-            Game.Start(keepStorage);
-            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Leaderboard")));
-        }
-
         private static void OpenSettings(bool keepStorage, string account)
         {
-            ReachMain(keepStorage);
+            Game.ReachMain(keepStorage);
             Game.Find<MainBehaviour>().OnSettingsClick();
             Assert.True(Game.Until(() => Game.Shows(account)));
         }

@@ -11,27 +11,24 @@ using Xunit;
 
 namespace TelsaFen.Tests
 {
-    public class ShopTests : IDisposable
+    public class ShopTests : ServerTests
     {
-        private readonly Server server = new Server();
 
         public ShopTests()
         {
-            server.Start();
             SceneManager.sceneLoaded += AddCards;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             SceneManager.sceneLoaded -= AddCards;
-            server.Stop();
+            base.Dispose();
         }
 
         [Fact]
         public void TheShopSellsEachBoxAtItsRankFlipsItsCardsAndRefusesOneItCannotPay()
         {
-            Game.Start();
-            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Leaderboard")));
+            Game.ReachMain();
             var me = server.World.FindGuest(StorageImpl.Instance.Token);
             Game.Find<MainBehaviour>().OnShopClick();
             Assert.True(Game.Until(() => Game.Scene == "Purchases" && Game.Shows("30")));
@@ -46,7 +43,7 @@ namespace TelsaFen.Tests
             Cards()[2].OnItemClick();
             Assert.True(Game.Until(() => Game.Shows("Cancel") && Game.Shows("Retry")));
             Assert.Equal(3, me.Resource2);
-            MapTests.Click("Cancel");
+            Game.Click("Cancel");
             var list = MapTests.Field<GameObject>(Game.Find<TelsaFen.MeldaVel.Client.Scenes.Purchases.RootLayerBehaviour>(), "scrollViewLayout");
             Assert.True(Game.Until(() => list.activeSelf && !Game.Shows("Cancel")));
 

@@ -9,24 +9,13 @@ using Xunit;
 
 namespace TelsaFen.Tests
 {
-    public class TopTests : IDisposable
+    public class TopTests : ServerTests
     {
-        private readonly Server server = new Server();
-
-        public TopTests()
-        {
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Stop();
-        }
 
         [Fact]
         public void TheLeaderboardCountsTheVotesStarsTheLeaderAndShowsAnError()
         {
-            SettingsTests.ReachMain(false);
+            Game.ReachMain();
             OpenTop();
             Assert.True(Game.Until(() => Game.Shows("0 Votes")));
             Assert.Equal(new[] { "0%", "0%" }, new[] { Text("creature1PercentageText"), Text("creature2PercentageText") });
