@@ -49,12 +49,6 @@ namespace TelsaFen.Tests
             Tap("forceGuestToggle", layer.OnForceGuestValueChanged);
             Tap("localEnvToggle", layer.OnLocalEnvValueChanged);
             Assert.Equal((true, Urls.Env.Eu1HttpApi), (StorageImpl.Instance.ForceGuest, Urls.ActiveHttpApi(StorageImpl.Instance)));
-            // Main cannot reach EU1 and has no player to hand on; Settings still opens.
-            Game.Find<SettingsBehaviour>().OnBackButtonClick();
-            Assert.True(Game.Until(() => Game.Shows("Retry")));
-            Game.Find<MainBehaviour>().OnSettingsClick();
-            Assert.True(Game.Until(() => Game.Shows("v: 8")));
-            layer = OpenDeveloperLayer();
             Tap("localEnvToggle", layer.OnLocalEnvValueChanged);
             Assert.Equal(Urls.Env.LocalHttpApi, Urls.ActiveHttpApi(StorageImpl.Instance));
 

@@ -53,7 +53,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// "FastOff"), so the screen opens already in place.
         /// </summary>
         public void Render(PlayerEntity player) {
-            accountInfoText.text = player == null ? string.Empty : player.Id + "/" + player.PlayerId;
+            accountInfoText.text = player.Id + "/" + player.PlayerId;
             // The version label is a fixed number here, not read from the build.
             versionText.text = "v: " + 8;
 

@@ -32,7 +32,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
             if (Args.ObjectArgs.ContainsKeySafe(PlayerEntityArgsKey)) {
                 var player = (PlayerEntity)Args.ObjectArgs[PlayerEntityArgsKey];
                 // Renders a deep copy, then clears the args so the same player is not read again.
-                publicRootLayer.Render(player == null ? null : player.DeepClone());
+                publicRootLayer.Render(player.DeepClone());
                 Args.Clear();
             }
 
