@@ -333,10 +333,7 @@ namespace TelsaFen.GameServer
 				stream.ReadExactly(head);
 				var body = new byte[head[0] << 24 | head[1] << 16 | head[2] << 8 | head[3]];
 				stream.ReadExactly(body);
-				var m = new BattleMessageEntity();
-				var memory = new MemoryStream(body);
-				m.Read(new TBinaryProtocol(new TStreamTransport(memory, memory)));
-				return m;
+				return Server.Parse<BattleMessageEntity>(body);
 			}
 			catch (Exception)
 			{

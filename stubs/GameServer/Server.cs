@@ -36,11 +36,8 @@ namespace TelsaFen.GameServer
 
 			public T Read<T>() where T : TBase, new()
 			{
-				var stream = new MemoryStream(Body);
-				var entity = new T();
-				try { entity.Read(new TBinaryProtocol(new TStreamTransport(stream, stream))); }
+				try { return Parse<T>(Body); }
 				catch (Exception e) { throw new Refusal(400, "Unreadable " + typeof(T).Name + ": " + e.Message); }
-				return entity;
 			}
 
 			private string Value(string name)
@@ -215,6 +212,14 @@ namespace TelsaFen.GameServer
 				else if (pattern[i] != segments[i]) return false;
 			}
 			return true;
+		}
+
+		public static T Parse<T>(byte[] bytes) where T : TBase, new()
+		{
+			var stream = new MemoryStream(bytes);
+			var entity = new T();
+			entity.Read(new TBinaryProtocol(new TStreamTransport(stream, stream)));
+			return entity;
 		}
 
 		public static byte[] Bytes(TBase entity)
