@@ -79,6 +79,7 @@ public class AcceptLayerBehaviour : MonoBehaviour
 		}
 
 		playerNameText.text = name;
+		messageText.text = message;
 
 		gameObject.SetActive(true);
 	}

@@ -75,11 +75,13 @@ namespace TelsaFen.GameServer
 			A(12, 3, "Renewal", 6, 2400, SkillMetaType.Heal, E(true, "health", true, 150), E(true, "resource", true, 2)),
 		};
 
-		/// <summary>Combos, sent as the abilities list's ComboSpecs.</summary>
+		/// <summary>Combos, sent as the abilities list's ComboSpecs: the one at index N is cast by a chain of N + 1 cards, one for each length a panel of four can chain.</summary>
 		public static readonly Ability[] Combos =
 		{
 			A(101, 2, "Double Strike", 0, 1000, SkillMetaType.Attack, E(false, "health", false, 100)),
 			A(102, 2, "Second Wind", 0, 1000, SkillMetaType.Heal, E(true, "health", true, 150)),
+			A(103, 3, "Triple Strike", 0, 1200, SkillMetaType.Attack, E(false, "health", false, 180)),
+			A(104, 3, "Onslaught", 0, 1400, SkillMetaType.Attack, E(false, "health", false, 260)),
 		};
 
 		/// <summary>Ability ranks 1-4: the stack reached (copies owned), the Resource1 the rank costs and the collection points it is worth, both times the rarity.</summary>

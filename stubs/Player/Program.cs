@@ -69,13 +69,13 @@ namespace TelsaFen.MeldaVel.Player
 				{
 					Thread.Sleep(TimeSpan.FromSeconds(seconds));
 				}
-				else if (words[0] == "drag" && words.Length == 5 && Numbers(words, out var p))
+				else if ((words[0] == "drag" || words[0] == "hold") && words.Length == 5 && Numbers(words, out var p))
 				{
-					// One step a frame: down, four moves, up.
+					// One step a frame: down, four moves, up (hold: the finger stays down).
 					for (var i = 0; i <= 5; i++)
 					{
 						var at = new Vector3((float)(p[0] + (p[2] - p[0]) * i / 5), (float)(p[1] + (p[3] - p[1]) * i / 5), 0);
-						var down = i < 5;
+						var down = i < 5 || words[0] == "hold";
 						OnLoop(() => Input.SetMouse(at, down));
 					}
 				}

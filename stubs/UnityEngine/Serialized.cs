@@ -10,6 +10,10 @@ namespace UnityEngine
     internal static class Serialized
     {
         private const int MaxDepth = 3;
+        /// <summary>
+        /// As many items as the code reads of a list a scene holds (countdown 0-3, a clip list's prepare/loop/release, a card panel's slots, a layout's cards).
+        /// </summary>
+        private const int Items = 4;
         private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         /// <summary>
@@ -46,15 +50,12 @@ namespace UnityEngine
                 var element = type.IsArray ? type.GetElementType() : IsList(type) ? type.GetGenericArguments()[0] : null;
                 if (element != null && typeof(Object).IsAssignableFrom(element))
                 {
-                    var one = Placeholder(element, f.Name, b.gameObject, depth);
-                    if (one == null)
+                    var items = Array.CreateInstance(element, Items);
+                    for (var i = 0; i < Items; i++)
+                        items.SetValue(Placeholder(element, f.Name, b.gameObject, depth), i);
+                    if (items.GetValue(0) == null)
                         continue;
-                    var list = type.IsArray ? Array.CreateInstance(element, 1) : (IList)Activator.CreateInstance(type);
-                    if (type.IsArray)
-                        list[0] = one;
-                    else
-                        list.Add(one);
-                    f.SetValue(b, list);
+                    f.SetValue(b, type.IsArray ? items : Activator.CreateInstance(type, items));
                 }
                 else if (typeof(Object).IsAssignableFrom(type))
                 {
@@ -65,7 +66,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A script of the game already on the owner or above it is the one meant (a scene wires a back reference so);
-        /// otherwise a new child object stands for the reference.
+        /// otherwise a new child object stands for the reference; a GameObject holds placeholder items, as a scene's layout holds its items.
         /// </summary>
         private static Object Placeholder(Type type, string name, GameObject owner, int depth)
         {
@@ -76,7 +77,11 @@ namespace UnityEngine
             {
                 var child = NewPlaceholder(name);
                 child.transform.SetParent(owner.transform, false);
-                return type == typeof(GameObject) ? child : EngineLoop.AddComponent(child, type, depth + 1) ?? child.transform;
+                if (type != typeof(GameObject))
+                    return EngineLoop.AddComponent(child, type, depth + 1) ?? child.transform;
+                for (var i = 0; i < Items; i++)
+                    NewPlaceholder(name + i).transform.SetParent(child.transform, false);
+                return child;
             }
             return typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Object) ? null : Asset(type, name);
         }

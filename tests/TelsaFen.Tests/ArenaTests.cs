@@ -65,10 +65,16 @@ namespace TelsaFen.Tests
             return Game.Find<UILayerBehaviour>().MetaCharacters.First(c => (c.Key == StorageImpl.Instance.BattleTag) == self).Value;
         }
 
-        /// <summary>A tap on the panel's card, as the finger gives it.</summary>
+        /// <summary>The cards on the panel, in the order they were dealt; a used card has left it.</summary>
+        private static List<ActiveCardBehaviour> Panel()
+        {
+            return MapTests.Field<List<ActiveCardBehaviour>>(Game.Find<CardsPanelBehaviour>(), "activeCardsList");
+        }
+
+        /// <summary>A tap on the panel's first card, as the finger gives it.</summary>
         private static void Tap()
         {
-            var card = Game.Find<ActiveCardBehaviour>();
+            var card = Panel()[0];
             Input.SetMouse(new Vector3(540, 300, 0), true);
             card.OnPointerDown(new PointerEventData(null));
             card.OnPointerUp(new PointerEventData(null));
@@ -114,20 +120,57 @@ namespace TelsaFen.Tests
         }
 
         [Fact]
-        public void ACardTheManaCantPayIsNotSentAndAPaidCastLowersTheOpponentsHealth()
+        public void ACardTheManaCantPayIsNotSentAndEachPaidCastLowersTheOpponentsHealthWithNothingThrown()
+        {
+            var log = new System.IO.StringWriter();
+            var error = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                server.Battle.Pace = 4;
+                Queue(null, Strike);
+                Assert.True(Game.Until(() => Fighting));
+
+                Tap();
+                Assert.Equal(4, Object.FindObjectsOfType<ActiveCardBehaviour>().Length);
+                Assert.Equal(0, HistoryEntries(1));
+
+                for (var cast = 0; cast < 3; cast++)
+                {
+                    Assert.True(Game.Until(() => Fighter(true).Current.Resource >= 2 && !Game.Find<CardsPanelBehaviour>().IsCasting));
+                    var health = Fighter(false).Current.Health;
+                    Tap();
+                    Assert.True(Game.Until(() => Fighter(false).Current.Health < health));
+                }
+                Assert.Equal(7, Object.FindObjectsOfType<ActiveCardBehaviour>().Length);
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Fact]
+        public void HeldAcrossItsMatchingNeighbourACardCastsTheTwoCardCombo()
         {
             Queue(null, Strike);
-            Assert.True(Game.Until(() => Fighting));
+            Assert.True(Game.Until(() => Fighting && Fighter(true).Current.Health < Fighter(true).Root.Health));
+            var cards = Panel().ToList();
+            var health = Fighter(true).Current.Health;
 
-            Tap();
-            Assert.Single(Object.FindObjectsOfType<ActiveCardBehaviour>());
-            Assert.Equal(0, HistoryEntries(1));
+            Input.SetMouse(new Vector3(400, 300, 0), true);
+            cards[0].OnPointerDown(new PointerEventData(null));
+            Input.SetMouse(new Vector3(500, 300, 0), true);
+            EngineLoop.RunFrame();
+            cards[1].OnPointerEnter(new PointerEventData(null) { pointerEnter = cards[1].gameObject });
+            Input.SetMouse(new Vector3(500, 300, 0), false);
+            EngineLoop.RunFrame();
 
-            Assert.True(Game.Until(() => Fighter(true).Current.Resource >= 2));
-            Tap();
-            Assert.True(Game.Until(() => HistoryEntries(1) == 1));
-            Assert.True(Game.Until(() => Fighter(false).Current.Health < Fighter(false).Root.Health));
-            Assert.Equal(2, Object.FindObjectsOfType<ActiveCardBehaviour>().Length);
+            Assert.Equal(new[] { cards[2], cards[3] }, Panel().Take(2));
+            Assert.True(Game.Find<CardsPanelBehaviour>().IsCasting);
+            Assert.True(Game.Until(() => Fighter(true).Current.Health > health));
+            Assert.True(Game.Until(() => !Game.Find<CardsPanelBehaviour>().IsCasting));
         }
 
         [Fact]

@@ -127,7 +127,7 @@ namespace TelsaFen.Tests
             var pin = OnlineMaps.instance.markers.Single(m => Math.Abs(m.position.x - (Lng + 20 * Meter)) < 1e-5);
 
             pin.DispatchClick();
-            Assert.True(Game.Shows(other.PlayerId));
+            Assert.True(Game.Shows(other.PlayerId) && Game.Shows("Are you sure to request battle with this player?"));
             map.OnMatchAlertCancelClick();
             Assert.False(Game.Shows(other.PlayerId));
             pin.DispatchClick();

@@ -6,25 +6,12 @@ using TelsaFen.MeldaVel.Client.Scenes.Purchases;
 using TelsaFen.MeldaVel.Client.Scenes.Purchases.Views;
 using TelsaFen.MeldaVel.Client.Settings;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace TelsaFen.Tests
 {
     public class ShopTests : ServerTests
     {
-
-        public ShopTests()
-        {
-            SceneManager.sceneLoaded += AddCards;
-        }
-
-        public override void Dispose()
-        {
-            SceneManager.sceneLoaded -= AddCards;
-            base.Dispose();
-        }
-
         [Fact]
         public void TheShopSellsEachBoxAtItsRankFlipsItsCardsAndRefusesOneItCannotPay()
         {
@@ -64,17 +51,5 @@ namespace TelsaFen.Tests
         }
 
         private static PurchaseCardViewBehaviour[] Cards() => UnityEngine.Object.FindObjectsOfType<PurchaseCardViewBehaviour>().OrderBy(c => c.gameObject.name).ToArray();
-
-        /// <summary>
-        /// The three box cards the shop scene holds under its section layout, which a placeholder does not have.
-        /// </summary>
-        private static void AddCards(Scene scene, LoadSceneMode mode)
-        {
-            if (scene.name != "Purchases")
-                return;
-            var layout = MapTests.Field<GameObject>(Game.Find<TelsaFen.MeldaVel.Client.Scenes.Purchases.RootLayerBehaviour>(), "section1ContentLayout");
-            for (var i = 0; i < 3; i++)
-                new GameObject("box" + i).AddComponent<PurchaseCardViewBehaviour>().transform.SetParent(layout.transform);
-        }
     }
 }
