@@ -40,9 +40,7 @@ namespace TelsaFen.MeldaVel.Player
 			new Thread(ReadCommands) { IsBackground = true }.Start();
 			while (!quit)
 			{
-				var start = Environment.TickCount64;
-				EngineLoop.RunFrame();
-				Thread.Sleep((int)Math.Max(0, 16 - (Environment.TickCount64 - start)));
+				EngineLoop.PacedFrame();
 			}
 			EngineLoop.Run(1);
 			return 0;

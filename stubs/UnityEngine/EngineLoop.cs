@@ -115,7 +115,10 @@ namespace UnityEngine
 
         private static float Now => (float)clock.Elapsed.TotalSeconds;
 
-        private static void PacedFrame()
+        /// <summary>
+        /// One frame, then the rest of its sixtieth of a second.
+        /// </summary>
+        public static void PacedFrame()
         {
             var start = Now;
             RunFrame();
