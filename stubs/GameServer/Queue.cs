@@ -12,6 +12,9 @@ namespace TelsaFen.GameServer
 		/// <summary>How long a query waits for a pair before it answers WAITING (the client asks again at once).</summary>
 		private const int QueryWaitMs = 2000;
 
+		/// <summary>The pass's error for a creature whose deck leaves an ability slot empty.</summary>
+		public const string IncompleteDeck = "Fill every ability slot of the creature before a battle.";
+
 		private class Entry
 		{
 			public string VillainPlayerId;
@@ -29,11 +32,14 @@ namespace TelsaFen.GameServer
 			this.battles = battles;
 		}
 
-		/// <summary>A Challenge meets the AI at once: a creature of type 1 (2 against a type 1) with the same deck; a private PvP waits for its pair.</summary>
+		/// <summary>A deck with an empty slot is refused for any queue type, with the pass's Error, and nothing is queued.
+		/// A Challenge meets the AI at once: a creature of type 1 (2 against a type 1) with the same deck; a private PvP waits for its pair.</summary>
 		public PassEntity Enqueue(Guest g, EnqueueEntity e)
 		{
 			var creature = world.Creatures(g).Creatures.FirstOrDefault(c => c.Id == e.CreatureId);
 			if (creature == null) throw new Refusal(404, "No creature " + e.CreatureId + ".");
+			if (creature.ActiveAbilities.Count < creature.Spec.Root.MaxSkills)
+				return new PassEntity { Result = QueueResultType.FAILED, Error = new ErrorEntity { Message = IncompleteDeck } };
 			var abilities = world.Abilities(g);
 			abilities.Abilities = abilities.Abilities.Where(a => creature.ActiveAbilities.Contains(a.Id)).ToList();
 			var player = new QueuePlayerEntity { Creature = creature, Abilities = abilities };

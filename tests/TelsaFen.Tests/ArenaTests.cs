@@ -40,8 +40,8 @@ namespace TelsaFen.Tests
         }
 
         /// <summary>
-        /// Signs in, gives the creature a deck of the cards of these types (all when none), and loads
-        /// Loading in queue mode with the Args that MainBehaviour.OnBattleClick (or the map's match) puts.
+        /// Signs in, fills every slot of the creature's deck with the cards of these types (all when none),
+        /// and loads Loading in queue mode with the Args that MainBehaviour.OnBattleClick (or the map's match) puts.
         /// </summary>
         private void Queue(string villain = null, params int[] deck)
         {
@@ -49,7 +49,8 @@ namespace TelsaFen.Tests
             Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Leaderboard")));
             guest = server.World.FindGuest(StorageImpl.Instance.Token);
             var creature = guest.Creatures[0];
-            creature.Active = guest.Cards.Where(c => deck.Length == 0 || deck.Contains(c.TypeId)).Select(c => c.Id).ToList();
+            var cards = guest.Cards.Where(c => deck.Length == 0 || deck.Contains(c.TypeId)).Select(c => c.Id).ToList();
+            creature.Active = Enumerable.Range(0, Catalogue.FindType(creature.TypeId).MaxSkills).Select(i => cards[i % cards.Count]).ToList();
             ArgsBehaviour.Instance.ObjectArgs = new Dictionary<string, object>
             {
                 { LoadingBehaviour.QueueModeArgsKey, new EnqueueEntity { CreatureId = creature.Id, Type = villain == null ? QueueType.Challenge : QueueType.QUEUE_PVP, VillainPlayerId = villain } },
@@ -117,6 +118,21 @@ namespace TelsaFen.Tests
             Executor.Execute<PassEntity>(new GetQueryRequest()).Subscribe(p => answer = p);
             Assert.True(Game.Until(() => answer != null));
             Assert.Equal(QueueResultType.FAILED, answer.Result);
+        }
+
+        [Fact]
+        public void ADeckWithAnEmptySlotIsRefusedWithTheServersMessageNoArenaOpensAndCancelReturnsToMain()
+        {
+            Queue("guest9");
+            guest.Creatures[0].Active.RemoveAt(0);
+            Assert.True(Game.Until(() => Game.Shows(GameServer.Queue.IncompleteDeck) && Game.Shows("Cancel")));
+            EngineLoop.Run(0.5);
+            Assert.Equal("Loading", Game.Scene);
+            lock (server.World)
+                Assert.Equal(QueueResultType.FAILED, server.Queue.Query(guest).Result);
+
+            Game.Find<LoadingBehaviour>().OnActionButtonClick();
+            Assert.True(Game.Until(() => Game.Scene == "Main"));
         }
 
         [Fact]
