@@ -23,8 +23,7 @@ namespace TelsaFen.Tests
         /// </summary>
         private static bool Shown(string layout)
         {
-            var layer = Game.Find<RootLayerBehaviour>();
-            return ((GameObject)typeof(RootLayerBehaviour).GetField(layout, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(layer)).activeSelf;
+            return MapTests.Field<GameObject>(Game.Find<RootLayerBehaviour>(), layout).activeSelf;
         }
 
         [Fact]

@@ -11,7 +11,6 @@ namespace TelsaFen.Tests
 {
     public class TopTests : ServerTests
     {
-
         [Fact]
         public void TheLeaderboardCountsTheVotesStarsTheLeaderAndShowsAnError()
         {
