@@ -27,19 +27,20 @@ public class FPSScript : MonoBehaviour {
     void Start()
     {  
         //一些数据的初始化  
-        timeA = Time.timeSinceLevelLoad;
+        timeA = Time.realtimeSinceStartup;
         // Keeps this instance alive across scene loads.
         DontDestroyOnLoad(this);
     }
 
     /// <summary>
     /// Counts frames until more than a second has passed. The +1 includes the frame that closes the
-    /// window, e.g. 59 counted frames shows 60.
+    /// window, e.g. 59 counted frames shows 60. The clock is the time since start-up, which a scene
+    /// load does not reset.
     /// </summary>
     void Update()
     {
         //1秒钟刷新  
-       if (Time.timeSinceLevelLoad - timeA <= 1)
+       if (Time.realtimeSinceStartup - timeA <= 1)
        {
            fps++;  
         }
@@ -48,7 +49,7 @@ public class FPSScript : MonoBehaviour {
             //显示用的FPS  
             FPS = fps + 1;  
             //重置下一秒的数据  
-            timeA = Time.timeSinceLevelLoad;  
+            timeA = Time.realtimeSinceStartup;  
              //1秒钟的计算  
             fps = 0;  
         }  

@@ -64,6 +64,12 @@ public class MagicBoltDriver : MonoBehaviour
 
             if (traectory)
             {
+                // The driver sits outside the bolt, so the one of an earlier target goes here and
+                // the last one in OnDestroy.
+                if (null != traectoryDriver)
+                {
+                    Destroy(traectoryDriver);
+                }
                 traectoryDriver = new GameObject("TraectoryDriver");
                 traectoryDriver.transform.SetParent(transform.parent);
                 traectoryDriver.transform.localEulerAngles = Vector3.zero;
@@ -201,6 +207,14 @@ public class MagicBoltDriver : MonoBehaviour
             }
         }
 }
+
+    private void OnDestroy()
+    {
+        if (null != traectoryDriver)
+        {
+            Destroy(traectoryDriver);
+        }
+    }
 
     private IEnumerator DestroyWithDelay()
     {

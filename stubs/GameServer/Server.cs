@@ -31,8 +31,8 @@ namespace TelsaFen.GameServer
 			public long Long(string name) { return long.Parse(Value(name), CultureInfo.InvariantCulture); }
 			public int Int(string name) { return int.Parse(Value(name), CultureInfo.InvariantCulture); }
 
-			/// <summary>Numbers come formatted in the client's culture: a comma decimal separator is read as a point.</summary>
-			public double Double(string name) { return double.Parse(Value(name).Replace(',', '.').Replace('\u2212', '-'), NumberStyles.Float, CultureInfo.InvariantCulture); }
+			/// <summary>Numbers are read with a decimal point only; a comma is refused.</summary>
+			public double Double(string name) { return double.Parse(Value(name), NumberStyles.Float, CultureInfo.InvariantCulture); }
 
 			public T Read<T>() where T : TBase, new()
 			{
@@ -166,7 +166,7 @@ namespace TelsaFen.GameServer
 
 		private TBase Answer(HttpListenerRequest request)
 		{
-			// The client writes root + "/" + "/v1/...": the path arrives as //v1/...
+			// The client writes root + "/" + "v1/...": the path arrives as /v1/...
 			var raw = request.RawUrl ?? string.Empty;
 			var q = raw.IndexOf('?');
 			var segments = (q < 0 ? raw : raw.Substring(0, q)).Trim('/').Split('/').Where(s => s.Length > 0).ToArray();

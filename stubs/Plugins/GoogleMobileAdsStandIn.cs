@@ -72,7 +72,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        private bool loaded;
+        private bool loaded, destroyed;
 
         public InterstitialAd(string adUnitId)
         {
@@ -81,9 +81,16 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             EngineLoop.Post(() => {
+                if (destroyed) return;
                 loaded = true;
                 if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
             });
+        }
+
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
         }
 
         /// <summary>Shows a loaded ad, which the user closes at once.</summary>

@@ -72,14 +72,16 @@ namespace TelsaFen.Tests
             return MapTests.Field<List<ActiveCardBehaviour>>(Game.Find<CardsPanelBehaviour>(), "activeCardsList");
         }
 
-        /// <summary>A tap on the panel's first card, as the finger gives it.</summary>
+        /// <summary>A tap on the panel's first card, as the finger gives it: it shifts a pixel sideways before it lifts.</summary>
         private static void Tap()
         {
             var card = Panel()[0];
             Input.SetMouse(new Vector3(540, 300, 0), true);
             card.OnPointerDown(new PointerEventData(null));
+            Input.SetMouse(new Vector3(541, 300, 0), true);
+            EngineLoop.RunFrame();
             card.OnPointerUp(new PointerEventData(null));
-            Input.SetMouse(new Vector3(540, 300, 0), false);
+            Input.SetMouse(new Vector3(541, 300, 0), false);
             EngineLoop.Run(0.05);
         }
 

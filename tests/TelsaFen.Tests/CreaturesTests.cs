@@ -103,6 +103,8 @@ namespace TelsaFen.Tests
             Assert.True(Game.Shows("Select Creature"));
             Swipe(-80);
             Assert.True(Game.Shows("Creature 2"));
+            list.OnDetailsButtonClick();
+            Assert.False(Game.Shows("Details"));
             list.OnActionButtonClick();
             Assert.True(Game.Until(() => list.CurrentRenderMode == CreaturesLayerBehaviour.RenderMode.List && guest.Creatures.Count == 2));
             var created = guest.Creatures[1];
@@ -126,14 +128,15 @@ namespace TelsaFen.Tests
             Assert.True(Game.Shows("Swipe To Change"));
 
             guest.Cards[1].Rank = 3;
+            list.OnAddButtonClick();
             list.OnBackButtonClick();
-            Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Creature 1")));
-            OpenList().OnDetailsButtonClick();
+            Assert.True(Game.Until(() => list.CurrentRenderMode == CreaturesLayerBehaviour.RenderMode.List && Game.Shows("Swipe To Change")));
+            list.OnDetailsButtonClick();
             Assert.Equal(new[] { "Rank 2", "+ 5%", "- 2%", "+ 3%", "+ 50", "+ 1" }.Except(Game.Texts()), new string[0]);
         }
 
         [Fact]
-        public void DeckOffersValidOwnedCardsFillsUpToMaxSkillsAndSavesOnBack()
+        public void DeckOffersValidOwnedCardsFillsUpToMaxSkillsAndSavesOnBackRetryingAFailedSave()
         {
             guest.Cards.Add(new Card { Id = 99, TypeId = 10, Stack = 1 });
             var deck = OpenDeck(8);
@@ -157,7 +160,11 @@ namespace TelsaFen.Tests
             PutInSlot(last);
             Assert.Empty(Active<EmptyCardViewBehaviour>());
             Assert.Empty(Collection());
+            server.Stop();
             deck.OnBackButtonClick();
+            Assert.True(Game.Until(() => Game.Shows("Retry")));
+            server.Start();
+            Game.Click("Retry");
             Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Creature 1")));
             Assert.Equal(8, guest.Creatures[0].Active.Count);
             Game.Find<MainBehaviour>().OnBattleClick();

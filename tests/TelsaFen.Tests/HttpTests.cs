@@ -4,13 +4,17 @@ using System.IO;
 using System.Net;
 using System.Threading.Tasks;
 using TelsaFen.MeldaVel.Client.Net.Http;
+using TelsaFen.MeldaVel.Client.Scenes;
+using TelsaFen.MeldaVel.Client.Scenes.Loading;
 using TelsaFen.MeldaVel.Client.Settings;
 using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Protocol;
 using TelsaFen.MeldaVel.Protocol.Creatures;
 using TelsaFen.MeldaVel.Protocol.Markers;
 using TelsaFen.MeldaVel.Protocol.Players;
+using TelsaFen.MeldaVel.Protocol.Queue;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace TelsaFen.Tests
@@ -78,8 +82,8 @@ namespace TelsaFen.Tests
 
             Assert.Equal(9, markers.Markers[0].Id);
             Assert.Equal("Ann", self.DisplayName);
-            Assert.Equal(("GET", "//v1/markers?lat=1.5&lng=-2.25&radius=300", null, "En"), (seen[0].Method, seen[0].Url, seen[0].Authorization, seen[0].Language));
-            Assert.Equal(("GET", "//v1/player/self", "Bearer token-1"), (seen[1].Method, seen[1].Url, seen[1].Authorization));
+            Assert.Equal(("GET", "/v1/markers?lat=1.5&lng=-2.25&radius=300", null, "En"), (seen[0].Method, seen[0].Url, seen[0].Authorization, seen[0].Language));
+            Assert.Equal(("GET", "/v1/player/self", "Bearer token-1"), (seen[1].Method, seen[1].Url, seen[1].Authorization));
         }
 
         [Fact]
@@ -90,8 +94,25 @@ namespace TelsaFen.Tests
             var creature = Await(Executor.Execute<CreatureEntity>(new PutCreatureRequest(5, new CreatureEntity { Id = 5, ActiveAbilities = new List<long> { 3, 4 } })), out _);
 
             Assert.Equal(2, creature.TypeId);
-            Assert.Equal(("PUT", "//v1/creature/5", "Bearer token-1"), (seen[0].Method, seen[0].Url, seen[0].Authorization));
+            Assert.Equal(("PUT", "/v1/creature/5", "Bearer token-1"), (seen[0].Method, seen[0].Url, seen[0].Authorization));
             Assert.Equal(new List<long> { 3, 4 }, RichThrift.parseBytes<CreatureEntity>(seen[0].Body).ActiveAbilities);
+        }
+
+        /// <summary>
+        /// Loading in queue mode, against a queue that answers the enqueue with an inner error, then with a plain failure.
+        /// </summary>
+        [Fact]
+        public void TheQueuesInnerErrorAndPlainFailureEachShowTheirMessageWithCancelAndNoArena()
+        {
+            foreach (var (result, message) in new[] { (QueueResultType.INNERERROR, "Inner queue error."), (QueueResultType.FAILED, "Can't queue player for battle.") })
+            {
+                answer = r => (200, RichThrift.asBytes(new PassEntity { Result = result }));
+                ArgsBehaviour.Instance.ObjectArgs = new Dictionary<string, object> { { LoadingBehaviour.QueueModeArgsKey, new EnqueueEntity { CreatureId = 1 } } };
+                SceneManager.LoadScene("Loading");
+                Assert.True(EngineLoop.RunUntil(() => Game.Shows(message) && Game.Shows("Cancel"), 10));
+                EngineLoop.Run(0.3);
+                Assert.Equal("Loading", Game.Scene);
+            }
         }
 
         [Fact]

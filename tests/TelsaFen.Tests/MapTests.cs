@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using TelsaFen.GameServer;
@@ -18,6 +19,13 @@ namespace TelsaFen.Tests
     public class MapTests : ServerTests
     {
         private const double Lat = 55.751, Lng = 37.611, Meter = 1 / 111320.0;
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
+
+        public override void Dispose()
+        {
+            CultureInfo.CurrentCulture = culture;
+            base.Dispose();
+        }
 
         [Fact]
         public void TheMapSendsThePointDrawsChestsFollowsTheDeviceAndRefetchesOnlyAfterAWalk()
@@ -41,6 +49,12 @@ namespace TelsaFen.Tests
             Input.compass.SetTrueHeading(90);
             Assert.True(Game.Until(() => OnlineMapsTileSetControl.instance.cameraRotation.y > 89));
             Assert.Equal(90, Layer().PlayerMarker.rotation);
+            // Each turn takes the short way: on past 360 to 380 for a heading of 20.
+            foreach (var (heading, camera) in new[] { (200, 200), (300, 300), (350, 350), (20, 380) })
+            {
+                Input.compass.SetTrueHeading(heading);
+                Assert.True(Game.Until(() => Math.Abs(OnlineMapsTileSetControl.instance.cameraRotation.y - camera) < 1));
+            }
             map.LoadMenuScene();
             Assert.True(Game.Until(() => Game.Scene == "Main"));
         }
@@ -137,8 +151,10 @@ namespace TelsaFen.Tests
             Assert.True(Game.Until(() => Game.Scene == "Loading"));
         }
 
+        /// <summary>On a device whose culture writes a decimal comma; the point still goes out with a decimal point.</summary>
         private static MapBehaviour OpenMap(bool visible, bool locate = true)
         {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             Game.Start();
             StorageImpl.Instance.VisibleOnMap = visible;
             Assert.True(Game.Until(() => Game.Scene == "Main" && Game.Shows("Leaderboard")));

@@ -75,7 +75,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http
             string path = ExtractPath();
             string query = ExtractQuery();
 
-            string url = root + "/" + path;
+            string url = root + "/" + path.TrimStart('/');
 
             if (!string.IsNullOrEmpty(query))
                 url = url + "?" + query;
@@ -114,7 +114,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http
             string path = ExtractPath();
             string query = ExtractQuery();
 
-            string url = root + "/" + path;
+            string url = root + "/" + path.TrimStart('/');
 
             if (!string.IsNullOrEmpty(query))
                 url = url + "?" + query;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using TelsaFen.MeldaVel.Protocol.Markers;
 
 namespace TelsaFen.MeldaVel.Client.Net.Http {
@@ -19,11 +20,10 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
 
         protected override Dictionary<string, string> QueryVariables {
             get {
-                // double.ToString uses the current culture, so a comma decimal separator can reach
-                // the query string.
+                // The invariant culture keeps a decimal point whatever the device's culture.
                 return new Dictionary<string, string> {
-                    {"lat", lat.ToString()},
-                    {"lng", lng.ToString()},
+                    {"lat", lat.ToString(CultureInfo.InvariantCulture)},
+                    {"lng", lng.ToString(CultureInfo.InvariantCulture)},
                     {"radius", radius.ToString()}
                 };
             }

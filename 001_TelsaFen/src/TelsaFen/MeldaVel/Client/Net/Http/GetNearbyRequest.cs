@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using TelsaFen.MeldaVel.Protocol.Markers;
 
 namespace TelsaFen.MeldaVel.Client.Net.Http {
@@ -9,8 +10,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
     [Emits(typeof(MarkersEntity))]
     public class GetNearbyRequest : GetHttpRequest {
         /// <summary>
-        /// Same query shape as GetMarkersRequest, including the culture-dependent number
-        /// formatting.
+        /// Same query shape as GetMarkersRequest, including the invariant number formatting.
         /// </summary>
         private readonly double lat, lng;
         private readonly int radius;
@@ -24,8 +24,8 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
         protected override Dictionary<string, string> QueryVariables {
             get {
                 return new Dictionary<string, string> {
-                    {"lat", lat.ToString()},
-                    {"lng", lng.ToString()},
+                    {"lat", lat.ToString(CultureInfo.InvariantCulture)},
+                    {"lng", lng.ToString(CultureInfo.InvariantCulture)},
                     {"radius", radius.ToString()}
                 };
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using TelsaFen.MeldaVel.Protocol.Markers;
 
 namespace TelsaFen.MeldaVel.Client.Net.Http {
@@ -20,8 +21,8 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
         protected override Dictionary<string, string> QueryVariables {
             get {
                 return new Dictionary<string, string> {
-                    {"lat", lat.ToString()},
-                    {"lng", lng.ToString()},
+                    {"lat", lat.ToString(CultureInfo.InvariantCulture)},
+                    {"lng", lng.ToString(CultureInfo.InvariantCulture)},
                     {"is_visible", isVisible ? "true" : "false"}
                 };
             }

@@ -35,15 +35,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
         private void OnEnable()
         {
             Initialize();
-
-            // Subscribed on every enable; the root layer's alert buttons feed back into a reload
-            // or a return to the main scene.
-            rootLayer.RetryReceiver.Subscribe(unit => Refresh());
-            rootLayer.CancelReceiver.Subscribe(unit => OnBackButtonClick());
         }
 
         private void Start()
         {
+            // Subscribed once; the root layer's alert buttons feed back into a reload or a return
+            // to the main scene.
+            rootLayer.RetryReceiver.Subscribe(unit => Refresh());
+            rootLayer.CancelReceiver.Subscribe(unit => OnBackButtonClick());
+
             if (Args.BoolArgs.ContainsKeySafe(LeaguesRanksViewModeKey))
             {
                 RefreshLeaguesRanks();

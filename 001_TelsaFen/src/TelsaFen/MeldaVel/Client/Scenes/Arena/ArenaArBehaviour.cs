@@ -54,6 +54,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
             // The delay gives ArbiTrack time to settle before the rotation is corrected and the
             // camera distance is measured.
             yield return new WaitForSeconds(0.5f);
+            // Tracking may have ended during the delay.
+            if(!isTracked) {
+                yield break;
+            }
             lookAtControl.CorrectRotation();
             // The camera-to-target distance at tracking start is stored as the SLAM distance
             // factor.
@@ -83,6 +87,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
                     // shown.
                     layer.ShowTapButton();
                 }
+                layer.HideCorrectButton();
                 
             }
             else {

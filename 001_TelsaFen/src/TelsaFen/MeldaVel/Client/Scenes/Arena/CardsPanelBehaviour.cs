@@ -140,7 +140,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                         StopCoroutine("ActionCheck");
                         OnActiveCardUse(activeCardBehaviour, "Swipe");
                     }
-                    else if (Mathf.Abs(lastMouseposition.x - Input.mousePosition.x) > Mathf.Abs(lastMouseposition.y - Input.mousePosition.y))
+                    // Mostly horizontal and more than 30 px sideways starts the combo, so a jitter
+                    // of a pixel or two still ends as a tap.
+                    else if (Mathf.Abs(lastMouseposition.x - Input.mousePosition.x) > Mathf.Abs(lastMouseposition.y - Input.mousePosition.y)
+                        && Mathf.Abs(lastMouseposition.x - Input.mousePosition.x) > DragEnablePixelsDelta)
                     {
                         swipeChekEnabled = false;
                         lastMouseposition = Vector3.zero;
@@ -403,9 +406,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
         }
         private void PutRandomCardToPanel(Transform emptySlot)
         {
-            // Picks a random index into stackSkillsIds, but the range comes from
-            // currentSkills.Count. Once ids are appended, entries past that count are never drawn.
-            var specIndex = Random.Range(0, currentSkills.Count);
+            // Picks a random index into stackSkillsIds, appended ids included, so used skills are
+            // drawn more often.
+            var specIndex = Random.Range(0, stackSkillsIds.Count);
             var spec = currentSkills.Find((SkillEntity skill) => skill.Id == stackSkillsIds[specIndex]);
             var activeCardGO = ActiveCardBehaviour.NewInstance(spec, emptySlot);
             var newActiveCard = activeCardGO.GetComponentInChildren<ActiveCardBehaviour>();

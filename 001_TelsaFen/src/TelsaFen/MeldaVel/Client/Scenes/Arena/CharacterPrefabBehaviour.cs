@@ -79,9 +79,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                 case MagicBoltDriver.TargetType.Damage:
                     return damageTarget;
                 case MagicBoltDriver.TargetType.Ultimate:
-                    // Unity overrides == for destroyed objects but not ??, so a destroyed
-                    // ultimateTransform is still returned instead of castTransform.
-                    return ultimateTransform ?? castTransform;
+                    // Unity's overridden == also sees a destroyed ultimateTransform, which ?? would
+                    // still return.
+                    return ultimateTransform != null ? ultimateTransform : castTransform;
                 // Any other target type resolves to the feet point.
                 default:
                     return feetTransform;

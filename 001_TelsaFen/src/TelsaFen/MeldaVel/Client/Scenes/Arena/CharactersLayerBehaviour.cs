@@ -631,6 +631,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             {
                 StopCoroutine(castCoroutines[renderedCasterTag]);
                 castCoroutines[renderedCasterTag] = null;
+                // The stopped coroutine would have ended the caster's ultimate items.
+                characterPrefabBehaviours[renderedCasterTag].UltimateItemsEnd();
             }
 
             var villainBattleTag = characterPrefabBehaviours.First(o => o.Key != playerBattleTag).Key;

@@ -153,14 +153,21 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             // The icon and background load asynchronously and are assigned whenever each arrives.
             var view = Item.GetComponent<UsedSkillView>();
             
+            // Clear may have destroyed the item by then.
             Models.Abilities.LoadIcon(currentSpec.Id).Subscribe(s =>
             {
-                view.SkillImage.sprite = s;
+                if (null != view.SkillImage)
+                {
+                    view.SkillImage.sprite = s;
+                }
             });
             
             Models.Abilities.LoadSmallBackgroundForType(currentSpec.LocalMetaType()).Subscribe(s => 
             {
-                view.BackgroundImage.sprite = s;
+                if (null != view.BackgroundImage)
+                {
+                    view.BackgroundImage.sprite = s;
+                }
             });
             
             view.CastTimeValue = castTime.ToString();

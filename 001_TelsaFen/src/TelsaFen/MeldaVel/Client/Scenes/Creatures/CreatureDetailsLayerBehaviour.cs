@@ -143,10 +143,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
             resourceTitleText.text = catalog.GetString("MANA");
             resourceValueText.text = spec.Resource.ToString();
 
-            // The diff texts are only hidden, never reactivated here, so a zero diff keeps its
-            // text hidden on later renders of the same instance.
+            // The diff texts are shown again first, so a diff hidden on an earlier render of the
+            // same instance reappears once it is nonzero.
             if (player.Rank.Current.RankId > 1)
             {
+                GameObjects.Active(attackDiffValueText.gameObject,
+                    speedDiffValueText.gameObject,
+                    healthDiffValueText.gameObject,
+                    resourceDiffValueText.gameObject,
+                    defenceDiffValueText.gameObject);
                 if (creature.Spec.Diff.Attack > 0)
                 {
                     attackDiffValueText.text = "+ " + creature.Spec.Diff.Attack + "%";

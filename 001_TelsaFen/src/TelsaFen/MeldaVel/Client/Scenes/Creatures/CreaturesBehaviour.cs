@@ -88,10 +88,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 		// Use this for initialization
 		private void Start ()
 		{
-			// Edit-only mode depends only on whether the key is present, not on its value.
+			// Edit-only mode is on only when the key's value is true.
 			// Creature and player are read only in that mode, so a missing creature arg falls back
 			// to loading the list.
-			isEditOnlyMode = Args.BoolArgs.ContainsKeySafe (OnlyEditModeArgsKey);
+			isEditOnlyMode = Args.BoolArgs.GetSafe (OnlyEditModeArgsKey);
 			if (isEditOnlyMode) {
 				currentCreature = (CreatureEntity)Args.ObjectArgs.GetSafe (CreatureArgsKey);
 				currentPlayer = (PlayerEntity)Args.ObjectArgs.GetSafe (PlayerArgsKey);
@@ -230,9 +230,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 		private void OnEditLayerBackClick (Unit unit)
 		{
 			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
-			// Back leads to main whenever currentCreature is set. This is not limited to edit-only
-			// mode.
-			if (currentCreature != null) {
+			// Back leads to main only in edit-only mode; otherwise it returns to the list.
+			if (isEditOnlyMode) {
 				// when edit only mode is on back button should lead to main
 				LoadScene (typeof(MainBehaviour));
 			} else {

@@ -128,11 +128,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 				foreach (CreatureEntity creature in entity.Creatures) {
 
 					Int32 type = creature.TypeId;
-					// A type with no prefab yields null. No cell is added for it.
+					// A type with no prefab yields null. A blank cell keeps its page, so page i
+					// stays creature i.
 					GameObject cell = Util.Behaviour.CreaturePrefabBehaviour.NewInstance (type);
 
 					if (null != cell) {
 						cells.Add (cell);
+					} else {
+						cells.Add (new GameObject ());
 					}
 				}
 
@@ -181,6 +184,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 				GameObject cell = Util.Behaviour.CreaturePrefabBehaviour.NewInstance (type);
 				if (null != cell) {
 					cells.Add (cell);
+				} else {
+					cells.Add (new GameObject ());
 				}
 			}
 
@@ -245,7 +250,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		public void OnDetailsButtonClick ()
 		{
-			onDetailsCreatureSubject.OnNext (currentEntity.Creatures [currentIndex]);
+			// Only a List page stands for one of the player's creatures; a Create page is a type.
+			if (CurrentRenderMode == RenderMode.List) {
+				onDetailsCreatureSubject.OnNext (currentEntity.Creatures [currentIndex]);
+			}
 		}
 
 		public void OnAddButtonClick ()

@@ -53,13 +53,18 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
         private readonly ISubject<AbilityEntity> onUpgradeSubject = new Subject<AbilityEntity>();
 
         private int maxAbilities = 0;
+        /// <summary>
+        /// Set while a save is sent, so Retry after a failed save sends it again.
+        /// </summary>
+        private bool isSaving = false;
 
         void OnEnable() {
             NGettext.ICatalog messages = Util.Messages.UnsafeInstance().Catalog;
             titleText.text = messages.GetString("Edit");
+        }
 
-            // Subscribed on every enable, so enabling the layer again adds another subscription to
-            // the same receiver.
+        void Start() {
+            // Subscribed once, although the layer is enabled again each time it is shown.
             preSelectedCardBehaviour.OnClickReceiver.Subscribe(OnPreSelectedCardClick);
         }
 
@@ -83,9 +88,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
         }
         
         public void Refresh(CreatureEntity creature) {
+            isSaving = false;
+            // Another creature's selection is dropped; for the same creature an empty or null
+            // ability list keeps the previous selection instead of clearing it.
+            if (null == currentCreature || currentCreature.Id != creature.Id) {
+                currentSelection = new List<long>();
+            }
             currentCreature = creature;
             maxAbilities = creature.Spec.Root.MaxSkills;
-            // An empty or null ability list keeps the previous selection instead of clearing it.
             if (null != creature.ActiveAbilities && creature.ActiveAbilities.Count > 0) {
                 currentSelection = new List<long>(creature.ActiveAbilities);
             }
@@ -232,6 +242,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
         
         public void OnBackButtonClick() {
             RenderProgress();
+            isSaving = true;
 
             // The save sends a copy of the creature carrying the current selection; the back event
             // fires only after the save succeeds, and a failure shows the retry alert instead.
@@ -273,9 +284,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
                 if (!currentSelection.Contains(currentCollectionItemSelectedPrefab.Ability.Id)) {
                     int position = behaviour.gameObject.transform.GetSiblingIndex();
 
-                    // Swapping replaces the tapped card: its id leaves the selection and the
-                    // picked id is appended, so the saved order can differ from the order shown.
-                    currentSelection.Remove(behaviour.CurrentAbility.Id);
+                    // Swapping replaces the tapped card: the picked id takes its place in the
+                    // selection, so the saved order is the order shown.
+                    int index = currentSelection.IndexOf(behaviour.CurrentAbility.Id);
+                    currentSelection.RemoveAt(index);
                     Destroy(behaviour.gameObject);
 
                     var prefab = SelectedCardViewBehaviour.NewInstance(currentCollectionItemSelectedPrefab.Ability);
@@ -289,7 +301,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
                         pbehaviour.OnClickReceiver.Subscribe(OnCurrentDeckCardItemClick);
                     }
                     
-                    currentSelection.Add(currentCollectionItemSelectedPrefab.Ability.Id);
+                    currentSelection.Insert(index, currentCollectionItemSelectedPrefab.Ability.Id);
                     OnSelectCollectionItemClick(null);
                     Render(currentAbilities, true);
                 }
@@ -401,9 +413,13 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
         private void OnAlertRetryClick() {
             if (null != currentAlertLayer) {
                 Destroy(currentAlertLayer);
-                // Retry reloads the abilities for the last known creature; it assumes a creature
-                // has already been loaded.
-                Refresh(currentCreature);
+                // Retry sends a failed save again; otherwise it reloads the abilities for the last
+                // known creature, which it assumes has already been loaded.
+                if (isSaving) {
+                    OnBackButtonClick();
+                } else {
+                    Refresh(currentCreature);
+                }
             }
         }
 

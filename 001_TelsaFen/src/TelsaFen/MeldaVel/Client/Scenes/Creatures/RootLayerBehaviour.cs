@@ -44,8 +44,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
         { catalog.GetString("Cancel"), OnAlertCancelClick },
         { catalog.GetString("Retry"), OnAlertRetryClick }
       };
-      // Only the latest alert is tracked; a second error before the first is answered leaves the
-      // earlier one without a reference.
+      // Only the latest alert is tracked, so a second error before the first is answered
+      // replaces the earlier one.
+      if (null != currentAlertLayer)
+      {
+        Destroy(currentAlertLayer);
+      }
       currentAlertLayer = AlertLayerBehaviour.NewInstance();
       AlertLayerBehaviour.ApplyText(currentAlertLayer, message);
       AlertLayerBehaviour.ApplyActions(currentAlertLayer, actions);

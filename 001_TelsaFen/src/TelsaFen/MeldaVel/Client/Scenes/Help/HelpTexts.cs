@@ -97,10 +97,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Help
 
 		public static string NotEnoughEnergyText()
 		{
-			// "energy" is passed untranslated, so it is colored only where the translation keeps
-			// that exact word.
 			return GetString("Your creature has not enough energy for battle or travels. Energy refreshes with time, but you can refresh it with gems.")
-				.Exclamate("energy");
+				.Exclamate(GetString("energy"));
 		}
 
 		private static string GetString(string text)

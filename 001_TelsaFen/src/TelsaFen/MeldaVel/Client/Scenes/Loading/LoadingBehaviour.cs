@@ -136,6 +136,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			{
 				isArToLoad = Args.BoolArgs[ArModeArgsKey];
 			}
+			else
+			{
+				isArToLoad = Storage.AlwaysArBattle;
+			}
 			// Args are cleared after reading so queue keys do not carry into the next scene load.
 			Args.Clear();
 
@@ -260,7 +264,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			}
 			if (entity.Result == QueueResultType.INNERERROR)
 			{
-				LoadArena(entity);
+				rootLayer.ShowProgress(false);
+				rootLayer.Render(Catalog.GetString("Inner queue error."), true, Catalog.GetString("Cancel"));
 			}
 			else if (entity.Result == QueueResultType.WAITING)
 			{
@@ -273,7 +278,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			else if (entity.Result == QueueResultType.FAILED)
 			{
 				rootLayer.ShowProgress(false);
-				rootLayer.Render(Catalog.GetString("Inner queue error."), true, Catalog.GetString("Cancel"));
+				rootLayer.Render(Catalog.GetString("Can't queue player for battle."), true, Catalog.GetString("Cancel"));
 			}
 		}
 
@@ -288,7 +293,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 
 			Args.ObjectArgs = PreLoadArenaArgs(entity);
 
-			var showAr = Storage.AlwaysArBattle;
+			var showAr = isArToLoad;
 			var leagueRankId = entity.LeagueRankId;
 			Args.BoolArgs.PutSafe("__mf_augmented_resources", showAr);
 			if (showAr)

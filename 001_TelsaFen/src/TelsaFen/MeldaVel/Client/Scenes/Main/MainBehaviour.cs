@@ -45,15 +45,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		private void OnEnable()
 		{
 			Initialize ();
-
-			// Both the retry action and leaving the about screen reload player and creature data
-			// from the server.
-			this.rootLayer.RetryReceiver.Subscribe (unit => Refresh ());
-			this.aboutLayer.BackReceiver.Subscribe (unit => Refresh ());
 		}
 
 		private void Start()
 		{
+			// Both the retry action and leaving the about screen reload player and creature data
+			// from the server; subscribed once.
+			this.rootLayer.RetryReceiver.Subscribe (unit => Refresh ());
+			this.aboutLayer.BackReceiver.Subscribe (unit => Refresh ());
+
 			AudioPlayer.Instance.PlayLoop (this.clip);
 			this.disclaimerLayer.SetActive (!Storage.DisclaimerComplete);
 
@@ -246,13 +246,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 			};
 			interstitial.OnAdClosed += (object sender, EventArgs e) => {
 				// Closing the ad and failing to load it both clear the ad flag, so a failed ad
-				// never blocks play.
+				// never blocks play, and release the native ad.
+				interstitial.Destroy();
 				Storage.ShouldWatchAds = false;
 				if(null != this.rootLayer){
 					this.rootLayer.RefreshBattleButtonTitle ();
 				}
 			};
 			interstitial.OnAdFailedToLoad += (object sender, AdFailedToLoadEventArgs args) => {
+				interstitial.Destroy();
 				Storage.ShouldWatchAds = false;
 				if(null != this.rootLayer){
 					this.rootLayer.RefreshBattleButtonTitle ();

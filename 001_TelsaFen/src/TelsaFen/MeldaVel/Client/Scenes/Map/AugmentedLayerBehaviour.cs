@@ -27,6 +27,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			correctButton.gameObject.SetActive(true);
 		}
 
+		public void HideCorrectButton(){
+			correctButton.gameObject.SetActive(false);
+		}
+
 		/// <summary>
 		/// The arena's AR camera renders only once tracking has placed the arena.
 		/// </summary>

@@ -79,7 +79,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			// Derives the drag limit from the visible span, replacing the serialized value.
 			UpdateAllowRange();
 
-			augmentedBehaviour.OpenReceiver.Subscribe(unit => OnChestOpenClick(unit));
 			// Polls nearby players every second on the main thread, skipping until a first
 			// position is known; disposed in OnDisable.
 			playersUpdateTrigger = Observable.Interval(PlayersUpdateInterval).ObserveOnMainThread().Subscribe(i => {
@@ -103,6 +102,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		private void Start(){
+			augmentedBehaviour.OpenReceiver.Subscribe(unit => OnChestOpenClick(unit));
+			// Subscribed once, not on every reward, so closing runs ShowMap once.
+			rewardBehaviour.CloseReceiver.Subscribe(unit => {
+				rewardBehaviour.HideLayer();
+				ShowMap();
+			});
 			layer.OnMapObjectOpenReciever.Subscribe(r => {
 				// While the AR view is open, range events are ignored so the chest being opened
 				// stays the target.
@@ -140,9 +145,11 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			var targetY = currentCompass;
 			// If the heading is more than half a turn ahead of the camera, it is shifted down by
 			// 360 so the lerp takes the short way; for example a heading of 350 with the camera at
-			// 10 becomes -10.
-			if(targetY - OnlineMapsTileSetControl.instance.cameraRotation.y > 360f - targetY && targetY >= 0f){
+			// 10 becomes -10. More than half a turn behind, it is shifted up by 360.
+			if(targetY - OnlineMapsTileSetControl.instance.cameraRotation.y > 180f && targetY >= 0f){
 				currentCompass = targetY - 360f;
+			}else if(OnlineMapsTileSetControl.instance.cameraRotation.y - targetY > 180f){
+				currentCompass = targetY + 360f;
 			}
 			// Eases a fraction of the remaining angle each frame, scaled by frame time so the
 			// speed does not depend on frame rate.
@@ -174,6 +181,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		public void CenterOnSelfPosition(){
+			// Stops a pull back toward a target clamped before the centering.
+			dontLerp = true;
 			api.position = service.position;
 		}
 
@@ -233,11 +242,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 			layer.HideLayer();
 			augmentedBehaviour.Hide();
 			rewardBehaviour.Render(entity, augmentedBehaviour.CurrentRenderObject, false);
-			// Subscribes again on every reward, so each claim adds another close handler.
-			rewardBehaviour.CloseReceiver.Subscribe(unit => {
-				rewardBehaviour.HideLayer();
-				ShowMap();
-			});
 		}
 
 		private void OnLocationChanged(Vector2 lngLat){

@@ -287,13 +287,16 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities.Views
 				Models.Abilities.LoadRankBarSprite(isFull)
 					.Subscribe(s =>
 					{
-						// The sprite arrives later, so the image may be gone by then.
+						// The sprite arrives later, so the image and the effect may be gone by then.
 						if (null != rankSliderFillImage)
 						{
 							rankSliderFillImage.sprite = s;
 						}
 						
-						upgradeRunnerEffect.SetActive(isFull);
+						if (null != upgradeRunnerEffect)
+						{
+							upgradeRunnerEffect.SetActive(isFull);
+						}
 					});
 			}
 		}

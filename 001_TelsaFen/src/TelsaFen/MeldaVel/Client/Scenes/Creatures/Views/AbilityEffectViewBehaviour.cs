@@ -216,6 +216,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
         behaviour.valueValueText.text = effectValueSign + current.Value.ToString("0.#") + effectValueSuffix;
         if (!RichNumber.IsEqualsDouble(valueDiff, 0.0))
         {
+          Util.GameObjects.Active(behaviour.valueValueNxtText.gameObject);
           // The delta uses the base value's sign, so a diff of 5 on a "-10" value reads "+   -5".
           behaviour.valueValueNxtText.text = "+   " + effectValueSign + valueDiff.ToString("0.#") + effectValueSuffix;
           var valueBg = behaviour.valueLayout.GetComponent<Image>();

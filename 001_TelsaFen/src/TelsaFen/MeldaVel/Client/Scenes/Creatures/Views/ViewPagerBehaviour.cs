@@ -129,6 +129,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
         replacedCell.transform.localEulerAngles = Vector3.zero;
 
         replacementObject.transform.SetParent(contentHolder);
+        replacementObject.transform.SetSiblingIndex(replacedElement);
         replacementObject.transform.localPosition = localPosition;
         replacementObject.transform.localEulerAngles = localRotation;
       }

@@ -21,7 +21,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top.Views
         private const string SecondPlaceImagePath = "Ui/Scenes/Leaderboard/SilverPlace";
         private const string ThirdPlaceImagePath = "Ui/Scenes/Leaderboard/BronzePlace";
         private const string DefaultPlaceImagePath = "Ui/Scenes/Leaderboard/Place";
-        private const string FlatImageFmt = "Ui/Scenes/Leaderboard/Flags/{0}@3x.png";
+        private const string FlatImageFmt = "Ui/Scenes/Leaderboard/Flags/{0}@3x";
         /// <summary>
         /// Fallback flag code used when a player has no country code.
         /// </summary>
