@@ -72,7 +72,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        private bool loaded, destroyed;
+        private bool loaded;
 
         public InterstitialAd(string adUnitId)
         {
@@ -81,15 +81,14 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             EngineLoop.Post(() => {
-                if (destroyed) return;
                 loaded = true;
                 if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
             });
         }
 
+        /// <summary>A destroyed ad no longer shows.</summary>
         public void Destroy()
         {
-            destroyed = true;
             loaded = false;
         }
 

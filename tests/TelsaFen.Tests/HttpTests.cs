@@ -109,7 +109,7 @@ namespace TelsaFen.Tests
                 answer = r => (200, RichThrift.asBytes(new PassEntity { Result = result }));
                 ArgsBehaviour.Instance.ObjectArgs = new Dictionary<string, object> { { LoadingBehaviour.QueueModeArgsKey, new EnqueueEntity { CreatureId = 1 } } };
                 SceneManager.LoadScene("Loading");
-                Assert.True(EngineLoop.RunUntil(() => Game.Shows(message) && Game.Shows("Cancel"), 10));
+                Assert.True(Game.Until(() => Game.Shows(message) && Game.Shows("Cancel")));
                 EngineLoop.Run(0.3);
                 Assert.Equal("Loading", Game.Scene);
             }
