@@ -201,7 +201,7 @@ public class MagicBoltDriver : MonoBehaviour
 
             // With no autodestroy time the bolt removes itself on hit; otherwise the delayed
             // coroutine does it.
-            if ( RichNumber.IsEqualsFloat(autodestroyTime,  0, 0.000001f))
+            if ( RichNumber.IsEqualsFloat(autodestroyTime, 0))
             {
                 DestroyImmediate(this.gameObject);
             }

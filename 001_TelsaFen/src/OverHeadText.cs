@@ -33,7 +33,7 @@ public class OverHeadText : MonoBehaviour
             field.transform.SetParent(canvasTransform);
             field.transform.localPosition = Vector3.zero;
 
-            if (!RichNumber.IsEqualsFloat(randomPosition, 0, 0.000001f))
+            if (!RichNumber.IsEqualsFloat(randomPosition, 0))
             {
                 // Offsets are clamped to at most 1 unit either side on x.
                 randomPosition = Mathf.Clamp01(randomPosition);

@@ -19,7 +19,7 @@ namespace TelsaFen.MeldaVel.Client.Models
 
         public static string FetchNameByTypeId(int typeId)
         {
-            return Messages.UnsafeInstance(null).Catalog.GetString("Creature {0}", typeId);
+            return Messages.UnsafeInstance().Catalog.GetString("Creature {0}", typeId);
         }
 
         public static IObservable<GameObject> FetchCreatureModelById(int typeId)

@@ -28,7 +28,7 @@ namespace TelsaFen.MeldaVel.Client.Models
         {
             // The title comes from the shared Messages catalog, so it follows the locale that
             // catalog was loaded with.
-            ICatalog catalog = Messages.UnsafeInstance(null).Catalog;
+            ICatalog catalog = Messages.UnsafeInstance().Catalog;
             switch (id)
             {
                 case 1:

@@ -50,12 +50,12 @@ namespace TelsaFen.MeldaVel.Client.Util
                 {
                     instance = new AudioPlayer();
                     var sounds = new List<string>();
-                    sounds.Add("ButtonClickSoundPrefab");
-                    sounds.Add("CardClickSoundPrefab");
-                    sounds.Add("DecreaseManaSoundPrefab");
-                    sounds.Add("SwipeCardSoundPrefab");
-                    sounds.Add("RechargeClickSoundPrefab");
-                    sounds.Add("TakePhotoSoundPrefab");
+                    sounds.Add(Sounds.ButtonClick);
+                    sounds.Add(Sounds.CardClick);
+                    sounds.Add(Sounds.ManaDecrease);
+                    sounds.Add(Sounds.SwipeCard);
+                    sounds.Add(Sounds.RechargeClick);
+                    sounds.Add(Sounds.TakePhotoClick);
                     instance.PreloadList(sounds);
                 }
 

@@ -196,9 +196,8 @@ namespace TelsaFen.MeldaVel.Client.Net.Http
             if (attrs.Length > 0)
             {
                 PathAttribute attr = attrs[0] as PathAttribute;
-                string pattern = attr.Pattern;
                 var pathVariables = PathVariables;
-                var curPath = pattern;
+                var curPath = attr.Pattern;
                 if (pathVariables != null && pathVariables.Count > 0)
                 {
                     foreach (KeyValuePair<string, string> kv in pathVariables)

@@ -10,9 +10,9 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
         }
 
         /// <summary>
-        /// The default protocol version checked against the server is 8.
+        /// The default protocol version checked against the server is Versions.Current.
         /// </summary>
-        public GetCompatibilityRequest() : this(8) {
+        public GetCompatibilityRequest() : this(Versions.Current) {
         }
 
         protected override Dictionary<string, string> QueryVariables {

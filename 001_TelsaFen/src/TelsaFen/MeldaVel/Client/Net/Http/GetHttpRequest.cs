@@ -9,7 +9,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http
 
         protected override string Method
         {
-            get { return "GET"; }
+            get { return Methods.Get; }
         }
     }
 }

@@ -28,8 +28,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
 
         /// <summary>
         /// Returns the exception itself if already an HttpException, otherwise builds one from a
-        /// WebException's HTTP response; returns null for anything else. The body read is capped at
-        /// 16384 bytes.
+        /// WebException's HTTP response; returns null for anything else.
         /// </summary>
         public static HttpException CastUnsafe(Exception ex) {
             var he = ex as HttpException;
@@ -41,7 +40,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
                 // A WebException without an HTTP response (connection refused, timeout before
                 // headers) has no status to report.
                 if (response == null) return null;
-                var bytes = response.GetResponseStream().ToArray(16384);
+                var bytes = response.GetResponseStream().ToArray();
                 return new HttpException(we.Message) {Bytes = bytes, Code = (int) response.StatusCode};
             }
 

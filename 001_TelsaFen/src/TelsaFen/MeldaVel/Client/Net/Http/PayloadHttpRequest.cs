@@ -13,7 +13,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
         }
 
         public virtual string MimeType {
-            get { return "application/octet-stream"; }
+            get { return MimeTypes.Default; }
         }
 
         [System.Obsolete]

@@ -16,7 +16,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
         }
 
         protected override string Method {
-            get { return "POST"; }
+            get { return Methods.Post; }
         }
     }
 }

@@ -27,7 +27,7 @@ namespace TelsaFen.MeldaVel.Client.Net.Http {
         }
 
         protected override string Method {
-            get { return "PUT"; }
+            get { return Methods.Put; }
         }
     }
 }

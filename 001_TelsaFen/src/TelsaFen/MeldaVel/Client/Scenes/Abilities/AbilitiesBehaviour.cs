@@ -8,6 +8,7 @@ using TelsaFen.MeldaVel.Protocol.Players;
 using NGettext;
 using UniRx;
 using UnityEngine;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
 {
@@ -125,7 +126,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
 
         public void OnBackButtonClick()
         {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             Args.Clear();
             LoadScene(typeof(MainBehaviour));
         }

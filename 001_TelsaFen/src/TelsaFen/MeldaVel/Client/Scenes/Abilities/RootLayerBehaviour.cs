@@ -6,6 +6,7 @@ using TelsaFen.MeldaVel.Protocol.Players;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
 {
@@ -178,7 +179,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
 
         private void OnItemClick(CardViewBehaviour.ItemContents contents)
         {
-            AudioPlayer.Instance.PlayPreloaded("CardClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.CardClick);
         }
 
         /// <summary>

@@ -120,7 +120,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                             swipeChekEnabled = false;
                             lastMouseposition = Vector3.zero;
                             StopCoroutine("ActionCheck");
-                            OnActiveCardUse(activeCardBehaviour, "Swipe");
+                            OnActiveCardUse(activeCardBehaviour, ActiveCardBehaviour.SwipeAnimationTrigger);
                         }
                     }
                 }
@@ -138,7 +138,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                         // Cancels the pending hold check so a resolved swipe cannot turn into a
                         // drag 0.2 s later.
                         StopCoroutine("ActionCheck");
-                        OnActiveCardUse(activeCardBehaviour, "Swipe");
+                        OnActiveCardUse(activeCardBehaviour, ActiveCardBehaviour.SwipeAnimationTrigger);
                     }
                     // Mostly horizontal and more than 30 px sideways starts the combo, so a jitter
                     // of a pixel or two still ends as a tap.
@@ -228,7 +228,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                 // px screen, release must be above y = 270.
                 if (Input.mousePosition.y > Screen.height * UseFromDragScreenPercentage)
                 {
-                    OnActiveCardUse(activeCard, "UseFromDrag");
+                    OnActiveCardUse(activeCard, ActiveCardBehaviour.UseFromDragAnimationTrigger);
                 }
             }
             else if (comboCheckEnabled)
@@ -247,7 +247,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             // until then.
             if (!isCasting && activeCard.EnoughResource)
             {
-                AudioPlayer.Instance.PlayPreloaded("SwipeCardSoundPrefab");
+                AudioPlayer.Instance.PlayPreloaded(Sounds.SwipeCard);
                 isCasting = true;
                 // Listeners receive the skill id before the card leaves the panel and its slot is
                 // refilled.
@@ -295,10 +295,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                     isCasting = true;
                     // Sends the card count, not a combo id.
                     onTryUseComboSubject.OnNext(currentComboList.Count);
-                    AudioPlayer.Instance.PlayPreloaded("SwipeCardSoundPrefab");
+                    AudioPlayer.Instance.PlayPreloaded(Sounds.SwipeCard);
                     foreach (var comboCard in currentComboList)
                     {
-                        OnActiveCardUseInCombo(comboCard, "Swipe");
+                        OnActiveCardUseInCombo(comboCard, ActiveCardBehaviour.ComboAnimationTrigger);
                     }
                     UpdateMatchedCards();
                 }

@@ -42,8 +42,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             // offset of up to 0.3 on x and z so stacked totems do not overlap exactly.
             if (prevMinCount > 0)
             {
-                var x = Random.Range(-0.3f, MaxRandomPositionDelta);
-                var z = Random.Range(-0.3f, MaxRandomPositionDelta);
+                var x = Random.Range(-MaxRandomPositionDelta, MaxRandomPositionDelta);
+                var z = Random.Range(-MaxRandomPositionDelta, MaxRandomPositionDelta);
                 
                 position = new Vector3(x, 0, z);
             }

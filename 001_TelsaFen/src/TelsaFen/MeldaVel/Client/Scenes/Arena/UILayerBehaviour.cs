@@ -381,7 +381,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             {
                 //Resource
                 if (currentSelfResourcePercentage > newResourcePercentage)
-                    AudioPlayer.Instance.PlayPreloaded("DecreaseManaSoundPrefab");
+                    AudioPlayer.Instance.PlayPreloaded(Sounds.ManaDecrease);
 
                 // Max mana is switched only on the change across exactly 1.0, so it is not re-sent
                 // while mana stays full.

@@ -10,6 +10,7 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
+using TelsaFen.MeldaVel.Client.Scenes.Abilities.Views;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 {
@@ -96,14 +97,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
             // one to use.
             GameObjects.NotActive(r1UpgradeEffect, r2UpgradeEffect, r3UpgradeEffect);
 
-            var catalog = Messages.UnsafeInstance(null).Catalog;
+            var catalog = Messages.UnsafeInstance().Catalog;
 
             var meta = ability.Spec.Root;
             var current = ability.Spec.Current;
 
             // Any rarity id other than 1 or 2 falls through to the third layout, so unknown ids
             // render as rarity 3.
-            if (ability.RarityId == 1)
+            if (ability.RarityId == CardViewBehaviour.RarityIdR1)
             {
                 GameObjects.Active(r1BgImage.gameObject, r1RarityText.gameObject,
                     r1CardBodyLayout.gameObject);
@@ -114,7 +115,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
                 currentUpgradeEffect = r1UpgradeEffect;
             }
-            else if (ability.RarityId == 2)
+            else if (ability.RarityId == CardViewBehaviour.RarityIdR2)
             {
                 GameObjects.Active(r2BgImage.gameObject, r2RarityText.gameObject,
                     r2CardBodyLayout.gameObject);

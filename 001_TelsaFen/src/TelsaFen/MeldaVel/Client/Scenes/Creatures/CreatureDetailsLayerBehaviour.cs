@@ -71,7 +71,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
         public void Render(CreatureEntity creature, PlayerEntity player)
         {
-            var catalog = Util.Messages.UnsafeInstance(null).Catalog;
+            var catalog = Util.Messages.UnsafeInstance().Catalog;
 
             actionBarText.text = catalog.GetString("Details");
 

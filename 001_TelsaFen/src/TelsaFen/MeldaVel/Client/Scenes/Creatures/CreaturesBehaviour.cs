@@ -177,7 +177,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 		/// </summary>
 		private void OnCreaturesBackClick (Boolean shouldRefresh)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			if (shouldRefresh) {
 				RefreshCreaturesList ();
 			} else {
@@ -187,7 +187,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnCreateCreatureClick (CreatureEntity creature)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 
 			rootLayer.RenderProgress (true);
 			var req = new PostCreatureRequest (creature);
@@ -205,7 +205,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnRemoveCreatureClick (CreatureEntity creature)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 
 			rootLayer.RenderProgress (true);
 			var req = new DeleteCreatureRequest (creature.Id);
@@ -220,7 +220,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnCreatureDetailsClick (CreatureEntity creature)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			GameObjects.NotActive (creaturesLayer.gameObject);
 			GameObjects.Active (creatureDetailsLayer.gameObject);
 			creaturesLayer.ViewCreatureDetails ();
@@ -229,7 +229,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnEditLayerBackClick (Unit unit)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			// Back leads to main only in edit-only mode; otherwise it returns to the list.
 			if (isEditOnlyMode) {
 				// when edit only mode is on back button should lead to main
@@ -242,7 +242,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnEditLayerDetailsClick (AbilityEntity ability)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 
 			GameObjects.NotActive (editLayer.gameObject);
 			GameObjects.Active (cardDetailsLayer.gameObject);
@@ -252,7 +252,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnEditLayerUpgradeClick (AbilityEntity ability)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 
 			GameObjects.NotActive (editLayer.gameObject);
 			GameObjects.Active (cardDetailsLayer.gameObject);
@@ -261,7 +261,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnCreaturesDetailsLayerBackClick (Unit unit)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			GameObjects.Active (creaturesLayer.gameObject);
 			GameObjects.NotActive (creatureDetailsLayer.gameObject);
 			creaturesLayer.UnViewCreatureDetails ();
@@ -272,7 +272,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnCardDetailsLayerBackClick (Boolean isRefresh)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			GameObjects.Active (editLayer.gameObject);
 			GameObjects.NotActive (cardDetailsLayer.gameObject);
 			if (isRefresh) {
@@ -290,13 +290,13 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 
 		private void OnRootLayerRetryClick (Unit unit)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			RefreshCreaturesList ();
 		}
 
 		private void OnRootLayerCancelClick (Unit unit)
 		{
-			AudioPlayer.Instance.PlayPreloaded ("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.ButtonClick);
 			LoadScene (typeof(MainBehaviour));
 		}
 	}

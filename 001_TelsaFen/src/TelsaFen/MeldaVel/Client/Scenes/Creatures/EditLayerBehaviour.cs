@@ -11,6 +11,7 @@ using TelsaFen.MeldaVel.Protocol.Creatures;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
     /// <summary>
@@ -322,7 +323,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
         /// </summary>
         [SuppressMessage("ReSharper", "TailRecursiveCall")]
         private void OnSelectCollectionItemClick(CardViewBehaviour.ItemContents contents) {
-            AudioPlayer.Instance.PlayPreloaded("CardClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.CardClick);
 
             // Null means clear the current pick; tapping the same card again also clears it, and
             // tapping a different card clears the old pick before picking the new one.

@@ -216,16 +216,16 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 					creaturesMetaResult.Subscribe((tx) => {
 						// base args
 						Args.ObjectArgs = new Dictionary<string, object>() {
-						{ "__mf_player_entity_key", r.Player },
-						{ "__mf_creatures_entity_key", r.Creatures },
-						{ "__mf_starter_box_contents_key", entity },
-						{ "__mf_cretures_types_key", tx },
+						{ MainBehaviour.PlayerEntityArgsKey, r.Player },
+						{ MainBehaviour.CreaturesEntityArgsKey, r.Creatures },
+						{ MainBehaviour.StarterBoxContentsArgsKey, entity },
+						{ MainBehaviour.CreaturesTypesArgsKey, tx },
 						};
 						if (isShowStarterLayout)
 						{
 							Args.BoolArgs = new Dictionary<string, bool>()
 							{
-								{ "__mf_show_starter_alert_key", true },
+								{ MainBehaviour.ShowStarterAlertArgsKey, true },
 							};
 						}
 
@@ -298,7 +298,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 			Args.BoolArgs.PutSafe("__mf_augmented_resources", showAr);
 			if (showAr)
 			{
-				leagueRankId = 0;
+				leagueRankId = Leagues.AugnemtedLayerId;
 			}
 
 			// load arena prefab
@@ -310,7 +310,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 					if (null != obj)
 					{
 						// rename
-						obj.name = "Arena";
+						obj.name = Leagues.LeagueArenaDefaultName;
 						// Kept alive across the scene load so the arena scene can use it under the
 						// name "Arena".
 						DontDestroyOnLoad(obj);

@@ -27,7 +27,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 		public void OnBackClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			// The layer is hidden before the back event fires, so subscribers see it already
 			// closed.
 			this.root.SetActive (false);
@@ -36,18 +36,18 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 		public void OnFacebookClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			Application.OpenURL ("https://www.facebook.com/examplestudio");
 		}
 
 		public void OnInstagramClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			Application.OpenURL ("https://www.instagram.com/examplestudio");
 		}
 		public void OnMailClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			var email = "hello@studio.example";
 			// Both parts are escaped even when empty, keeping the mailto query well formed for any
 			// text later put here.
@@ -60,7 +60,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		}
 		public void OnArosaursClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			Application.OpenURL ("https://www.kickstarter.com/projects/examplestudio/league-of-arosaurs");
 		}
 

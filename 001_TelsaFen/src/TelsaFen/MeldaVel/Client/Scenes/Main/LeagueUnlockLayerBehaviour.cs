@@ -53,7 +53,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 			if (entity.AvailableAbilities != null && 
 				!entity.AvailableAbilities.Abilities.IsNullOrEmpty() &&
-				entity.Id != 1) {
+				entity.Id != Leagues.DefaultLeagueId) {
 				var list = entity.AvailableAbilities.Abilities;
 				// Only the first four abilities are shown; a list of six yields four cards.
 				var abilities = list.CountSafe() > 4

@@ -20,6 +20,7 @@ using TelsaFen.MeldaVel.Client.Scenes.Abilities.Views;
 using TelsaFen.MeldaVel.Client.Scenes.Creatures.Views;
 using TelsaFen.MeldaVel.Client.Scenes.Settings;
 using TelsaFen.MeldaVel.Client.Scenes.Top;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Main
 {
@@ -94,39 +95,39 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 			if (null != this.rootLayer) {
 				this.rootLayer.DestroyBanner ();
 			}
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			this.aboutLayer.Render ();
 		}
 
 		public void OnLeaguesClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
-			Args.BoolArgs = Args.BoolArgs.PutSafe ("__mf_leagues_ranks_view_mode_key", true);
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
+			Args.BoolArgs = Args.BoolArgs.PutSafe (AbilitiesBehaviour.LeaguesRanksViewModeKey, true);
 			LoadScene (typeof(AbilitiesBehaviour));
 		}
 
 		public void OnSettingsClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
-			Args.ObjectArgs = Args.ObjectArgs.PutSafe ("__player_entity_key", (object)currentPlayer);
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
+			Args.ObjectArgs = Args.ObjectArgs.PutSafe (SettingsBehaviour.PlayerEntityArgsKey, currentPlayer);
 			LoadScene (typeof(SettingsBehaviour));
 		}
 
 		public void OnCollectionClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			// First throws if no creature matches the stored selection id, so the selection must
 			// refer to an owned creature.
 			var creature = this.currentCreatures.Creatures.First(c => c.Id == Storage.LastSelectedCreatureId);
-			Args.BoolArgs = Args.BoolArgs.PutSafe ("__mf_only_edit_mode_key", true);
-			Args.ObjectArgs = Args.ObjectArgs.PutSafe ("__mf_creature_key", (object)creature);
-			Args.ObjectArgs = Args.ObjectArgs.PutSafe ("__mf_player_key", (object)currentPlayer);
+			Args.BoolArgs = Args.BoolArgs.PutSafe (CreaturesBehaviour.OnlyEditModeArgsKey, true);
+			Args.ObjectArgs = Args.ObjectArgs.PutSafe (CreaturesBehaviour.CreatureArgsKey, creature);
+			Args.ObjectArgs = Args.ObjectArgs.PutSafe (CreaturesBehaviour.PlayerArgsKey, currentPlayer);
 			LoadScene (typeof(CreaturesBehaviour));
 		}
 
 		public void OnBattleClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			// While an ad is due, the click only shows an interstitial; the battle starts on a
 			// later click after the ad closes or fails.
 			if (Storage.ShouldWatchAds){
@@ -148,7 +149,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 				// Args is replaced, not merged, so only the queue entry reaches the loading scene.
 				Args.ObjectArgs = new Dictionary<string, object> {
-					{ "__mf_queue_mode_key", enQueue }
+					{ LoadingBehaviour.QueueModeArgsKey, enQueue }
 				};
 				LoadScene (typeof(LoadingBehaviour));
 			}
@@ -156,7 +157,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 		public void OnRechargeClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded ("RechargeClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded (Sounds.RechargeClick);
 			var creatureId = Storage.LastSelectedCreatureId;
 			this.Execute<LongIdEntity> (new PutRefreshEnergyRequest (creatureId), true)
 				.Subscribe (
@@ -169,13 +170,13 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 		public void OnChangeCreatureClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			LoadScene (typeof(CreaturesBehaviour));
 		}
 
 		public void OnShopClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			LoadScene(typeof(Purchases.PurchasesBehaviour));
 		}
 
@@ -184,14 +185,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 			if (null != this.rootLayer) {
 				this.rootLayer.DestroyBanner ();
 			}
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
-			Args.ObjectArgs =  Args.ObjectArgs.PutSafe (PlayerEntityArgsKey, (object)currentPlayer);
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
+			Args.ObjectArgs =  Args.ObjectArgs.PutSafe (PlayerEntityArgsKey, currentPlayer);
 			LoadScene (typeof(TopBehaviour));
 		}
 
 		public void OnMapClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			if(this.rootLayer.ShouldRechargeEnergy){
 			}else{
 				LoadScene(typeof(Map.MapBehaviour));
@@ -200,7 +201,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 		public void OnAbilitiesCollectionClick()
 		{
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			LoadScene(typeof(AbilitiesBehaviour));
 		}
 

@@ -4,6 +4,7 @@ using TelsaFen.MeldaVel.Client.Util;
 using UniRx;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Map
 {
@@ -115,7 +116,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 
 		public void OnTakePhoto()
 		{
-			AudioPlayer.Instance.PlayPreloaded("TakePhotoSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.TakePhotoClick);
 			layer.RenderTakeScreenshot();
 
 			// Completion comes back through OnScreenshotTaken and OnScreenshotSaved, not through a

@@ -199,7 +199,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 
 		public void LoadMenuScene(){
 			SetQuality(MainQualitySettingsLevel);
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			LoadScene(typeof(MainBehaviour));
 		}
 
@@ -218,7 +218,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		private void OnChestOpenClick(Unit unit){
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			if(lastObjectInRange !=null && lastObjectInRange.IsMarker){
 				var entity = lastObjectInRange.MarkerObject.Entity;
 				// On failure the map is restored and both overlays hidden before the error alert
@@ -228,7 +228,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 					rewardBehaviour.HideLayer();
 					augmentedBehaviour.Hide();
 					currentAlert = AlertLayerBehaviour.NewInstance();
-					var catalog = Messages.UnsafeInstance(null).Catalog;
+					var catalog = Messages.UnsafeInstance().Catalog;
 					var actions = new System.Collections.Generic.Dictionary<string, System.Action>() {
 						{ catalog.GetString("Close"), () => OnAlertCloseClick() }
 					};
@@ -291,18 +291,18 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		public void OnMatchAlertApplyClick(){
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			acceptlayer.HideLayer();
 			// Builds a private PvP queue entry against the selected player with the last chosen
 			// creature, handed to the loading scene through Args.
 			var queue = new EnqueueEntity { CreatureId = Storage.LastSelectedCreatureId, Type = QueueType.QUEUE_PVP, VillainPlayerId = selectedPlayerEntity.PlayerId };
 			Args.BoolArgs = new System.Collections.Generic.Dictionary<string, bool>(){
-				{ "__mf_queue_mode_key", true }, 
-				{ "__mf_private_queue_key", true },
-				{ "__mf_ar_mode_key", acceptlayer.IsAr }
+				{ LoadingBehaviour.QueueModeArgsKey, true }, 
+				{ LoadingBehaviour.PrivateQueueArgsKey, true },
+				{ LoadingBehaviour.ArModeArgsKey, acceptlayer.IsAr }
 			};
 			Args.ObjectArgs = new System.Collections.Generic.Dictionary<string, object>(){
-				{ "__mf_queue_mode_key", queue }
+				{ LoadingBehaviour.QueueModeArgsKey, queue }
 			};
 			SetQuality(MainQualitySettingsLevel);
 			LoadScene(typeof(LoadingBehaviour));
@@ -427,7 +427,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 								// Checked again because the texture arrives later.
 								if(null != playerMarker && null != t){
 									playerMarker.texture = t;
-									playerMarker.scale = 0.7F;
+									playerMarker.scale = PlayerMapObject.PlayerMapObjectScale;
 									playerMarker.align = OnlineMapsAlign.Center;
 								}
 							});
@@ -438,7 +438,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		private void OnPlayerApplyChest(MarkerEntity entity){
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			DisableVibration();
 			layer.HideLayer();
 			// The map camera is turned off before the chest prefab loads; AR mode starts only once
@@ -452,9 +452,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		private void OnPlayerRequestMatch(PlayerMarkerEntity entity){
-			AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+			AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
 			selectedPlayerEntity = entity;
-			var catalog = Messages.UnsafeInstance(null).Catalog;
+			var catalog = Messages.UnsafeInstance().Catalog;
 			var text = catalog.GetString( "Are you sure to request battle with this player?" );
 			acceptlayer.Render(selectedPlayerEntity.PlayerId, text);
 		}

@@ -86,14 +86,13 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
             {
                 // With deltaTime 0.016 the own marker covers about 1.6% of the remaining gap per
                 // frame; other players use half that rate.
-                var p = Vector2.Lerp(playerMarker.position, realPosition, Time.deltaTime * 1);
-                playerMarker.position = p;
+                playerMarker.position = Vector2.Lerp(playerMarker.position, realPosition, Time.deltaTime * 1);
             }
             if (playerObjects != null)
             {
                 foreach (var po in playerObjects.Values)
                 {
-                    po.Marker.position = Vector2.Lerp(po.Marker.position, po.RealPosition, Time.deltaTime * 0.5f);
+                    po.Marker.position = Vector2.Lerp(po.Marker.position, po.RealPosition, Time.deltaTime * PlayerMapObject.SmoothSpeed);
                     po.Update();
                 }
             }
@@ -155,7 +154,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
                 Client.Models.Creatures.FetchPinTextureForTypeId(0, false).Subscribe(t =>
                 {
                     playerMarker.texture = t;
-                    playerMarker.scale = 0.7f;
+                    playerMarker.scale = PlayerMapObject.PlayerMapObjectScale;
                     playerMarker.align = OnlineMapsAlign.Center;
                 });              
             }

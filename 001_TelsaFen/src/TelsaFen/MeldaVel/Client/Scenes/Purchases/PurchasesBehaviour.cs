@@ -51,7 +51,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
 
         public void OnBackButtonClick()
         {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             this.LoadScene(typeof(Main.MainBehaviour));
         }
 

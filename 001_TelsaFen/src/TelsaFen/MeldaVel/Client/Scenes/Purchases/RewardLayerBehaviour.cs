@@ -9,6 +9,7 @@ using UnityEngine;
 using TelsaFen.MeldaVel.Protocol.Battle;
 using UnityEngine.UI;
 using UniRx;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
 {
@@ -80,7 +81,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
         /// </summary>
         public void OnChestClick()
         {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             if (this.contentQueue.IsNullOrEmpty())
             {
                 this.onCloseSubject.OnNext(Unit.Default);

@@ -55,7 +55,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         public void Render(PlayerEntity player) {
             accountInfoText.text = player.Id + "/" + player.PlayerId;
             // The version label is a fixed number here, not read from the build.
-            versionText.text = "v: " + 8;
+            versionText.text = "v: " + Versions.Current;
 
             var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
             if (localStorage.SoundEnabled) {

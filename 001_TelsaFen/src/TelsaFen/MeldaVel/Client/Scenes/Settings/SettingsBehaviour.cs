@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using TelsaFen.MeldaVel.Protocol.Players;
 using TelsaFen.MeldaVel.Client.Net.Http;
 using TelsaFen.MeldaVel.Client.Util;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
     /// <summary>
@@ -44,12 +45,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         }
 
         public void OnBackButtonClick() {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             LoadScene(typeof(global::TelsaFen.MeldaVel.Client.Scenes.Main.MainBehaviour));
         }
 
         public void OnInnerFacebookButtonClick() {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
         }
 
         public void OnInnerGameCenterButtonClick() {
@@ -59,7 +60,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// The hidden way into the developer switches: tapping the version text.
         /// </summary>
         public void OnVersionTextClick() {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             GameObjects.NotActive(publicRootLayer.gameObject);
             GameObjects.Active(rootLayer.gameObject);
         }

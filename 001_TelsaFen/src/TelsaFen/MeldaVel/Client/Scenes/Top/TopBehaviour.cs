@@ -3,6 +3,7 @@ using TelsaFen.MeldaVel.Client.Scenes.Main;
 using TelsaFen.MeldaVel.Client.Scenes.Top;
 using UnityEngine;
 using UnityEngine.UI;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Top {
     /// <summary>
@@ -24,7 +25,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top {
         }
 
         public void OnInnerRootBackButtonClick() {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             LoadScene(typeof(MainBehaviour));
         }
     }

@@ -71,7 +71,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities.Views
 				behaviour.cardsLayout.transform.ClearUnsafe();
 				
 				// League 1 never shows previews, even when it lists abilities.
-				if (null != entity.AvailableAbilities && !entity.AvailableAbilities.Abilities.IsNullOrEmpty() && entity.Id != 1)
+				if (null != entity.AvailableAbilities && !entity.AvailableAbilities.Abilities.IsNullOrEmpty() && entity.Id != Models.Leagues.DefaultLeagueId)
 				{
 					var abilities = entity.AvailableAbilities.Abilities;
 					

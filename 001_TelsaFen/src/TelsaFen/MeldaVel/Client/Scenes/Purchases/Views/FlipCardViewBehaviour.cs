@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TelsaFen.MeldaVel.Protocol.Battle;
 using UniRx;
+using TelsaFen.MeldaVel.Client.Scenes.Abilities.Views;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views
 {
@@ -121,11 +122,11 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views
         {
             switch (entity.RarityId)
             {
-                case 1:
+                case CardViewBehaviour.RarityIdR1:
                     GameObjects.Active(r1BgLayout.gameObject);
                     GameObjects.NotActive(r2BgLayout.gameObject, r3BgLayout.gameObject, resource1BgLayout.gameObject, resource2BgLayout.gameObject);
                     break;
-                case 2:
+                case CardViewBehaviour.RarityIdR2:
                     GameObjects.Active(r2BgLayout.gameObject);
                     GameObjects.NotActive(r1BgLayout.gameObject, r3BgLayout.gameObject, resource1BgLayout.gameObject, resource2BgLayout.gameObject);
                     break;

@@ -5,6 +5,7 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using TelsaFen.MeldaVel.Client.Models;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
     /// <summary>
@@ -147,7 +148,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
         }
 
         public void OnItemClick() {
-            AudioPlayer.Instance.PlayPreloaded("ButtonClickSoundPrefab");
+            AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
             // Emits this card so one subscriber can serve many cards and still tell which one was
             // tapped.
             onClickSubject.OnNext(GetComponent<PurchaseCardViewBehaviour>());

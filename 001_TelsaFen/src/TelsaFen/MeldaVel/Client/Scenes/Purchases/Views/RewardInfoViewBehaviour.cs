@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using TelsaFen.MeldaVel.Client.Util;
 using TelsaFen.MeldaVel.Client.Models;
 using UniRx;
+using TelsaFen.MeldaVel.Client.Scenes.Abilities.Views;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
     /// <summary>
@@ -76,10 +77,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
             // Rarity 1 is common, 2 is rare, and any other id, including 0 or unknown ones, shows
             // the mystical image.
             switch (entity.RarityId) {
-            case 1:
+            case CardViewBehaviour.RarityIdR1:
                 commonImage.SetActive(true);
                 break;
-            case 2:
+            case CardViewBehaviour.RarityIdR2:
                 rareImage.SetActive(true);
                 break;
             default:

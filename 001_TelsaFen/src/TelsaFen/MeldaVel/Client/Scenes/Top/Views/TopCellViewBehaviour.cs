@@ -88,7 +88,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top.Views
                     GameObjects.NotActive(behaviour.selectionImage.gameObject);
                 }
 
-                var catalog = Messages.UnsafeInstance(null).Catalog;
+                var catalog = Messages.UnsafeInstance().Catalog;
                 // A null or empty display name shows the localized "Unknown" text instead of a
                 // blank cell.
                 var playerName = string.IsNullOrEmpty(player.DisplayName) ? catalog.GetString("Unknown") : player.DisplayName;
