@@ -172,9 +172,9 @@ public class MagicBoltDriver : MonoBehaviour
             var utotal = Vector3.Distance(startPosition, target.position);
             // The height offset follows a sine over the travelled fraction: 0 at launch, 1 unit at
             // the halfway point, back to 0 at arrival.
-            var angle = Mathf.Sin(s/utotal * Mathf.PI);
+            var height = Mathf.Sin(s/utotal * Mathf.PI);
             
-            traectoryDriver.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + angle, transform.localPosition.z);
+            traectoryDriver.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + height, transform.localPosition.z);
             traectoryObject.transform.position = traectoryDriver.transform.position;
 
             // Facing is updated only after the first frame has a previous position.
@@ -226,7 +226,7 @@ public class MagicBoltDriver : MonoBehaviour
     {
         if(hitEffect != null)
         {
-            GameObject hitVFX = Instantiate(hitEffect, transform.position, Quaternion.identity) as GameObject;
+            GameObject hitVFX = Instantiate(hitEffect, transform.position, Quaternion.identity);
             // The hit effect shares the bolt's parent, so it survives the bolt being destroyed.
             hitVFX.transform.SetParent(transform.parent);
             hitVFX.transform.localEulerAngles = Vector3.zero;

@@ -43,8 +43,8 @@ namespace MagicalFX
 
 			//fx on position at hit moment
 			Quaternion rotate = transform.rotation;
-			GameObject fx = (GameObject)Instantiate (hitEffect, transform.position, rotate);
-			Destroy (fx.gameObject, 5f); //destroy fx after 5 sec
+			GameObject fx = Instantiate (hitEffect, transform.position, rotate);
+			Destroy (fx, 5f); //destroy fx after 5 sec
 
 		}
 

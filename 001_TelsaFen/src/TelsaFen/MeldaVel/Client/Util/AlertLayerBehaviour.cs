@@ -25,7 +25,7 @@ namespace TelsaFen.MeldaVel.Client.Util
 
             if (null != prefab)
             {
-                return Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;  
+                return Instantiate(prefab, Vector3.zero, Quaternion.identity);  
             }
 
             return null;
@@ -67,7 +67,7 @@ namespace TelsaFen.MeldaVel.Client.Util
         {
             foreach (KeyValuePair<string, Action> pair in actions)
             {
-                GameObject newButton = Instantiate(buttonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject newButton = Instantiate(buttonPrefab, Vector3.zero, Quaternion.identity);
 
                 if (null != newButton)
                 {

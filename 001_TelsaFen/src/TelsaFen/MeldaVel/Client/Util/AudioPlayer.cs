@@ -116,7 +116,7 @@ namespace TelsaFen.MeldaVel.Client.Util
                     {
                         if (!preloadedSounds.ContainsKey(sound))
                         {
-                            GameObject soundObject = Object.Instantiate(r, Vector3.zero, Quaternion.identity) as GameObject;
+                            GameObject soundObject = Object.Instantiate(r, Vector3.zero, Quaternion.identity);
                             // Kept across scene loads so preloaded sounds survive scene changes
                             // until Unload is called.
                             GameObject.DontDestroyOnLoad(soundObject);

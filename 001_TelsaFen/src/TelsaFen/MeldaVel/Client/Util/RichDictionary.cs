@@ -25,10 +25,10 @@ namespace TelsaFen.MeldaVel.Client.Util
             }
             else
             {
-                Dictionary<T, V> dictionary2 = new Dictionary<T, V>();
-                dictionary2.Add(key, value);
+                Dictionary<T, V> newDictionary = new Dictionary<T, V>();
+                newDictionary.Add(key, value);
 
-                return dictionary2;
+                return newDictionary;
             }
         }
 

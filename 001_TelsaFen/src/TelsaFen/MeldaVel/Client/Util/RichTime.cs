@@ -13,10 +13,10 @@ namespace TelsaFen.MeldaVel.Client.Util
         /// </summary>
         public static Int64 UnixTime()
         {
-            DateTime epoch     = DateTime.UtcNow;
+            DateTime now       = DateTime.UtcNow;
             DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-            return (Int64)(epoch - unixEpoch).TotalMilliseconds;
+            return (Int64)(now - unixEpoch).TotalMilliseconds;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace TelsaFen.MeldaVel.Client.Util
         {
             RectTransform[] rts = transform.GetComponentsInChildren<RectTransform>();
 
-            float maxLocXError = 0;
+            float lowestBottomY = 0;
 
             foreach (RectTransform child in rts)
             {
@@ -58,16 +58,16 @@ namespace TelsaFen.MeldaVel.Client.Util
                 // pivot.y times its height.
                 float localY = transform.InverseTransformPoint(child.position).y - aPivot.y * aHeight;
 
-                if (maxLocXError > localY)
+                if (lowestBottomY > localY)
                 {
-                    maxLocXError = localY;
+                    lowestBottomY = localY;
                 }
 
             }
 
             // The height becomes the depth of the lowest child bottom below the origin, plus
             // freeSpace. This assumes children extend downward.
-            float parentHeight = Mathf.Abs(maxLocXError) + freeSpace;
+            float parentHeight = Mathf.Abs(lowestBottomY) + freeSpace;
 
             transform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, parentHeight);
         }

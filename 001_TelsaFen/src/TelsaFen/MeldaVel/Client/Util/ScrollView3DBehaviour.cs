@@ -52,7 +52,7 @@ namespace TelsaFen.MeldaVel.Client.Util
             {
                 // The new cell is placed at i * cellWidth along local x. This spacing must match
                 // the snap maths in Update.
-                GameObject objCell = Instantiate(TestObject) as GameObject;
+                GameObject objCell = Instantiate(TestObject);
 
                 Add(objCell);
 
@@ -115,16 +115,16 @@ namespace TelsaFen.MeldaVel.Client.Util
 
             if (!isDrag)
             {
-                float currentData = contentHolder.localPosition.x;
+                float localXPosition = contentHolder.localPosition.x;
 
                 // Past either end, the nearest edge cell is chosen and the fling stops. This keeps
                 // the snap target inside the list.
-                if (currentData > 0)
+                if (localXPosition > 0)
                 {
                     currentElement = 0;
                     lastAcceleration = 0;
                 }
-                else if (currentData < -(currentCells.Count - 1) * cellWidth)
+                else if (localXPosition < -(currentCells.Count - 1) * cellWidth)
                 {
                     currentElement = currentCells.Count - 1;
                     lastAcceleration = 0;
@@ -134,7 +134,7 @@ namespace TelsaFen.MeldaVel.Client.Util
                     // Between the two bounds the content sits at x in [-(Count-1)*cellWidth, 0],
                     // so x / cellWidth rounded and made positive gives the nearest cell. With
                     // cellWidth 1 and x -2.6, that is cell 3.
-                    currentElement = Mathf.Abs(Mathf.RoundToInt(currentData / cellWidth));
+                    currentElement = Mathf.Abs(Mathf.RoundToInt(localXPosition / cellWidth));
                 }
 
                 // While the fling speed is above 0.5, the content coasts. Below that, it eases
@@ -154,7 +154,7 @@ namespace TelsaFen.MeldaVel.Client.Util
 
                     // Friction divided by inertiaForce sets how much speed is lost each frame. If
                     // inertiaForce is zero, this divides by zero.
-                    lastAcceleration = Mathf.Lerp((float)lastAcceleration, 0, friction * Time.deltaTime / inertiaForce);
+                    lastAcceleration = Mathf.Lerp(lastAcceleration, 0, friction * Time.deltaTime / inertiaForce);
 
                     contentHolder.localPosition = Vector3.Lerp(contentHolder.localPosition, new Vector3((contentHolder.localPosition.x + lastAcceleration), 0, 0), Time.deltaTime * lerpSpeed);
                 }
@@ -173,13 +173,13 @@ namespace TelsaFen.MeldaVel.Client.Util
 
             // The depth used is the distance from the camera to this object, so the pointer
             // projects onto the list's plane.
-            Vector3 v = camera.ScreenToWorldPoint(new Vector3(lastMousePosition.x, lastMousePosition.y, Vector3.Distance(camera.transform.position, transform.position)));
+            Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(lastMousePosition.x, lastMousePosition.y, Vector3.Distance(camera.transform.position, transform.position)));
 
-            Vector3 v2 = transform.InverseTransformPoint(v);
+            Vector3 localPoint = transform.InverseTransformPoint(worldPoint);
 
             // This stores the offset between the content and the grab point, so the content keeps
             // its place under the finger rather than jumping to it.
-            startContentposition = contentHolder.localPosition.x - v2.x;
+            startContentposition = contentHolder.localPosition.x - localPoint.x;
         }
 
         void OnMouseButton()
@@ -190,11 +190,11 @@ namespace TelsaFen.MeldaVel.Client.Util
 
             lastMousePosition = Input.mousePosition;
 
-            Vector3 v = camera.ScreenToWorldPoint(new Vector3(lastMousePosition.x, lastMousePosition.y, Vector3.Distance(camera.transform.position, transform.position)));
+            Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(lastMousePosition.x, lastMousePosition.y, Vector3.Distance(camera.transform.position, transform.position)));
 
-            Vector3 v2 = transform.InverseTransformPoint(v);
+            Vector3 localPoint = transform.InverseTransformPoint(worldPoint);
 
-            contentHolder.localPosition = new Vector3(v2.x + startContentposition, 0, 0);
+            contentHolder.localPosition = new Vector3(localPoint.x + startContentposition, 0, 0);
         }
 
         void OnMouseButtonUp()
@@ -205,21 +205,21 @@ namespace TelsaFen.MeldaVel.Client.Util
 
             // The cell is chosen on release with the same bounds and rounding as the per-frame
             // check in Update.
-            float currentData = contentHolder.localPosition.x;
+            float localXPosition = contentHolder.localPosition.x;
 
-            if (currentData > 0)
+            if (localXPosition > 0)
             {
                 currentElement = 0;
                 lastAcceleration = 0;
             }
-            else if (currentData < -(currentCells.Count - 1) * cellWidth)
+            else if (localXPosition < -(currentCells.Count - 1) * cellWidth)
             {
                 currentElement = currentCells.Count - 1;
                 lastAcceleration = 0;
             }
             else
             {
-                currentElement = Mathf.Abs(Mathf.RoundToInt(currentData / cellWidth));
+                currentElement = Mathf.Abs(Mathf.RoundToInt(localXPosition / cellWidth));
             }
         }
     }

@@ -41,13 +41,13 @@ namespace TelsaFen.MeldaVel.Client.Util
 
         private Vector3 CameraWorldCenterToMarkerWorldCenterPosition(Vector3 cameraGlobalPosition, Vector3 markerGlobalPosition, float modifier)
         {
-            Vector3 cameraNoPosition = cameraGlobalPosition - markerGlobalPosition;
+            Vector3 cameraOffset = cameraGlobalPosition - markerGlobalPosition;
 
-            cameraNoPosition = new Vector3(cameraNoPosition.x * modifier, 
-                                           cameraNoPosition.y * modifier, 
-                                           cameraNoPosition.z * modifier);
+            cameraOffset = new Vector3(cameraOffset.x * modifier, 
+                                       cameraOffset.y * modifier, 
+                                       cameraOffset.z * modifier);
 
-            Vector3 globalAdapterPosition = adapterTarget.position + cameraNoPosition;
+            Vector3 globalAdapterPosition = adapterTarget.position + cameraOffset;
 
             return globalAdapterPosition;
         }

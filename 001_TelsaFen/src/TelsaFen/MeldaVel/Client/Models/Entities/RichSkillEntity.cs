@@ -34,7 +34,7 @@ namespace TelsaFen.MeldaVel.Client.Models.Entities
                     // attack, defence, speed and rps the target does not affect the result.
                     if (effect.TargetParameter == "attack")
                     {
-                        if ((effect.Target == EffectTarget.Self)) {
+                        if (effect.Target == EffectTarget.Self) {
                             return effect.ChangeType == EffectChangeType.Absolute
                                 ? SkillMetaType.KSingleMana
                                 : SkillMetaType.KSingleManaRemove;
@@ -45,7 +45,7 @@ namespace TelsaFen.MeldaVel.Client.Models.Entities
                     }
                     if (effect.TargetParameter == "defence")
                     {
-                        if ((effect.Target == EffectTarget.Self)) {
+                        if (effect.Target == EffectTarget.Self) {
                             return effect.ChangeType == EffectChangeType.Absolute
                                 ? SkillMetaType.KSingleMana
                                 : SkillMetaType.KSingleManaRemove;
@@ -56,7 +56,7 @@ namespace TelsaFen.MeldaVel.Client.Models.Entities
                     }
                     if (effect.TargetParameter == "speed")
                     {
-                        if ((effect.Target == EffectTarget.Self)) {
+                        if (effect.Target == EffectTarget.Self) {
                             return effect.ChangeType == EffectChangeType.Absolute
                                 ? SkillMetaType.KSingleMana
                                 : SkillMetaType.KSingleManaRemove;
@@ -69,7 +69,7 @@ namespace TelsaFen.MeldaVel.Client.Models.Entities
                     // unknown name is skipped and the next effect is tried.
                     if (effect.TargetParameter == "rps")
                     {
-                        if ((effect.Target == EffectTarget.Self)) {
+                        if (effect.Target == EffectTarget.Self) {
                             return effect.ChangeType == EffectChangeType.Absolute
                                 ? SkillMetaType.KSingleMana
                                 : SkillMetaType.KSingleManaRemove;

@@ -62,12 +62,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
         {
             rootLayer.RenderProgress();
 
-            var get1 = Execute<PlayerEntity>(new GetSelfRequest());
-            var get2 = Execute<AbilitiesListEntity>(new GetSelfAbilitiesRequest());
+            var getPlayer = Execute<PlayerEntity>(new GetSelfRequest());
+            var getAbilities = Execute<AbilitiesListEntity>(new GetSelfAbilitiesRequest());
 
             // Zip waits for both requests; the layer is rendered only when both have produced a
             // value, and an error from either goes to HandleException.
-            Observable.Zip(get1, get2, (p, a) => new { p, a })
+            Observable.Zip(getPlayer, getAbilities, (p, a) => new { p, a })
                 .Subscribe(r =>
                 {
                     GameObjects.Active(rootLayer.gameObject);
@@ -82,10 +82,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
         {
             rootLayer.RenderProgress();
 
-            var get1 = Execute<PlayerEntity>(new GetSelfRequest());
-            var get2 = Execute<LeaguesListEntity>(new GetLeaguesRequest());
+            var getPlayer = Execute<PlayerEntity>(new GetSelfRequest());
+            var getLeagues = Execute<LeaguesListEntity>(new GetLeaguesRequest());
 
-            Observable.Zip(get1, get2, (p, l) => new { p, l })
+            Observable.Zip(getPlayer, getLeagues, (p, l) => new { p, l })
                 .Subscribe(r =>
                 {
                     GameObjects.Active(leaguesLayer.gameObject);
@@ -101,10 +101,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
             // sub-view.
             rootLayer.RenderProgress();
 
-            var get1 = Execute<PlayerEntity>(new GetSelfRequest());
-            var get2 = Execute<CollectionListEntity>(new GetCollectionProgressRequest());
+            var getPlayer = Execute<PlayerEntity>(new GetSelfRequest());
+            var getCollection = Execute<CollectionListEntity>(new GetCollectionProgressRequest());
 
-            Observable.Zip(get1, get2, (p, l) => new { p, l })
+            Observable.Zip(getPlayer, getCollection, (p, l) => new { p, l })
                 .Subscribe(r =>
                 {
                     GameObjects.Active(collectionRanksLayer.gameObject);

@@ -50,9 +50,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities
             {
                 // TakeWhile on the id-sorted list stops at the first id above 4; for ids
                 // 1,2,3,4,5,6 only 1 to 4 are shown.
-                var l = leagues.Leagues.OrderBy(x => x.Id).TakeWhile(x => x.Id <= MaxAvailableLeague);
+                var shownLeagues = leagues.Leagues.OrderBy(x => x.Id).TakeWhile(x => x.Id <= MaxAvailableLeague);
 
-                foreach (var league in l)
+                foreach (var league in shownLeagues)
                 {
                     var leagueCell = LeagueCellViewBehaviour.NewInstance(league);
                     // Parenting keeps world position, so scale and z are reset to fit the scroll

@@ -78,7 +78,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
         public static GameObject NewInstance(SkillEntity entity, Transform slot) {
             var prefab = Resources.Load(PrefabPath) as GameObject;
             if(prefab != null) {
-                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
                 if(instance != null) {
                     ApplyContent(instance, slot, entity);
                     return instance;
@@ -139,7 +139,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
             if(followTarget && slotTransform != null) {
                 // Easing with factor deltaTime*10 closes about a sixth of the gap per frame at 60
                 // fps (10/60). This gives a smooth catch-up to the slot rather than a snap.
-                root.transform.position = Vector3.Lerp(root.transform.position, slotTransform.position, Time.deltaTime*10);
+                root.position = Vector3.Lerp(root.position, slotTransform.position, Time.deltaTime*10);
             }
         }
         
@@ -220,7 +220,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
             transform.localEulerAngles = new Vector3(0, 0, DragDeltaEuler);
             // Moving the root last among its siblings draws it above the other cards while
             // dragging.
-            Root.transform.SetAsLastSibling();
+            Root.SetAsLastSibling();
             GetComponent<CanvasGroup>().blocksRaycasts = false;
         }
 
@@ -262,7 +262,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena {
             // Uses real time, so the particle delay is unaffected by Time.timeScale.
             yield return new WaitForSecondsRealtime(0.3f); // waiting casting time
             Models.Abilities.FetchSkillUseEffectPrefabForMetaType(specEntity.LocalMetaType()).Subscribe(r => {
-                var particle = Instantiate(r, transform.position, Quaternion.identity) as GameObject;
+                var particle = Instantiate(r, transform.position, Quaternion.identity);
                 // The effect instance removes itself after 3 seconds, independent of the card's
                 // own destruction.
                 Destroy(particle, 3f);

@@ -1,5 +1,4 @@
 using TelsaFen.MeldaVel.Client.Models;
-using TelsaFen.MeldaVel.Client.Settings;
 using TelsaFen.MeldaVel.Protocol.Battle;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,7 +83,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                 // For example, Id 2 loads "Characters/2/2".
                 var path = CharactersFolderPath + kvCharacterEntity.Value.Id + "/" + kvCharacterEntity.Value.Id;
                 var characterRes = Resources.Load(path, typeof(GameObject)) as GameObject;
-                var characterGo = Instantiate(characterRes, Vector3.zero, Quaternion.identity) as GameObject;
+                var characterGo = Instantiate(characterRes, Vector3.zero, Quaternion.identity);
 
                 Transform holderTransform;
                 var skillsList = new List<SkillEntity>();
@@ -95,7 +94,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                 }
                 if (kvCharacterEntity.Key == battleTag)
                 {
-                    var storageImpl = StorageImpl.Instance;
                     var selfHolder = GameObject.FindGameObjectWithTag(SelfCharacterHolderName);
                     var combosContainer = new List<SkillEntity>();
                     foreach (var metaComboContainer in charactersMetaCombos[battleTag])
@@ -153,9 +151,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             cardsPanelBehaviour.UpdatePanel(playerMetaCharacter);
         }
 
-        public void CastCombo(int cardsCount, string playerTag, int skillId, LocalCharacter metaCharacter)
+        public void CastCombo(int cardsCount, string battleTag, int skillId, LocalCharacter metaCharacter)
         {
-            var battleTag = playerTag;
             var combo = new MetaCombo();
             if (cardsCount == 0)
             {
@@ -173,7 +170,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             {
                 StopCoroutine(castCoroutines[battleTag]);
             }
-            var p = characterPrefabBehaviours.First(o => o.Key == battleTag).Value;
             var castSpeed = combo.Spec.Current.CastTime / 1000f;
             var triggerId = 5;
             castCoroutines[battleTag] = StartCoroutine(StartCastCombo(combo, castSpeed, battleTag, triggerId));
@@ -186,7 +182,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             {
                 StopCoroutine(castCoroutines[battleTag]);
             }
-            var p = characterPrefabBehaviours.First(o => o.Key == battleTag).Value;
             // Cast times are in milliseconds. They are turned into seconds for the coroutine, so
             // 1200 becomes 1.2.
             var calculatedCastTime = CalculateCastTime(metaCharacter.Current.Speed, skill.Spec.Current.CastTime);
@@ -220,9 +215,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             }
             var casterData = characterPrefabBehaviours.First(o => o.Key == casterBattleTag);
             var casterCpBehaviour = casterData.Value;
-            var TargetCpBehaviour = characterPrefabBehaviours.First(o => o.Key != casterBattleTag).Value;
-            var soundFxPrefab = metaAbility.Render.CastFxPrefab;
-            var fxEffect = Instantiate(soundFxPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            var castFxPrefab = metaAbility.Render.CastFxPrefab;
+            var fxEffect = Instantiate(castFxPrefab, Vector3.zero, Quaternion.identity);
             fxEffect.transform.SetParent(characterPrefabBehaviours[casterBattleTag].transform.parent);
             fxEffect.transform.localEulerAngles = Vector3.zero;
             var driver = fxEffect.GetComponent<CastEffectDriver>();
@@ -258,14 +252,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             {
                 return;
             }
-            var FxEffect = Instantiate(fxSparkPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            if (null != FxEffect)
+            var fxEffect = Instantiate(fxSparkPrefab, Vector3.zero, Quaternion.identity);
+            if (null != fxEffect)
             {
                 // This tag lets RenderFinal find and destroy every live skill effect when the
                 // battle ends. Totems placed above also carry it.
-                FxEffect.tag = "Effect";
-                FxEffect.transform.SetParent(characterPrefabBehaviours[casterBattleTag].transform.parent);
-                var driver = FxEffect.GetComponent<MagicBoltDriver>();
+                fxEffect.tag = "Effect";
+                fxEffect.transform.SetParent(characterPrefabBehaviours[casterBattleTag].transform.parent);
+                var driver = fxEffect.GetComponent<MagicBoltDriver>();
                 if (driver != null)
                 {
                     if (driver.IsTotem)
@@ -280,7 +274,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                         // Init registers one only if it finds one, so a caster without one throws
                         // here.
                         var totemsLayer = totemsHolders[casterBattleTag];
-                        totemsLayer.PutTotem(FxEffect);
+                        totemsLayer.PutTotem(fxEffect);
                         return;
                     }
                     else
@@ -297,7 +291,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
 
                         if (driver.UseZeroTransform)
                         {
-                            FxEffect.transform.rotation = boltSourceTransform.rotation;
+                            fxEffect.transform.rotation = boltSourceTransform.rotation;
                         }
 
                         Transform boltDestinationTransform;
@@ -310,7 +304,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                             boltDestinationTransform = target.GetTargetTransform(driver.destinationTargetType);
                         }
 
-                        FxEffect.transform.position = boltSourceTransform.position;
+                        fxEffect.transform.position = boltSourceTransform.position;
                         if (skillEntity.Effects[0].EffectTime > 0)
                         {
                             driver.autodestroyTime = skillEntity.Effects[0].EffectTime / 1000f;
@@ -332,20 +326,20 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                         // own.
                         if (driver.overrideScale)
                         {
-                            FxEffect.transform.localScale = FxEffect.transform.parent.localScale;
+                            fxEffect.transform.localScale = fxEffect.transform.parent.localScale;
                         }
                         // Effects that do not copy the source rotation are aligned with the
                         // holder.
                         if (driver && !driver.UseZeroTransform)
                         {
-                            FxEffect.transform.localEulerAngles = Vector3.zero;
+                            fxEffect.transform.localEulerAngles = Vector3.zero;
                         }
                     }
                 }
             }
             if (null != soundPrefab)
             {
-                var soundNode = Instantiate(soundPrefab);
+                Instantiate(soundPrefab);
             }
         }
 
@@ -365,15 +359,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
 
         private void RenderEmotion(CharacterPrefabBehaviour cpBehaviour, int emoteId)
         {
-            var temp = Instantiate(popUp3dPrefab, cpBehaviour.GetTargetTransform(MagicBoltDriver.TargetType.Position).position, Quaternion.identity) as GameObject;
-            var popUp3dViewBehaviour = temp.GetComponent<PopUp3DViewBehaviour>();
-            popUp3dViewBehaviour.SetAnimation((emoteId).ToString());
+            var popUp = Instantiate(popUp3dPrefab, cpBehaviour.GetTargetTransform(MagicBoltDriver.TargetType.Position).position, Quaternion.identity);
+            var popUp3dViewBehaviour = popUp.GetComponent<PopUp3DViewBehaviour>();
+            popUp3dViewBehaviour.SetAnimation(emoteId.ToString());
             // The popup removes itself after 3 seconds, even though it is reparented to the
             // character afterwards.
-            Destroy(temp, 3f);
-            temp.transform.SetParent(cpBehaviour.GetTargetTransform(MagicBoltDriver.TargetType.Position));
-            temp.transform.localPosition += new Vector3(0f, 1.2f, 0f);
-            temp.transform.localEulerAngles = Vector3.zero;
+            Destroy(popUp, 3f);
+            popUp.transform.SetParent(cpBehaviour.GetTargetTransform(MagicBoltDriver.TargetType.Position));
+            popUp.transform.localPosition += new Vector3(0f, 1.2f, 0f);
+            popUp.transform.localEulerAngles = Vector3.zero;
             popUp3dViewBehaviour.CanvasObject.transform.LookAt(Camera.main.transform);
             // Tilt around z is removed after LookAt so the emote stays level.
             popUp3dViewBehaviour.CanvasObject.transform.localEulerAngles = new Vector3(popUp3dViewBehaviour.CanvasObject.transform.localEulerAngles.x,
@@ -400,12 +394,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                     UpdateCharacters(localCharacters);
                 }
 
-                var temp = Instantiate(popUp3dPrefab, characterPrefabBehaviours[toInterruptBattletag].GetTargetTransform(MagicBoltDriver.TargetType.Position).position, Quaternion.identity) as GameObject;
-                Destroy(temp, 3f);
-                temp.transform.SetParent(characterPrefabBehaviours[toInterruptBattletag].GetTargetTransform(MagicBoltDriver.TargetType.Position));
-                temp.transform.localPosition += new Vector3(0f, 1.3f, 0f);
-                temp.transform.localEulerAngles = Vector3.zero;
-                var popUp3dViewBehaviour = temp.GetComponent<PopUp3DViewBehaviour>();
+                var popUp = Instantiate(popUp3dPrefab, characterPrefabBehaviours[toInterruptBattletag].GetTargetTransform(MagicBoltDriver.TargetType.Position).position, Quaternion.identity);
+                Destroy(popUp, 3f);
+                popUp.transform.SetParent(characterPrefabBehaviours[toInterruptBattletag].GetTargetTransform(MagicBoltDriver.TargetType.Position));
+                popUp.transform.localPosition += new Vector3(0f, 1.3f, 0f);
+                popUp.transform.localEulerAngles = Vector3.zero;
+                var popUp3dViewBehaviour = popUp.GetComponent<PopUp3DViewBehaviour>();
                 popUp3dViewBehaviour.SetAnimation(InterruptTrigger);
                 popUp3dViewBehaviour.CanvasObject.transform.LookAt(Camera.main.transform);
                 popUp3dViewBehaviour.CanvasObject.transform.localEulerAngles = new Vector3(popUp3dViewBehaviour.CanvasObject.transform.localEulerAngles.x,
@@ -434,11 +428,11 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
                 // show for that fighter.
                 if (0 != diff.Value.Health)
                 {
-                    var temp = Instantiate(overHeadTextPrefab, characterPrefabBehaviours[diff.Key].GetTargetTransform(MagicBoltDriver.TargetType.Position).position, Quaternion.identity) as GameObject;
-                    temp.transform.SetParent(characterPrefabBehaviours[diff.Key].GetTargetTransform(MagicBoltDriver.TargetType.Position));
-                    temp.transform.localPosition += new Vector3(0f, 1f, 0f);
-                    temp.transform.localEulerAngles = Vector3.zero;
-                    var overHeadText = temp.GetComponent<OverHeadText>();
+                    var overHeadTextObject = Instantiate(overHeadTextPrefab, characterPrefabBehaviours[diff.Key].GetTargetTransform(MagicBoltDriver.TargetType.Position).position, Quaternion.identity);
+                    overHeadTextObject.transform.SetParent(characterPrefabBehaviours[diff.Key].GetTargetTransform(MagicBoltDriver.TargetType.Position));
+                    overHeadTextObject.transform.localPosition += new Vector3(0f, 1f, 0f);
+                    overHeadTextObject.transform.localEulerAngles = Vector3.zero;
+                    var overHeadText = overHeadTextObject.GetComponent<OverHeadText>();
                     overHeadText.PrintTextOverHead(diff.Value.Health.ToString(), Color.red, 1, 0f);
                 }
             }
@@ -610,9 +604,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             }
         }
 
-        public void RenderHit(string playerBattleTag)
+        public void RenderHit(string battleTag)
         {
-            RenderAnimation(playerBattleTag, HitTrigger);
+            RenderAnimation(battleTag, HitTrigger);
         }
 
         public void RenderFinal(bool isVictory)
@@ -667,9 +661,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             }
         }
 
-        private void RenderAnimation(string playerBattleTag, string triggerAnimation, float animatorSpeed = 1)
+        private void RenderAnimation(string battleTag, string triggerAnimation, float animatorSpeed = 1)
         {
-            var cpBehaviour = characterPrefabBehaviours[playerBattleTag];
+            var cpBehaviour = characterPrefabBehaviours[battleTag];
             cpBehaviour.RuntimeAnimator.speed = animatorSpeed;
             cpBehaviour.RuntimeAnimator.SetTrigger(triggerAnimation);
         }

@@ -22,7 +22,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
         
             if (null != prefab)
             {
-                var instance =  Instantiate (prefab, Vector3.zero, Quaternion.identity) as GameObject;
+                var instance = Instantiate (prefab, Vector3.zero, Quaternion.identity);
             
                 if (null != instance)
                 {
@@ -37,7 +37,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
 
         public static void ApplyContent(GameObject layout, int value)
         {
-            var behaviour = (layout.GetComponent<DamagePopUpLayerBehaviour>());
+            var behaviour = layout.GetComponent<DamagePopUpLayerBehaviour>();
 
             // Negative values already carry their minus sign; zero and positive values get a "+"
             // and the positive colour, so 0 shows as "+0".

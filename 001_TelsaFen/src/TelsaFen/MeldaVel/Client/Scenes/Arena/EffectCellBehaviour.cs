@@ -32,7 +32,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
             var resourcePath = (isRightSided) ? RightSidedCellPrefabPath : LeftSidedCellPrefabPath;
             
             var prefab = Resources.Load(resourcePath) as GameObject;
-            var instance =  Instantiate (prefab, Vector3.zero, Quaternion.identity) as GameObject;
+            var instance = Instantiate (prefab, Vector3.zero, Quaternion.identity);
 
             if (instance)
             {

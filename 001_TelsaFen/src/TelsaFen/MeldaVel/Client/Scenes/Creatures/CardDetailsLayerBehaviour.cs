@@ -107,31 +107,31 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
             if (ability.RarityId == CardViewBehaviour.RarityIdR1)
             {
                 GameObjects.Active(r1BgImage.gameObject, r1RarityText.gameObject,
-                    r1CardBodyLayout.gameObject);
+                    r1CardBodyLayout);
                 GameObjects.NotActive(r2BgImage.gameObject, r3BgImage.gameObject,
                     r2RarityText.gameObject, 
-                    r3RarityText.gameObject, r2CardBodyLayout.gameObject,
-                    r3CardBodyLayout.gameObject);
+                    r3RarityText.gameObject, r2CardBodyLayout,
+                    r3CardBodyLayout);
 
                 currentUpgradeEffect = r1UpgradeEffect;
             }
             else if (ability.RarityId == CardViewBehaviour.RarityIdR2)
             {
                 GameObjects.Active(r2BgImage.gameObject, r2RarityText.gameObject,
-                    r2CardBodyLayout.gameObject);
+                    r2CardBodyLayout);
                 GameObjects.NotActive(r1BgImage.gameObject, r3BgImage.gameObject,
                     r1RarityText.gameObject, 
-                    r3RarityText.gameObject, r1CardBodyLayout.gameObject, r3CardBodyLayout.gameObject);
+                    r3RarityText.gameObject, r1CardBodyLayout, r3CardBodyLayout);
 
                 currentUpgradeEffect = r2UpgradeEffect;
             }
             else
             {
                 GameObjects.Active(r3BgImage.gameObject, r3RarityText.gameObject,
-                    r3CardBodyLayout.gameObject);
+                    r3CardBodyLayout);
                 GameObjects.NotActive(r1BgImage.gameObject, r2BgImage.gameObject,
                     r1RarityText.gameObject, 
-                    r2RarityText.gameObject, r1CardBodyLayout.gameObject, r2CardBodyLayout.gameObject);
+                    r2RarityText.gameObject, r1CardBodyLayout, r2CardBodyLayout);
 
                 currentUpgradeEffect = r3UpgradeEffect;
             }
@@ -237,21 +237,21 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
                         }
                     }
 
-                    var transform = AbilityEffectViewBehaviour
+                    var effectTransform = AbilityEffectViewBehaviour
                         .NewInstance(title, effect, applyValueDiff, effectValueDiff, valueDiff)
                         .transform;
 
                     // worldPositionStays is true, so the scale and z set afterwards undo any
                     // distortion picked up from the parent's transform.
-                    transform.SetParent(effectScrollViewContentLayout.transform, true);
+                    effectTransform.SetParent(effectScrollViewContentLayout.transform, true);
 
-                    transform.localScale = Vector3.one;
+                    effectTransform.localScale = Vector3.one;
 
-                    var posX = transform.localPosition.x;
-                    var posY = transform.localPosition.y;
+                    var posX = effectTransform.localPosition.x;
+                    var posY = effectTransform.localPosition.y;
 
                     // Only z is forced to 0; x and y keep whatever the reparenting produced.
-                    transform.localPosition = new Vector3(posX, posY, 0f);
+                    effectTransform.localPosition = new Vector3(posX, posY, 0f);
                 }
             }
 
@@ -326,7 +326,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
         /// On failure the screen is re-rendered from the unchanged state, which re-enables the
         /// upgrade button according to the balance.
         /// </summary>
-        private void HandleException(Exception obj)
+        private void HandleException(Exception ex)
         {
             Render(currentAbility, currentResource1, true);
         }

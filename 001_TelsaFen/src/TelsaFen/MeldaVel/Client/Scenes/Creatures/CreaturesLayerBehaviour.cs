@@ -94,7 +94,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 		// Use this for initialization
 		private void Start ()
 		{
-			var catalog = Messages.UnsafeInstance (null).Catalog;
+			var catalog = Messages.UnsafeInstance ().Catalog;
 			titleText.text = catalog.GetString ("Creatures");
 			noticeText.text = catalog.GetString ("Swipe To Change");
 			viewPagerLayout.OnChangeReceiver.Subscribe (OnViewPagerPositionChange);
@@ -200,12 +200,11 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures
 				return;
 			
 			currentIndex = index;
-			var catalog = Messages.UnsafeInstance (null).Catalog;
+			var catalog = Messages.UnsafeInstance ().Catalog;
 			if (CurrentRenderMode == RenderMode.List) {
 				var creature = currentEntity.Creatures [index];
 
-				var type = Models.Creatures.FetchNameByTypeId (creature.TypeId);
-				creatureTypeText.text = type;
+				creatureTypeText.text = Models.Creatures.FetchNameByTypeId (creature.TypeId);
 
 				// The storage keeps the last swiped creature. The removal handler resets it to 0
 				// when that creature is deleted.

@@ -332,8 +332,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures {
                 currentCollectionItemSelectedPrefab = null;
             } else if (null != contents) {
                 if (null == currentCollectionItemSelectedPrefab) {
-                    GridLayoutGroup glg = collectionDeckLayout.GetComponent<GridLayoutGroup>();
-                    float spacingY = glg.spacing.y;
                     float contentX = contents.Behaviour.gameObject.transform.position.x;
                     float contentY = contents.Behaviour.gameObject.transform.position.y ;
                     float contentZ = contents.Behaviour.gameObject.transform.position.z;

@@ -97,12 +97,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Help
 		{
 			if (scenarioQueue.IsNullOrEmpty() == false)
 			{
-				var q = scenarioQueue.Dequeue();
-				helpText.text = q;
+				helpText.text = scenarioQueue.Dequeue();
 				if (highlightQueue.IsNullOrEmpty() == false)
 				{
-					var h = highlightQueue.Dequeue();
-					Highlight(h);
+					Highlight(highlightQueue.Dequeue());
 				}
 				return true;
 			}
@@ -120,7 +118,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Help
 			}
 			// The copy is parented to the background at the original's world position, so it
 			// appears in the same place above the overlay.
-			currentHighlightObject = Instantiate(obj, pos, Quaternion.identity, t) as GameObject;
+			currentHighlightObject = Instantiate(obj, pos, Quaternion.identity, t);
 			if (null != currentHighlightObject)
 			{
 				var button = currentHighlightObject.GetComponent<Button>();

@@ -306,7 +306,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Loading
 				.Subscribe((r) =>
 				{
 					// instantiate prefab
-					var obj = Instantiate(r, Vector3.zero, Quaternion.identity) as GameObject;
+					var obj = Instantiate(r, Vector3.zero, Quaternion.identity);
 					if (null != obj)
 					{
 						// rename

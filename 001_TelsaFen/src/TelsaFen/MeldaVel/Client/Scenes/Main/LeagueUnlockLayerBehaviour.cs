@@ -33,7 +33,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 		{
 			// Renders the screen for a newly entered league: title, league art, up to four preview
 			// cards and the player's progress toward the next league.
-			var messages = Messages.UnsafeInstance (null);
+			var messages = Messages.UnsafeInstance ();
 			var catalog = messages.Catalog;
 			var leagueId = entity.Id;
 

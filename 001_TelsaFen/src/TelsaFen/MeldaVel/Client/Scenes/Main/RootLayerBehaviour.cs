@@ -109,7 +109,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main
 
 			infProgressLayer.NotActive();
 			GameObjects.Active(resource1Layout, resource2Layout, profileLayout);
-			descriptionLayout.gameObject.Active();
+			descriptionLayout.Active();
 			panelLayout.Active();
 			viewPagerLayout.gameObject.Active();
 

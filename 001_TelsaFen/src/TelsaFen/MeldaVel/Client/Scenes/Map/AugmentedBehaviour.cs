@@ -61,7 +61,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		{
 			// The instance is created at the world origin, and the reference is replaced on every
 			// Render call.
-			currentRenderObject = Instantiate(renderObject, Vector3.zero, Quaternion.identity) as GameObject;
+			currentRenderObject = Instantiate(renderObject, Vector3.zero, Quaternion.identity);
 
 			gameObject.SetActive(true);
 

@@ -136,7 +136,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 				var lng = currentLngLat.x;
 				// Sends the new visibility with the last known position, then refreshes players so
 				// the change shows at once.
-				this.Execute<PlayerMarkerEntity>(new PutLatLngRequest((float)lat, (float)lng, r), true).FireAndForget();
+				this.Execute<PlayerMarkerEntity>(new PutLatLngRequest(lat, lng, r), true).FireAndForget();
 				FetchNearbyPlayers(currentLngLat);
 			});
 		}
@@ -361,26 +361,26 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		private void TryUpdateLocation(Vector2 lngLat){
 			var lat = lngLat.y;
 			var lng = lngLat.x;
-			this.Execute<PlayerMarkerEntity>(new PutLatLngRequest((float)lat, (float)lng, layer.IsVisible), true).FireAndForget();
+			this.Execute<PlayerMarkerEntity>(new PutLatLngRequest(lat, lng, layer.IsVisible), true).FireAndForget();
 		}
 
 		private void FetchMarkers(Vector2 lngLat){
 			lastMarkersUpdateLngLat = lngLat;
 			var lat = lngLat.y;
 			var lng = lngLat.x;
-			this.Execute<MarkersEntity>(new GetMarkersRequest((float)lat, (float)lng, DefaultRadius), true)
+			this.Execute<MarkersEntity>(new GetMarkersRequest(lat, lng, DefaultRadius), true)
 				.Where(r => null != r)
 				.Subscribe(RenderMarkers);
 		}
 
 		private void RenderMarkers(MarkersEntity entity){
 			// Stale markers are cleared first; only markers not shown yet get new pulse objects.
-			if(!entity.Markers.IsNullOrEmpty<MarkerEntity>()){
+			if(!entity.Markers.IsNullOrEmpty()){
 				layer.ClearOutOfDateMarkers(entity.Markers);
 				foreach(var marker in entity.Markers){
 					if(!layer.ContainsMarker(MarkerMapObject.ObjectIdFor(marker))){
-						var pulse = Instantiate(pulsePrefab, Vector3.zero, Quaternion.identity) as GameObject;
-						var pulseActive = Instantiate(pulseActivePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+						var pulse = Instantiate(pulsePrefab, Vector3.zero, Quaternion.identity);
+						var pulseActive = Instantiate(pulseActivePrefab, Vector3.zero, Quaternion.identity);
 						layer.CreateOrUpdate( MarkerMapObject.NewInstance( marker, api, layer.CanvasRoot, pulse, pulseActive ) );
 					}
 				}
@@ -391,20 +391,20 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		private void FetchNearbyPlayers(Vector2 lngLat){
 			var lat = lngLat.y;
 			var lng = lngLat.x;
-			this.Execute<MarkersEntity>(new GetNearbyRequest((float)lat, (float)lng, DefaultRadius), true)
+			this.Execute<MarkersEntity>(new GetNearbyRequest(lat, lng, DefaultRadius), true)
 				.Where(r => null != r)
 				.Subscribe(RenderPlayers);
 		}
 
 		private void RenderPlayers(MarkersEntity entity){
-			if(!entity.Players.IsNullOrEmpty<PlayerMarkerEntity>()){
+			if(!entity.Players.IsNullOrEmpty()){
 				// When hidden, the list is cut down to the local player only, so that only the
 				// player's own pin is updated.
 				if(!Storage.VisibleOnMap){
-					var thatPlayer = entity.Players.Find(player => player.PlayerIndexId == Storage.PlayerIndexId);
+					var selfPlayer = entity.Players.Find(player => player.PlayerIndexId == Storage.PlayerIndexId);
 					entity.Players.Clear();
-					if(null != thatPlayer){
-						entity.Players.Add(thatPlayer);
+					if(null != selfPlayer){
+						entity.Players.Add(selfPlayer);
 					}
 				}
 
@@ -416,8 +416,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 						if(layer.ContainsPlayer(PlayerMapObject.ObjectIdFor( player ))){
 							layer.UpdatePlayerMarker(player);
 						}else{
-							var pulse = Instantiate(playerPulsePrefab, Vector3.zero, Quaternion.identity) as GameObject;
-							var pulseActive = Instantiate(playerPulseActivePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+							var pulse = Instantiate(playerPulsePrefab, Vector3.zero, Quaternion.identity);
+							var pulseActive = Instantiate(playerPulseActivePrefab, Vector3.zero, Quaternion.identity);
 							layer.CreatePlayerMarker( PlayerMapObject.NewInstance( player, api, layer.CanvasRoot, pulse, pulseActive ) );
 						}
 					}else{

@@ -64,7 +64,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
                 GameObjects.NotActive(this.rootLayer.gameObject);
                 GameObjects.Active(this.rewardLayer.gameObject);
 
-                GameObject go = Instantiate(r, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(r, Vector3.zero, Quaternion.identity);
                 this.rewardLayer.Render(purchase, go, false);
             });
         }

@@ -51,15 +51,15 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
             var box1 = sectionChildren[0];
             var box2 = sectionChildren[1];
             var box3 = sectionChildren[2];
-            var msg1 = PurchaseCardViewBehaviour.ApplyContent(box1, PurchaseCardViewBehaviour.PurchaseType.Box,
+            var card1 = PurchaseCardViewBehaviour.ApplyContent(box1, PurchaseCardViewBehaviour.PurchaseType.Box,
                 PurchaseCardViewBehaviour.BoxType.R3, 0);
-            var msg2 = PurchaseCardViewBehaviour.ApplyContent(box2, PurchaseCardViewBehaviour.PurchaseType.Box,
+            var card2 = PurchaseCardViewBehaviour.ApplyContent(box2, PurchaseCardViewBehaviour.PurchaseType.Box,
                 PurchaseCardViewBehaviour.BoxType.R4, 0);
-            var msg3 = PurchaseCardViewBehaviour.ApplyContent(box3, PurchaseCardViewBehaviour.PurchaseType.Box,
+            var card3 = PurchaseCardViewBehaviour.ApplyContent(box3, PurchaseCardViewBehaviour.PurchaseType.Box,
                 PurchaseCardViewBehaviour.BoxType.R6, 0);
-            msg1.ClickReceiver.Subscribe(this.OnSection1BoxClick);
-            msg2.ClickReceiver.Subscribe(this.OnSection1BoxClick);
-            msg3.ClickReceiver.Subscribe(this.OnSection1BoxClick);
+            card1.ClickReceiver.Subscribe(this.OnSection1BoxClick);
+            card2.ClickReceiver.Subscribe(this.OnSection1BoxClick);
+            card3.ClickReceiver.Subscribe(this.OnSection1BoxClick);
         }
 
         public void Render(PlayerEntity player)

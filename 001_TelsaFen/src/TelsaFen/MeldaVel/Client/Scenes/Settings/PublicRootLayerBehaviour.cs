@@ -4,6 +4,7 @@ using TelsaFen.MeldaVel.Protocol.Players;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using TelsaFen.MeldaVel.Client.Settings;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
     /// <summary>
@@ -57,7 +58,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
             // The version label is a fixed number here, not read from the build.
             versionText.text = "v: " + Versions.Current;
 
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (localStorage.SoundEnabled) {
                 // isOn is set before the toggle is activated. Setting isOn may fire the toggle's
                 // change event, and so also call the change handler.
@@ -86,7 +87,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// Turning it on sets 0.9, not 1.
         /// </summary>
         public void OnSoundToggleChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (soundToggle.isOn) {
                 soundToggleAnimator.SetTrigger("On");
                 localStorage.SoundEnabled = true;
@@ -99,7 +100,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         }
 
         public void OnBattleDetailsDigitsToggleChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (digitsToggle.isOn) {
                 digitsToggleAnimator.SetTrigger("On");
                 localStorage.BattleDetailsDigits = true;

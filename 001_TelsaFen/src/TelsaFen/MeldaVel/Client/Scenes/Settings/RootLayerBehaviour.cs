@@ -3,6 +3,7 @@ using TelsaFen.MeldaVel.Client.Net.Http;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using TelsaFen.MeldaVel.Client.Settings;
 
 namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
     /// <summary>
@@ -56,7 +57,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// Like the public layer, each toggle is set without animation through the Fast triggers.
         /// </summary>
         public void Render() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (localStorage.EmptyAiEnabled) {
                 emptyAiToggle.isOn = true;
                 emptyAiToggle.gameObject.SetActive(true);
@@ -113,7 +114,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// storage.
         /// </summary>
         public void OnEmptyAiToggleValueChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (emptyAiToggle.isOn) {
                 emptyAiToggleAnimator.SetTrigger(On);
                 localStorage.EmptyAiEnabled = true;
@@ -124,7 +125,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         }
 
         public void OnForceGuestValueChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (forceGuestToggle.isOn) {
                 forceGuestToggleAnimator.SetTrigger(On);
                 localStorage.ForceGuest = true;
@@ -135,7 +136,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         }
 
         public void OnLocalEnvValueChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (localEnvToggle.isOn) {
                 localEnvToggleAnimator.SetTrigger(On);
                 localStorage.LocalEnv = true;
@@ -148,7 +149,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// Handles the ptr environment toggle, despite the "Prt" spelling in the method name.
         /// </summary>
         public void OnPrtEnvValueChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (ptrEnvToggle.isOn) {
                 ptrEnvToggleAnimator.SetTrigger(On);
                 localStorage.PtrEnv = true;
@@ -158,7 +159,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
             }
         }
         public void OnEu1EnvValueChanged() {
-            var localStorage = global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance;
+            var localStorage = StorageImpl.Instance;
             if (eu1EnvToggle.isOn) {
                 eu1EnvToggleAnimator.SetTrigger(On);
                 localStorage.Eu1Env = true;
@@ -173,7 +174,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
         /// after the clear.
         /// </summary>
         public void ClearPlayerPrefs() {
-            global::TelsaFen.MeldaVel.Client.Settings.StorageImpl.Instance.Clear();
+            StorageImpl.Instance.Clear();
             Render();
         }
 

@@ -46,7 +46,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Settings {
 
         public void OnBackButtonClick() {
             AudioPlayer.Instance.PlayPreloaded(Sounds.ButtonClick);
-            LoadScene(typeof(global::TelsaFen.MeldaVel.Client.Scenes.Main.MainBehaviour));
+            LoadScene(typeof(Main.MainBehaviour));
         }
 
         public void OnInnerFacebookButtonClick() {

@@ -81,10 +81,10 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top {
                     var vp2 = (float)v2 / (float)vt;
 
                     // The star marks the leader, and a tie shows no star.
-                    if ((v1 > v2)) {
+                    if (v1 > v2) {
                         GameObjects.Active(c1Star);
                         GameObjects.NotActive(c2Star);
-                    } else if ((v1 < v2)) {
+                    } else if (v1 < v2) {
                         GameObjects.Active(c2Star);
                         GameObjects.NotActive(c1Star);
                     } else {

@@ -18,7 +18,7 @@ namespace TelsaFen.MeldaVel.Client.Util.Behaviour
         {
             if (Resources.Load(string.Format(PrefabPathFmt, typeId, typeId)) is GameObject layout)
             {
-                return Instantiate(layout, Vector3.zero, Quaternion.identity) as GameObject;
+                return Instantiate(layout, Vector3.zero, Quaternion.identity);
             }
 
             return null;

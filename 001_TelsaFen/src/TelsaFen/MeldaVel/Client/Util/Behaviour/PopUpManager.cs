@@ -28,8 +28,8 @@ namespace TelsaFen.MeldaVel.Client.Util.Behaviour
 		public void ThrowMessage (string message, Message messageType = Message.Log)
 		{
 			// Every call adds a new canvas copy; none is removed here.
-			GameObject controlCanvas1 = GameObject.Instantiate (errorPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-			PopUpView errorView = controlCanvas1.GetComponent<PopUpView> ();
+			GameObject canvas = GameObject.Instantiate (errorPrefab, Vector3.zero, Quaternion.identity);
+			PopUpView errorView = canvas.GetComponent<PopUpView> ();
 			errorView.RenderMessage (message);
 		}
 

@@ -35,7 +35,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Abilities.Views
 		{
 			if (Resources.Load(PrefabPath) is GameObject prefab)
 			{
-				var layout = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+				var layout = Instantiate(prefab, Vector3.zero, Quaternion.identity);
 				
 				if (null != layout)
 				{

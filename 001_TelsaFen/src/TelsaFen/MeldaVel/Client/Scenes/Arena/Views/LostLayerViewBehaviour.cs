@@ -35,14 +35,14 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena.Views
             RenderLeagueProgress(player.BattleExp);
             // When there is no main camera the effect object is destroyed, so a later
             // DisableEffects call would touch a destroyed object.
-            if ((Camera.main != null))
+            if (Camera.main != null)
             {
-                var transform = Camera.main.transform;
+                var cameraTransform = Camera.main.transform;
 
-                if (transform)
+                if (cameraTransform)
                 {
                     // The effect is parented to the camera so it follows the view.
-                    effectObject.transform.SetParent(transform);
+                    effectObject.transform.SetParent(cameraTransform);
                     effectObject.transform.localPosition = Vector3.zero;
                     effectObject.transform.localEulerAngles = Vector3.zero;
                 }
@@ -78,11 +78,11 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena.Views
             
                 // Progress within the current league; e.g. current 100, points 150, next 200 gives
                 // 50/100 = 0.5. Equal current and next thresholds would divide by zero.
-                float dividend = next - current;
-                float divisor = points - current;
+                float range = next - current;
+                float progress = points - current;
             
                 progressText.text = points + "/" + next;
-                progressSlider.value = divisor / dividend;
+                progressSlider.value = progress / range;
             }
             else
             {

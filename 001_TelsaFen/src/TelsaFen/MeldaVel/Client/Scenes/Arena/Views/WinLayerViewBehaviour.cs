@@ -100,12 +100,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena.Views
 
                 // If the next threshold equals the current one this divides by zero and gives
                 // Infinity or NaN.
-                float diffMaxXorig = maxExp - currentExp;
-                float diffPointsOrig = points - currentExp;
+                float range = maxExp - currentExp;
+                float progress = points - currentExp;
 
                 progressText.text = points + "/" + maxExp;
 
-                progressSlider.value = diffPointsOrig/diffMaxXorig;
+                progressSlider.value = progress/range;
             }
             else
             {

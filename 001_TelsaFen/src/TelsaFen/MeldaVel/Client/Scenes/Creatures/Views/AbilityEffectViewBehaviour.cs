@@ -106,7 +106,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
       var prefab = Resources.Load(PrefabPath) as GameObject;
       if (null != prefab)
       {
-        var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+        var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
         if (null != instance)
         {
           ApplyContent(instance, title, current, applyTimeDiff, effectTimeDiff, valueDiff);
@@ -144,7 +144,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
         {
           Util.GameObjects.Active(behaviour.applyTimeLayout);
           // Times are in milliseconds; 1500 becomes "1.5 SEC" and 2000 becomes "2 SEC".
-          var applyTimeValue = (float)current.ApplyTime / 1000.0f;
+          var applyTimeValue = current.ApplyTime / 1000.0f;
           behaviour.applyTimeTitleText.text = catalog.GetString("APPLY TIME");
           behaviour.applyTimeValueText.text = applyTimeValue.ToString("0.#") + " " + catalog.GetString("SEC");
           if (!RichNumber.IsEqualsDouble(applyTimeDiff, 0.0))
@@ -173,7 +173,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
         else
         {
           Util.GameObjects.Active(behaviour.castTimeLayout);
-          var castTimeValue = (float)current.EffectTime / 1000.0f;
+          var castTimeValue = current.EffectTime / 1000.0f;
           behaviour.castTimeTitleText.text = catalog.GetString("DURATION");
           behaviour.castTimeValueText.text = castTimeValue.ToString("0.#") + " " + catalog.GetString("SEC");
           if (!RichNumber.IsEqualsDouble(effectTimeDiff, 0.0))

@@ -18,7 +18,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
     public static GameObject NewInstance()
     {
       var prefab = Resources.Load(PrefabPath) as GameObject;
-      return null != prefab ? Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject : null;
+      return null != prefab ? Instantiate(prefab, Vector3.zero, Quaternion.identity) : null;
     }
 
     /// <summary>

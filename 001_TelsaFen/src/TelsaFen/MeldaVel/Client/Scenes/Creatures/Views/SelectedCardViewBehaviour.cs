@@ -42,7 +42,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
       var prefab = Resources.Load(PrefabPath) as GameObject;
       if (null != prefab)
       {
-        var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+        var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
         if (null != instance)
         {
           ApplyContent(instance, entity);
@@ -67,7 +67,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
       var behaviour = layout.GetComponent<SelectedCardViewBehaviour>();
       // These reads happen before the behaviour check, so entity and its Spec.Current must not be
       // null even when the layout has no behaviour.
-      var castType = Entities.RichSkillEntity.LocalMetaType(entity.Spec.Current);
+      var metaType = Entities.RichSkillEntity.LocalMetaType(entity.Spec.Current);
       var resourceCost = entity.Spec.Current.ResourceCost;
       var skillId = entity.Spec.Current.Id;
 
@@ -104,7 +104,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Creatures.Views
           behaviour.speedImage.sprite = s;
         });
 
-        Models.Abilities.LoadSmallBackgroundForType(castType).Subscribe(s =>
+        Models.Abilities.LoadSmallBackgroundForType(metaType).Subscribe(s =>
         {
           behaviour.backgroundImage.sprite = s;
         });

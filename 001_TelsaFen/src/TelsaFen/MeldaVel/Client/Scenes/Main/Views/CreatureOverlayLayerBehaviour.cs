@@ -37,7 +37,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Main.Views
 			Models.Creatures.FetchCreatureModelById(entity.TypeId)
 				.Subscribe(p =>
 				{
-					var instance = Instantiate(p, contentHolder) as GameObject;
+					var instance = Instantiate(p, contentHolder);
 					// The model is centred and unrotated relative to the holder.
 					instance.transform.localPosition = Vector3.zero;
 					instance.transform.localRotation = Quaternion.identity;

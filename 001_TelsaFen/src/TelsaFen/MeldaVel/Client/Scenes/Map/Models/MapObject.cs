@@ -54,7 +54,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map.Models
             // The effects holder lives in world space and is repositioned whenever the map moves,
             // since it is not parented to the marker.
             mapObject.effectsHolder = new GameObject(Name);
-            mapObject.effectsHolder.transform.position = OnlineMapsTileSetControl.instance.GetWorldPosition(mapObject.Marker.position); ;
+            mapObject.effectsHolder.transform.position = OnlineMapsTileSetControl.instance.GetWorldPosition(mapObject.Marker.position);
             
             if (null != pulse)
             {
@@ -86,7 +86,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map.Models
             Vector2 localPos;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(this.root, new Vector2(this.ScreenPosition.x, this.ScreenPosition.y), null, out localPos);
             text.transform.localPosition = new Vector3(localPos.x, localPos.y);
-            text.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
+            text.transform.localEulerAngles = Vector3.zero;
             // Distance is stored as whole metres, e.g. 0.0234 km becomes 23 and is shown as "23
             // M".
             text.text = this.distance.ToString(CultureInfo.InvariantCulture) + " M";

@@ -123,16 +123,16 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views
             switch (entity.RarityId)
             {
                 case CardViewBehaviour.RarityIdR1:
-                    GameObjects.Active(r1BgLayout.gameObject);
-                    GameObjects.NotActive(r2BgLayout.gameObject, r3BgLayout.gameObject, resource1BgLayout.gameObject, resource2BgLayout.gameObject);
+                    GameObjects.Active(r1BgLayout);
+                    GameObjects.NotActive(r2BgLayout, r3BgLayout, resource1BgLayout, resource2BgLayout);
                     break;
                 case CardViewBehaviour.RarityIdR2:
-                    GameObjects.Active(r2BgLayout.gameObject);
-                    GameObjects.NotActive(r1BgLayout.gameObject, r3BgLayout.gameObject, resource1BgLayout.gameObject, resource2BgLayout.gameObject);
+                    GameObjects.Active(r2BgLayout);
+                    GameObjects.NotActive(r1BgLayout, r3BgLayout, resource1BgLayout, resource2BgLayout);
                     break;
                 default:
-                    GameObjects.Active(r3BgLayout.gameObject);
-                    GameObjects.NotActive(r2BgLayout.gameObject, r1BgLayout.gameObject, resource1BgLayout.gameObject, resource2BgLayout.gameObject);
+                    GameObjects.Active(r3BgLayout);
+                    GameObjects.NotActive(r2BgLayout, r1BgLayout, resource1BgLayout, resource2BgLayout);
                     break;
             }
         }

@@ -79,7 +79,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
         /// Sets the card content and redraws it. Returns null and does nothing when the layout has
         /// no PurchaseCardViewBehaviour, so callers must check the result.
         /// </summary>
-        public static PurchaseCardViewBehaviour ApplyContent(GameObject layout, PurchaseType type, BoxType boxType = global::TelsaFen.MeldaVel.Client.Scenes.Purchases.Views.PurchaseCardViewBehaviour.BoxType.R1, int resourceCount = 0) {
+        public static PurchaseCardViewBehaviour ApplyContent(GameObject layout, PurchaseType type, BoxType boxType = BoxType.R1, int resourceCount = 0) {
             var behaviour = layout.GetComponent<PurchaseCardViewBehaviour>();
             if (null != behaviour) {
                 behaviour.InnerPurchaseType = type;
@@ -95,8 +95,8 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
         /// or an earlier Render left.
         /// </summary>
         public void Render() {
-            if ((InnerPurchaseType == PurchaseType.Box)) {
-                var messages = global::TelsaFen.MeldaVel.Client.Util.Messages.UnsafeInstance();
+            if (InnerPurchaseType == PurchaseType.Box) {
+                var messages = Messages.UnsafeInstance();
                 var messagesCatalog = messages.Catalog;
                 var resourcePath = string.Empty;
                 // The price is always shown as a fixed zero here, whatever the box type.
@@ -104,19 +104,19 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
                 typeText.text = messagesCatalog.GetString("Chest");
                 // For R1, R2 and R5 no branch matches: the name and backgrounds stay as before and
                 // resourcePath stays empty.
-                if ((InnerBoxType == BoxType.R3)) {
+                if (InnerBoxType == BoxType.R3) {
                     resourcePath = R3BoxResourcePath;
                     nameText.text = messagesCatalog.GetString("Golden");
                     GameObjects.Active(goldenBg.gameObject);
                     // Each branch turns on its own background and turns the other three off, so a
                     // card re-rendered with a new type never shows two at once.
                     GameObjects.NotActive(rareBg.gameObject, platinumBg.gameObject, mythicBg.gameObject);
-                } else if ((InnerBoxType == BoxType.R4)) {
+                } else if (InnerBoxType == BoxType.R4) {
                     resourcePath = R4BoxResourcePath;
                     nameText.text = messagesCatalog.GetString("Platinum");
                     GameObjects.Active(platinumBg.gameObject);
                     GameObjects.NotActive(goldenBg.gameObject, rareBg.gameObject, mythicBg.gameObject);
-                } else if ((InnerBoxType == BoxType.R6)) {
+                } else if (InnerBoxType == BoxType.R6) {
                     resourcePath = R6BoxResourcePath;
                     nameText.text = messagesCatalog.GetString("Mythic");
                     GameObjects.Active(mythicBg.gameObject);

@@ -60,13 +60,13 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases.Views {
         /// </summary>
         public void ApplyResource1(int count) {
             Hide();
-            resource1Image.gameObject.SetActive(true);
+            resource1Image.SetActive(true);
             Render();
         }
 
         public void ApplyResource2(int count) {
             Hide();
-            resource2Image.gameObject.SetActive(true);
+            resource2Image.SetActive(true);
             Render();
         }
 

@@ -21,7 +21,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top.Views
         private const string SecondPlaceImagePath = "Ui/Scenes/Leaderboard/SilverPlace";
         private const string ThirdPlaceImagePath = "Ui/Scenes/Leaderboard/BronzePlace";
         private const string DefaultPlaceImagePath = "Ui/Scenes/Leaderboard/Place";
-        private const string FlatImageFmt = "Ui/Scenes/Leaderboard/Flags/{0}@3x";
+        private const string FlagImageFmt = "Ui/Scenes/Leaderboard/Flags/{0}@3x";
         /// <summary>
         /// Fallback flag code used when a player has no country code.
         /// </summary>
@@ -143,12 +143,12 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Top.Views
 
         public void LoadCountryImage(string countryCode)
         {
-            var fileName = string.Format(FlatImageFmt, DefaultCountryCode);
+            var fileName = string.Format(FlagImageFmt, DefaultCountryCode);
             // Null or empty codes keep the default flag. A code with no matching sprite yields a
             // null sprite rather than the default.
             if (!string.IsNullOrEmpty(countryCode))
             {
-                fileName = string.Format(FlatImageFmt, countryCode);
+                fileName = string.Format(FlagImageFmt, countryCode);
             }
 
             Resources.LoadAsync<Sprite>(fileName).AsObservable()
