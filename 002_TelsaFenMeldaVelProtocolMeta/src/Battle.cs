@@ -1056,17 +1056,13 @@ namespace TelsaFen.MeldaVel.Protocol.Battle
 namespace TelsaFen.MeldaVel.Protocol.Battle
 {
 
-  /// <summary>The kind of a skill; each kind has two names.</summary>
+  /// <summary>The kind of a skill.</summary>
   public enum SkillMetaType
   {
     KNotPresent = 0,
-    KSingleDamage = 1,
     Attack = 1,
-    KSingleMana = 2,
     Buff = 2,
-    KSingleManaRemove = 3,
     Debuff = 3,
-    KSingleHeal = 4,
     Heal = 4,
   }
 
@@ -1077,7 +1073,6 @@ namespace TelsaFen.MeldaVel.Protocol.Battle
   /// <summary>Whom an effect acts on.</summary>
   public enum EffectTarget
   {
-    Self = 1,
     TARGET_ME = 1,
   }
 
@@ -1088,7 +1083,6 @@ namespace TelsaFen.MeldaVel.Protocol.Battle
   /// <summary>How an effect changes its parameter.</summary>
   public enum EffectChangeType
   {
-    Absolute = 1,
     DELTA_ADD = 1,
   }
 

@@ -35,7 +35,8 @@ namespace TelsaFen.MeldaVel.Protocol.Meta
 
     /// <summary>
     /// This is public so a caller can clear a flag and leave a field off the wire without changing
-    /// its value. Write and ToString decide presence from these flags, not from the values.
+    /// its value. Write and ToString decide presence from these flags, and skip a null value
+    /// even when its flag is set.
     /// </summary>
     public Isset __isset;
 

@@ -16,12 +16,12 @@ namespace TelsaFen.Tests
         {
             var skill = new SkillEntity
             {
-                Id = 7, ResourceCost = 3, CastTime = 1500, MetaType = SkillMetaType.KSingleDamage,
+                Id = 7, ResourceCost = 3, CastTime = 1500, MetaType = SkillMetaType.Attack,
                 Effects = new List<EffectEntity>
                 {
                     new EffectEntity
                     {
-                        Target = EffectTarget.Self, ChangeType = EffectChangeType.Absolute, TargetParameter = "health",
+                        Target = EffectTarget.TARGET_ME, ChangeType = EffectChangeType.DELTA_ADD, TargetParameter = "health",
                         ApplyTime = -1, EffectTime = 2000, IsInterrupt = true, Value = 12.5,
                     },
                 },

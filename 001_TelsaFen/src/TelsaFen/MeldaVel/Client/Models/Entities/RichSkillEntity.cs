@@ -16,67 +16,67 @@ namespace TelsaFen.MeldaVel.Client.Models.Entities
             {
                 foreach (var effect in entity.Effects)
                 {
-                    // For health, an Absolute change counts as a heal and any other change type as
+                    // For health, a DELTA_ADD change counts as a heal and any other change type as
                     // damage.
                     if (effect.TargetParameter == "health")
                     {
-                        return effect.ChangeType == EffectChangeType.Absolute
-                            ? SkillMetaType.KSingleHeal 
-                            : SkillMetaType.KSingleDamage;
+                        return effect.ChangeType == EffectChangeType.DELTA_ADD
+                            ? SkillMetaType.Heal 
+                            : SkillMetaType.Attack;
                     }
                     if (effect.TargetParameter == "resource")
                     {
-                        return effect.ChangeType == EffectChangeType.Absolute
-                            ? SkillMetaType.KSingleMana
-                            : SkillMetaType.KSingleManaRemove;
+                        return effect.ChangeType == EffectChangeType.DELTA_ADD
+                            ? SkillMetaType.Buff
+                            : SkillMetaType.Debuff;
                     }
                     // The self-target branch and the fallthrough return the same values, so for
                     // attack, defence, speed and rps the target does not affect the result.
                     if (effect.TargetParameter == "attack")
                     {
-                        if (effect.Target == EffectTarget.Self) {
-                            return effect.ChangeType == EffectChangeType.Absolute
-                                ? SkillMetaType.KSingleMana
-                                : SkillMetaType.KSingleManaRemove;
+                        if (effect.Target == EffectTarget.TARGET_ME) {
+                            return effect.ChangeType == EffectChangeType.DELTA_ADD
+                                ? SkillMetaType.Buff
+                                : SkillMetaType.Debuff;
                         }
-                        return effect.ChangeType == EffectChangeType.Absolute
-                            ? SkillMetaType.KSingleMana
-                            : SkillMetaType.KSingleManaRemove;
+                        return effect.ChangeType == EffectChangeType.DELTA_ADD
+                            ? SkillMetaType.Buff
+                            : SkillMetaType.Debuff;
                     }
                     if (effect.TargetParameter == "defence")
                     {
-                        if (effect.Target == EffectTarget.Self) {
-                            return effect.ChangeType == EffectChangeType.Absolute
-                                ? SkillMetaType.KSingleMana
-                                : SkillMetaType.KSingleManaRemove;
+                        if (effect.Target == EffectTarget.TARGET_ME) {
+                            return effect.ChangeType == EffectChangeType.DELTA_ADD
+                                ? SkillMetaType.Buff
+                                : SkillMetaType.Debuff;
                         }
-                        return effect.ChangeType == EffectChangeType.Absolute
-                            ? SkillMetaType.KSingleMana
-                            : SkillMetaType.KSingleManaRemove;
+                        return effect.ChangeType == EffectChangeType.DELTA_ADD
+                            ? SkillMetaType.Buff
+                            : SkillMetaType.Debuff;
                     }
                     if (effect.TargetParameter == "speed")
                     {
-                        if (effect.Target == EffectTarget.Self) {
-                            return effect.ChangeType == EffectChangeType.Absolute
-                                ? SkillMetaType.KSingleMana
-                                : SkillMetaType.KSingleManaRemove;
+                        if (effect.Target == EffectTarget.TARGET_ME) {
+                            return effect.ChangeType == EffectChangeType.DELTA_ADD
+                                ? SkillMetaType.Buff
+                                : SkillMetaType.Debuff;
                         }
-                        return effect.ChangeType == EffectChangeType.Absolute
-                            ? SkillMetaType.KSingleMana
-                            : SkillMetaType.KSingleManaRemove;
+                        return effect.ChangeType == EffectChangeType.DELTA_ADD
+                            ? SkillMetaType.Buff
+                            : SkillMetaType.Debuff;
                     }
                     // Parameter names are compared exactly and case-sensitively; an effect with an
                     // unknown name is skipped and the next effect is tried.
                     if (effect.TargetParameter == "rps")
                     {
-                        if (effect.Target == EffectTarget.Self) {
-                            return effect.ChangeType == EffectChangeType.Absolute
-                                ? SkillMetaType.KSingleMana
-                                : SkillMetaType.KSingleManaRemove;
+                        if (effect.Target == EffectTarget.TARGET_ME) {
+                            return effect.ChangeType == EffectChangeType.DELTA_ADD
+                                ? SkillMetaType.Buff
+                                : SkillMetaType.Debuff;
                         }
-                        return effect.ChangeType == EffectChangeType.Absolute
-                            ? SkillMetaType.KSingleMana
-                            : SkillMetaType.KSingleManaRemove;
+                        return effect.ChangeType == EffectChangeType.DELTA_ADD
+                            ? SkillMetaType.Buff
+                            : SkillMetaType.Debuff;
                     }
                 }
                 
