@@ -8,7 +8,6 @@ using TelsaFen.MeldaVel.Client.Util.Sfs.Battle;
 using TelsaFen.MeldaVel.Protocol.Battle;
 using TelsaFen.MeldaVel.Protocol.Meta;
 using TelsaFen.MeldaVel.Protocol.Queue;
-using NGettext;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -342,8 +341,6 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Arena
 
         private void RenderCurrentMetaInfo(PassEntity pass)
         {
-            var catalog = Messages.UnsafeInstance().Catalog;
-
             var selfPlayer = pass.SelfPlayer();
             var villainPlayer = pass.VillainPlayer();
 

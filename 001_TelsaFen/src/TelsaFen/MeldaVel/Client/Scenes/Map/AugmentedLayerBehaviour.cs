@@ -50,13 +50,13 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
 		}
 
 		public void RenderTakeScreenshot(){
-			Util.GameObjects.NotActive(augmentedLayout);
-			Util.GameObjects.Active(photoLayout);
+			GameObjects.NotActive(augmentedLayout);
+			GameObjects.Active(photoLayout);
 		}
 
 		public void RenderScreenshotTaken(){
-			Util.GameObjects.Active(augmentedLayout);
-			Util.GameObjects.NotActive(photoLayout);
+			GameObjects.Active(augmentedLayout);
+			GameObjects.NotActive(photoLayout);
 		}
 
 		public void RenderReward(){

@@ -24,11 +24,11 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
         [SerializeField]
         private Transform tapButtontransform;
         [SerializeField]
-        private UnityEngine.UI.Toggle visibilityToggle;
+        private Toggle visibilityToggle;
         [SerializeField]
-        private UnityEngine.Animator visibilityAnimator;
+        private Animator visibilityAnimator;
         [SerializeField]
-        private UnityEngine.UI.Text markerLabel;
+        private Text markerLabel;
 
         /// <summary>
         /// Compared against OnlineMapsUtils distances, which UpdateInfoFrom treats as kilometres,
@@ -43,9 +43,9 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
         private readonly Dictionary<String, MarkerMapObject> markerObjects = new Dictionary<String, MarkerMapObject>();
         private readonly Dictionary<String, PlayerMapObject> playerObjects = new Dictionary<String, PlayerMapObject>();
 
-        private readonly ISubject<MapLayerBehaviour.MarkerHolder> onMapObjectInRangeSubject = new Subject<MapLayerBehaviour.MarkerHolder>();
-        private readonly ISubject<MapLayerBehaviour.MarkerHolder> onMapObjectOutOfRangeSubject = new Subject<MapLayerBehaviour.MarkerHolder>();
-        private readonly ISubject<MapLayerBehaviour.MarkerHolder> onMapObjectOpenSubject = new Subject<MapLayerBehaviour.MarkerHolder>();
+        private readonly ISubject<MarkerHolder> onMapObjectInRangeSubject = new Subject<MarkerHolder>();
+        private readonly ISubject<MarkerHolder> onMapObjectOutOfRangeSubject = new Subject<MarkerHolder>();
+        private readonly ISubject<MarkerHolder> onMapObjectOpenSubject = new Subject<MarkerHolder>();
 
         private readonly ISubject<bool> onVisibilityChangedSubject = new Subject<bool>();
 
@@ -275,7 +275,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Map
             objectIdKeys.AddRange(markerObjects.Keys);
             foreach (string key in objectIdKeys)
             {
-                if (markers.All(m => { return Models.MarkerMapObject.ObjectIdFor(m) != key; }))
+                if (markers.All(m => { return MarkerMapObject.ObjectIdFor(m) != key; }))
                 {
                     this.RemoveIfExists(key);
                 }

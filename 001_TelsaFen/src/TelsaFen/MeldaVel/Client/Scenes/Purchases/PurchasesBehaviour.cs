@@ -72,7 +72,7 @@ namespace TelsaFen.MeldaVel.Client.Scenes.Purchases
         /// <summary>
         /// Refreshing after closing picks up any change made by opening the reward.
         /// </summary>
-        private void OnRewardLayerCloseClick(UniRx.Unit unit)
+        private void OnRewardLayerCloseClick(Unit unit)
         {
             GameObjects.Active(this.rootLayer.gameObject);
             GameObjects.NotActive(this.rewardLayer.gameObject);
