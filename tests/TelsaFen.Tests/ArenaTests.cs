@@ -187,7 +187,8 @@ namespace TelsaFen.Tests
 
             Assert.Equal(new[] { cards[2], cards[3] }, Panel().Take(2));
             Assert.True(Game.Find<CardsPanelBehaviour>().IsCasting);
-            Assert.True(Game.Until(() => Fighter(true).Current.Health > health));
+            // Only the heal raises the fighter's health; the opponent's hits may take back more than it gives.
+            Assert.True(Game.Until(() => { var now = Fighter(true).Current.Health; var rose = now > health; health = now; return rose; }));
             Assert.True(Game.Until(() => !Game.Find<CardsPanelBehaviour>().IsCasting));
         }
 
